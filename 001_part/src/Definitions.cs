@@ -1,0 +1,974 @@
+using UnityEngine;
+
+public class Definitions : MonoBehaviour {
+	public int version;
+	public int coins;
+	public int singleScore;
+	public int coopScore;
+
+	public virtual void  Start ()
+	{
+		version = 12; //version 0.1.2
+		
+		coins = PlayerPrefs.GetInt("MyMoney");
+		singleScore = PlayerPrefs.GetInt("BestScore");
+		coopScore = PlayerPrefs.GetInt("BestScoreCoop");
+		
+		if(PlayerPrefs.GetInt("buildVersion") < version){
+			PlayerPrefs.SetInt("buildVersion",version); //set current version on this build
+			
+			EncryptedPlayerPrefs.SetInt("MyMoney",coins);
+			EncryptedPlayerPrefs.SetInt("BestScore",singleScore);
+			EncryptedPlayerPrefs.SetInt("BestScoreCoop",coopScore);
+			
+			//Items
+			EncryptedPlayerPrefs.SetInt("continues",3);
+			EncryptedPlayerPrefs.SetInt("hero",PlayerPrefs.GetInt("hero"));
+			
+			//stats
+			EncryptedPlayerPrefs.SetInt("score",PlayerPrefs.GetInt("score"));
+			EncryptedPlayerPrefs.SetInt("currentMission_N",PlayerPrefs.GetInt("currentMission_N"));
+			
+			//misc
+			EncryptedPlayerPrefs.SetInt("chosenCostume",PlayerPrefs.GetInt("chosenCostume"));
+			EncryptedPlayerPrefs.SetInt("lowestPrice",PlayerPrefs.GetInt("lowestPrice"));
+			EncryptedPlayerPrefs.SetInt("magnet",PlayerPrefs.GetInt("magnet"));
+			
+			//costumes	
+			EncryptedPlayerPrefs.SetInt("elf",PlayerPrefs.GetInt("elf"));
+			EncryptedPlayerPrefs.SetInt("gwinch",PlayerPrefs.GetInt("gwinch"));
+			EncryptedPlayerPrefs.SetInt("bloodMoney",PlayerPrefs.GetInt("bloodMoney"));
+			EncryptedPlayerPrefs.SetInt("goldDigger",PlayerPrefs.GetInt("goldDigger"));
+			EncryptedPlayerPrefs.SetInt("coinDoubler",PlayerPrefs.GetInt("coinDoubler"));
+			EncryptedPlayerPrefs.SetInt("badchick",PlayerPrefs.GetInt("badchick"));
+			EncryptedPlayerPrefs.SetInt("dragon",PlayerPrefs.GetInt("dragon"));
+			EncryptedPlayerPrefs.SetInt("hypersuit",PlayerPrefs.GetInt("hypersuit"));
+			EncryptedPlayerPrefs.SetInt("luchador",PlayerPrefs.GetInt("luchador"));
+			EncryptedPlayerPrefs.SetInt("mj",PlayerPrefs.GetInt("mj"));
+			EncryptedPlayerPrefs.SetInt("norris",PlayerPrefs.GetInt("norris"));
+			EncryptedPlayerPrefs.SetInt("robot",PlayerPrefs.GetInt("robot"));
+			EncryptedPlayerPrefs.SetInt("santa",PlayerPrefs.GetInt("santa"));
+			EncryptedPlayerPrefs.SetInt("scarecrow",PlayerPrefs.GetInt("scarecrow"));
+			EncryptedPlayerPrefs.SetInt("seagel",PlayerPrefs.GetInt("seagel"));
+			EncryptedPlayerPrefs.SetInt("spaceape",PlayerPrefs.GetInt("spaceape"));
+			EncryptedPlayerPrefs.SetInt("spacesheep",PlayerPrefs.GetInt("spacesheep"));
+			EncryptedPlayerPrefs.SetInt("spaceWolf",PlayerPrefs.GetInt("spaceWolf"));
+			EncryptedPlayerPrefs.SetInt("vintage",PlayerPrefs.GetInt("vintage"));
+			
+			//upgrades
+			EncryptedPlayerPrefs.SetInt("2chance",PlayerPrefs.GetInt("2chance"));
+			EncryptedPlayerPrefs.SetInt("3upgrades",PlayerPrefs.GetInt("3upgrades"));
+			EncryptedPlayerPrefs.SetInt("continues",PlayerPrefs.GetInt("continues"));
+			EncryptedPlayerPrefs.SetInt("spaceShip3",PlayerPrefs.GetInt("spaceShip3"));
+			EncryptedPlayerPrefs.SetInt("spaceShip4",PlayerPrefs.GetInt("spaceShip4"));
+			EncryptedPlayerPrefs.SetInt("spaceShip2",PlayerPrefs.GetInt("spaceShip2"));
+			EncryptedPlayerPrefs.SetInt("3hearts",PlayerPrefs.GetInt("3hearts"));
+			EncryptedPlayerPrefs.SetInt("airDropParadise",PlayerPrefs.GetInt("airdropParadise"));
+			EncryptedPlayerPrefs.SetInt("chicks4life",PlayerPrefs.GetInt("chicks4life"));
+			EncryptedPlayerPrefs.SetInt("doubleJump",PlayerPrefs.GetInt("doubleJump"));
+			EncryptedPlayerPrefs.SetInt("menage",PlayerPrefs.GetInt("menage"));
+			EncryptedPlayerPrefs.SetInt("cologne",PlayerPrefs.GetInt("cologne"));
+			EncryptedPlayerPrefs.SetInt("mines",PlayerPrefs.GetInt("mines"));
+			EncryptedPlayerPrefs.SetInt("chickhammer",PlayerPrefs.GetInt("chickhammer"));
+			EncryptedPlayerPrefs.SetInt("blade",PlayerPrefs.GetInt("blade"));
+			EncryptedPlayerPrefs.SetInt("car",PlayerPrefs.GetInt("car"));
+			
+			
+			//other high scores
+			EncryptedPlayerPrefs.SetInt("BestScore",PlayerPrefs.GetInt("BestScore"));
+			EncryptedPlayerPrefs.SetInt("BestScoreCoop",PlayerPrefs.GetInt("BestScoreCoop"));
+			EncryptedPlayerPrefs.SetInt("Mission1_N",PlayerPrefs.GetInt("Mission1_N"));
+			EncryptedPlayerPrefs.SetInt("currentMission_Reward",PlayerPrefs.GetInt("currentMission_Reward"));
+			EncryptedPlayerPrefs.SetInt("tutorial",PlayerPrefs.GetInt("tutorial"));
+			
+			EncryptedPlayerPrefs.SetString("chosenCostume","hero");
+			
+			DefineMissions();
+		}
+		
+		if(PlayerPrefs.GetInt("Mission1_N") == 0){//missions not defined yet
+			ResetMissions();
+			DefineMissions();
+			
+			PlayerPrefs.SetInt("tutorial",0);
+			PlayerPrefs.SetInt("lowestPrice",1000);
+			PlayerPrefs.SetInt("magnet",1);
+			PlayerPrefs.SetInt("hero",1);
+			PlayerPrefs.SetString("chosenCostume","hero");
+			
+		}
+		
+		if(PlayerPrefs.GetInt("AchNumber") == 0)DefineAchievements();
+		
+		Destroy(this);
+	}
+	public virtual void ResetMissions(){
+		EncryptedPlayerPrefs.SetInt("currentMission_N",0);
+		EncryptedPlayerPrefs.SetString("currentMission_Title",string.Empty);
+		EncryptedPlayerPrefs.SetInt("currentMission_Reward",0);
+		EncryptedPlayerPrefs.SetString("currentMission_Word",string.Empty);
+		
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj1_id",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj1_Var1",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj1_Var2",0);
+		EncryptedPlayerPrefs.SetString("currentMission_Obj1_Title",string.Empty);
+		EncryptedPlayerPrefs.SetString("currentMission_Obj1_Tip",string.Empty);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj1_goal",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj1_OneRun",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj1_GoalType",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj1_Resets",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj1_complete",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj1_numberOf",0);
+		
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj2_id",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj2_Var1",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj2_Var2",0);
+		EncryptedPlayerPrefs.SetString("currentMission_Obj2_Title",string.Empty);
+		EncryptedPlayerPrefs.SetString("currentMission_Obj2_Tip",string.Empty);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj2_goal",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj2_OneRun",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj2_GoalType",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj2_Resets",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj2_complete",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj2_numberOf",0);
+		
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj3_id",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj3_Var1",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj3_Var2",0);
+		EncryptedPlayerPrefs.SetString("currentMission_Obj3_Title",string.Empty);
+		EncryptedPlayerPrefs.SetString("currentMission_Obj3_Tip",string.Empty);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj3_goal",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj3_OneRun",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj3_GoalType",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj3_Resets",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj3_complete",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj3_numberOf",0);
+		
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj4_id",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj4_Var1",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj4_Var2",0);
+		EncryptedPlayerPrefs.SetString("currentMission_Obj4_Title",string.Empty);
+		EncryptedPlayerPrefs.SetString("currentMission_Obj4_Tip",string.Empty);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj4_goal",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj4_OneRun",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj4_GoalType",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj4_Resets",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj4_complete",0);
+		EncryptedPlayerPrefs.SetInt("currentMission_Obj4_numberOf",0);
+	}
+	public virtual void DefineMissions(){
+		EncryptedPlayerPrefs.SetInt("magnet",1);
+		// 1
+		EncryptedPlayerPrefs.SetInt("Mission1_N",1);
+		EncryptedPlayerPrefs.SetString("Mission1_Title",GetTran("NoviceTutorial"));
+		EncryptedPlayerPrefs.SetInt("Mission1_Reward",150);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj1",11);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj1_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission1_Obj1_Title",GetTran("Complete")+GetTran("NoviceTutorial"));
+			EncryptedPlayerPrefs.SetString("Mission1_Obj1_Tip",GetTran("ClickScreenToJump")+"$"+GetTran("LongPressToJumpFar"));
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj1_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj1_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj1_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj1_Resets",0);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj2",3);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj2_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj2_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission1_Obj2_Title",GetTran("Save3Girls"));
+			EncryptedPlayerPrefs.SetString("Mission1_Obj2_Tip",GetTran("TakeGrilToShip"));
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj2_goal",3);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj2_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj2_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj3",2);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj3_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission1_Obj3_Title",GetTran("Get150CoinOneRound"));
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj3_goal",150);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj3_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj3_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj3_Resets",1);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj4",6);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj4_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission1_Obj4_Title",GetTran("Take4Ship"));
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj4_goal",4);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj4_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj4_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission1_Obj4_Resets",0);
+		// 2
+		EncryptedPlayerPrefs.SetInt("Mission2_N",2);
+		EncryptedPlayerPrefs.SetString("Mission2_Title",GetTran("NewHeroBorn"));
+		EncryptedPlayerPrefs.SetString("Mission2_Word","ufo");
+		EncryptedPlayerPrefs.SetInt("Mission2_Reward",225);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj1",3);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj1_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission2_Obj1_Title",GetTran("Save10Girls"));
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj1_goal",10);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj1_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj1_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj1_Resets",0);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj2",2);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj2_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj2_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission2_Obj2_Title",GetTran("Collect500Coin"));
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj2_goal",500);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj2_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj2_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj2_Resets",1);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj3",7);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj3_Var1",2);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission2_Obj3_Title",GetTran("LeaveLane2Sec"));
+			EncryptedPlayerPrefs.SetString("Mission2_Obj3_Tip",GetTran("LongPressToHaveFarJump"));
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj3_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj3_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj3_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj3_Resets",1);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj4",5);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj4_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission2_Obj4_Title",GetTran("CollectUFO"));
+			EncryptedPlayerPrefs.SetString("Mission2_Obj4_Tip",GetTran("CollectUFOUntilDone"));
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj4_goal",3);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj4_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission2_Obj4_Resets",0);
+		// 3
+		EncryptedPlayerPrefs.SetInt("Mission3_N",3);
+		EncryptedPlayerPrefs.SetString("Mission3_Title",GetTran("CollectItemToUpgrade"));
+		EncryptedPlayerPrefs.SetString("Mission3_Word","none");
+		EncryptedPlayerPrefs.SetInt("Mission3_Reward",300);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj1",2);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj1_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission3_Obj1_Title",GetTran("Collect1000Coin"));
+			EncryptedPlayerPrefs.SetString("Mission3_Obj1_Tip",GetTran("CollectCoinByShip"));
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj1_goal",1000);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj1_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj1_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj1_Resets",1);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj2",6);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj2_Var1",125);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj2_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission3_Obj2_Title",GetTran("Collect150CoinByShip"));
+			EncryptedPlayerPrefs.SetString("Mission3_Obj2_Tip",GetTran("CanCollectCoinByShip"));
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj2_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj2_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj2_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj3",9);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj3_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission3_Obj3_Title",GetTran("Buy1ItemInShop"));
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj3_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj3_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj3_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj3_Resets",0);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj4",12);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj4_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission3_Obj4_Title",GetTran("PickAirdropItem"));
+			EncryptedPlayerPrefs.SetString("Mission3_Obj4_Tip",GetTran("AirdropCanHelpYou"));
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj4_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj4_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission3_Obj4_Resets",0);
+		// 4
+		EncryptedPlayerPrefs.SetInt("Mission4_N",4);
+		EncryptedPlayerPrefs.SetString("Mission4_Title",GetTran("LoveHerHair"));
+		EncryptedPlayerPrefs.SetString("Mission4_Word","love");
+		EncryptedPlayerPrefs.SetInt("Mission4_Reward",425);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj1",3);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj1_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj1_Var2",2);
+			EncryptedPlayerPrefs.SetString("Mission4_Obj1_Title",GetTran("Save5GoldHair"));
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj1_goal",5);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj1_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj1_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj1_Resets",0);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj2",3);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj2_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj2_Var2",1);
+			EncryptedPlayerPrefs.SetString("Mission4_Obj2_Title",GetTran("Save5BlownHair"));
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj2_goal",5);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj2_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj2_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj3",10);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj3_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission4_Obj3_Title",GetTran("ChangeGirl"));
+			EncryptedPlayerPrefs.SetString("Mission4_Obj3_Tip",GetTran("ChangeGirlTip"));
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj3_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj3_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj3_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj3_Resets",0);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj4",5);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj4_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission4_Obj4_Title",GetTran("CollectLoveWord"));
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj4_goal",4);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj4_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission4_Obj4_Resets",0);
+		// 5
+		EncryptedPlayerPrefs.SetInt("Mission5_N",5);
+		EncryptedPlayerPrefs.SetString("Mission5_Title",GetTran("FocusWin"));
+		EncryptedPlayerPrefs.SetString("Mission5_Word","none");
+		EncryptedPlayerPrefs.SetInt("Mission5_Reward",555);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj1",1);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj1_Var1",6500);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission5_Obj1_Title",GetTran("Get6500ScoreOneRound"));
+			EncryptedPlayerPrefs.SetString("Mission5_Obj1_Tip",GetTran("PlayWithFriendByNet"));
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj1_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj1_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj1_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj1_Resets",0);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj2",3);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj2_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj2_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission5_Obj2_Title",GetTran("Save5GirlOneRound"));
+			EncryptedPlayerPrefs.SetString("Mission5_Obj2_Tip",GetTran("SaveGirlIsImportant"));
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj2_goal",5);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj2_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj2_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj3",2);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj3_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission5_Obj3_Title",GetTran("Get500ScoreOneRound"));
+			EncryptedPlayerPrefs.SetString("Mission5_Obj3_Tip",GetTran("CollectCoinCanWinScore"));
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj3_goal",500);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj3_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj3_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj3_Resets",1);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj4",4);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj4_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission5_Obj4_Title",GetTran("Kill3BadGuysOneRound"));
+			EncryptedPlayerPrefs.SetString("Mission5_Obj4_Tip",GetTran("KickGreenEqualKillBad"));
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj4_goal",3);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj4_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission5_Obj4_Resets",0);
+		// Mission 6
+		EncryptedPlayerPrefs.SetInt("Mission6_N",6);
+		EncryptedPlayerPrefs.SetString("Mission6_Title",GetTran("KillMindInHeart"));
+		EncryptedPlayerPrefs.SetString("Mission6_Word","rambo");
+		EncryptedPlayerPrefs.SetInt("Mission6_Reward",750);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj1",4);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj1_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission6_Obj1_Title",GetTran("Kill6BadGuysOneRound"));
+			EncryptedPlayerPrefs.SetString("Mission6_Obj1_Tip",GetTran("AirdropItemCanHelpKillBadGuys"));
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj1_goal",6);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj1_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj1_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj1_Resets",0);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj2",4);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj2_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj2_Var2",1);
+			EncryptedPlayerPrefs.SetString("Mission6_Obj2_Title",GetTran("UseMeteoroliteToKill1BadGuys"));
+			EncryptedPlayerPrefs.SetString("Mission6_Obj2_Tip",GetTran("JumpOnMeteoroliteToUse"));
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj2_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj2_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj2_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj3",4);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj3_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj3_Var2",2);
+			EncryptedPlayerPrefs.SetString("Mission6_Obj3_Title",GetTran("UseRockToKill1BadGuys"));
+			EncryptedPlayerPrefs.SetString("Mission6_Obj3_Tip",GetTran("PushRockCanKillBadGuy"));
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj3_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj3_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj3_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj3_Resets",0);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj4",5);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj4_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission6_Obj4_Title",GetTran("CollectRAMBO"));
+			EncryptedPlayerPrefs.SetString("Mission6_Obj4_Tip",GetTran("PushRockCanKillBadGuy"));
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj4_goal",5);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj4_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission6_Obj4_Resets",0);
+		// Mission 7
+		EncryptedPlayerPrefs.SetInt("Mission7_N",7);
+		EncryptedPlayerPrefs.SetString("Mission7_Title",GetTran("ExtraReward"));
+		EncryptedPlayerPrefs.SetString("Mission7_Word","none");
+		EncryptedPlayerPrefs.SetInt("Mission7_Reward",1000);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj1",7);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj1_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission7_Obj1_Title",GetTran("LeaveLane3Sec"));
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj1_goal",3);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj1_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj1_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj1_Resets",0);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj2",888);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj2_Var1",1);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj2_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission7_Obj2_Title",GetTran("SaveNoGirlOneRound"));
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj2_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj2_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj2_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj3",6);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj3_Var1",25);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission7_Obj3_Title",GetTran("CollectLess25Coin5Rounds"));
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj3_goal",5);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj3_GoalType",2);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj3_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj3_Resets",0);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj4",8);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj4_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission7_Obj4_Title",GetTran("PlayBasketball20TimesOneRound"));
+			EncryptedPlayerPrefs.SetString("Mission7_Obj4_Tip",GetTran("PlayBasketballCanGetCoin"));
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj4_goal",20);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj4_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission7_Obj4_Resets",0);
+		// Mission 8
+		EncryptedPlayerPrefs.SetInt("Mission8_N",8);
+		EncryptedPlayerPrefs.SetString("Mission8_Title",GetTran("KnowYouEnemy"));
+		EncryptedPlayerPrefs.SetString("Mission8_Word","none");
+		EncryptedPlayerPrefs.SetInt("Mission8_Reward",850);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj1",4);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj1_Var1",1);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission8_Obj1_Title",GetTran("Kill10JelMonsterOneRound"));
+			EncryptedPlayerPrefs.SetString("Mission8_Obj1_Tip",GetTran("JelMonsterDesc"));
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj1_goal",10);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj1_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj1_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj1_Resets",0);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj2",4);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj2_Var1",2);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj2_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission8_Obj2_Title",GetTran("Kill5Caterpiller"));
+			EncryptedPlayerPrefs.SetString("Mission8_Obj2_Tip",GetTran("CaterpillerDesc"));
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj2_goal",5);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj2_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj2_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj3",4);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj3_Var1",3);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission8_Obj3_Title",GetTran("Kill3Octopus"));
+			EncryptedPlayerPrefs.SetString("Mission8_Obj3_Tip",GetTran("OctopusDesc"));
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj3_goal",3);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj3_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj3_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj3_Resets",0);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj4",4);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj4_Var1",4);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission8_Obj4_Title",GetTran("Kill1Robot"));
+			EncryptedPlayerPrefs.SetString("Mission8_Obj4_Tip",GetTran("RobotDesc"));
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj4_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj4_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission8_Obj4_Resets",0);
+		// Mission 9
+		EncryptedPlayerPrefs.SetInt("Mission9_N",9);
+		EncryptedPlayerPrefs.SetString("Mission9_Title",GetTran("NoMoreLessons"));
+		EncryptedPlayerPrefs.SetString("Mission9_Word","galaxy");
+		EncryptedPlayerPrefs.SetInt("Mission9_Reward",900);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj1",2);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj1_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission9_Obj1_Title",GetTran("Collect1250CoinOneRound"));
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj1_goal",1250);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj1_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj1_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj1_Resets",1);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj2",3);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj2_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj2_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission9_Obj2_Title",GetTran("Save8GirlsOneRound"));
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj2_goal",8);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj2_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj2_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj3",4);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj3_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj3_Var2",3);
+			EncryptedPlayerPrefs.SetString("Mission9_Obj3_Title",GetTran("UseFireOrBoomToKillBadGuys"));
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj3_goal",5);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj3_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj3_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj3_Resets",0);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj4",5);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj4_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission9_Obj4_Title",GetTran("CollectGALAXY"));
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj4_goal",6);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj4_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission9_Obj4_Resets",0);
+		// Mission 10
+		EncryptedPlayerPrefs.SetInt("Mission10_N",10);
+		EncryptedPlayerPrefs.SetString("Mission10_Title",GetTran("SpaceStunt"));
+		EncryptedPlayerPrefs.SetString("Mission10_Word","none");
+		EncryptedPlayerPrefs.SetInt("Mission10_Reward",975);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj1",4);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj1_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj1_Var2",1);
+			EncryptedPlayerPrefs.SetString("Mission10_Obj1_Title",GetTran("UseMeteoroliteToKill10BadGuys"));
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj1_goal",10);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj1_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj1_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj1_Resets",0);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj2",888);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj2_Var1",2);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj2_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission10_Obj2_Title",GetTran("JumpEnemyShip10TimesOneRound"));
+			EncryptedPlayerPrefs.SetString("Mission10_Obj2_Tip",GetTran("BuyDoubleJump"));
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj2_goal",10);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj2_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj2_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj3",1);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj3_Var1",9500);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission10_Obj3_Title",GetTran("Get9500ScoreOneRound"));
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj3_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj3_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj3_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj3_Resets",0);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj4",7);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj4_Var1",4);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission10_Obj4_Title",GetTran("LeaveLane4Sec"));
+			EncryptedPlayerPrefs.SetString("Mission10_Obj4_Tip",GetTran("LeaveLane4SecTip"));
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj4_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj4_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj4_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission10_Obj4_Resets",0);
+		// Mission 11
+		EncryptedPlayerPrefs.SetInt("Mission11_N",11);
+		EncryptedPlayerPrefs.SetString("Mission11_Title",GetTran("GrowUpFast"));
+		EncryptedPlayerPrefs.SetString("Mission11_Word","none");
+		EncryptedPlayerPrefs.SetInt("Mission11_Reward",1111);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj1",4);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj1_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission11_Obj1_Title",GetTran("Kill15BadGuysOneRound"));
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj1_goal",15);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj1_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj1_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj1_Resets",0);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj2",3);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj2_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj2_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission11_Obj2_Title",GetTran("Save10GirlsOneRound"));
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj2_goal",10);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj2_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj2_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj3",2);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj3_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission11_Obj3_Title",GetTran("Collect5000Coin"));
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj3_goal",5000);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj3_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj3_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj3_Resets",1);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj4",13);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj4_Var1",5);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission11_Obj4_Title",GetTran("TouchHardDegree"));
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj4_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj4_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission11_Obj4_Resets",0);
+		// Mission 12
+		EncryptedPlayerPrefs.SetInt("Mission12_N",12);
+		EncryptedPlayerPrefs.SetString("Mission12_Title",GetTran("NotKidsGame"));
+		EncryptedPlayerPrefs.SetString("Mission12_Word","bananas");
+		EncryptedPlayerPrefs.SetInt("Mission12_Reward",1200);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj1",1);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj1_Var1",10025);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj1_Var2",1);
+			EncryptedPlayerPrefs.SetString("Mission12_Obj1_Title",GetTran("Get10025ScoreInSingleMode"));
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj1_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj1_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj1_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj1_Resets",0);
+			EncryptedPlayerPrefs.SetString("Mission12_Obj1_Tip",GetTran("SharkMonsterDesc"));
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj2",1);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj2_Var1",8025);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj2_Var2",2);
+			EncryptedPlayerPrefs.SetString("Mission12_Obj2_Title",GetTran("Get8015ScoreInDoubleMode"));
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj2_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj2_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj2_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj3",4);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj3_Var1",5);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission12_Obj3_Title",GetTran("Kill5SharkGunner"));
+			EncryptedPlayerPrefs.SetString("Mission12_Obj3_Tip",GetTran("SharkGunnerDesc"));
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj3_goal",5);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj3_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj3_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj3_Resets",0);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj4",5);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj4_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission12_Obj4_Title",GetTran("CollectBANANAS"));
+			EncryptedPlayerPrefs.SetString("Mission12_Obj4_Tip",GetTran("SharkGunnerDesc"));
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj4_goal",7);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj4_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission12_Obj4_Resets",0);
+		// Mission 13
+		EncryptedPlayerPrefs.SetInt("Mission13_N",13);
+		EncryptedPlayerPrefs.SetString("Mission13_Title",GetTran("ExtraReward")+"2");
+		EncryptedPlayerPrefs.SetString("Mission13_Word","none");
+		EncryptedPlayerPrefs.SetInt("Mission13_Reward",1000);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj1",888);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj1_Var1",3);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission13_Obj1_Title",GetTran("DieInShip"));
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj1_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj1_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj1_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj1_Resets",0);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj2",10);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj2_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj2_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission13_Obj2_Title",GetTran("ChangeGirl10Times"));
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj2_goal",10);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj2_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj2_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj3",15);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj3_Var1",10);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission13_Obj3_Title",GetTran("Run10SecOnBoomShipWithoutDie"));
+			EncryptedPlayerPrefs.SetString("Mission13_Obj3_Tip",GetTran("BoomShipDesc"));
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj3_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj3_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj3_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj3_Resets",0);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj4",888);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj4_Var1",4);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission13_Obj4_Title",GetTran("Jump500Times"));
+			EncryptedPlayerPrefs.SetString("Mission13_Obj4_Tip",GetTran("BoomShipDesc2"));
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj4_goal",500);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj4_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission13_Obj4_Resets",0);
+		// Mission 14
+		EncryptedPlayerPrefs.SetInt("Mission14_N",14);
+		EncryptedPlayerPrefs.SetString("Mission14_Title",GetTran("HowHardCanItBe"));
+		EncryptedPlayerPrefs.SetString("Mission14_Word","none");
+		EncryptedPlayerPrefs.SetInt("Mission14_Reward",1200);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj1",2);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj1_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission14_Obj1_Title",GetTran("Collect2250CoinOneRound"));
+			EncryptedPlayerPrefs.SetString("Mission14_Obj1_Tip",GetTran("Destory1EnemyShip"));
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj1_goal",2250);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj1_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj1_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj1_Resets",1);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj2",4);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj2_Var1",8);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj2_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission14_Obj2_Title",GetTran("Destory5EnemyShip"));
+			EncryptedPlayerPrefs.SetString("Mission14_Obj2_Tip",GetTran("DestoryEnemyShipTip"));
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj2_goal",5);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj2_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj2_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj3",8);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj3_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission14_Obj3_Title",GetTran("PlayBasketball150Times"));
+			EncryptedPlayerPrefs.SetString("Mission14_Obj3_Tip",GetTran("DestoryEnemyShipTip"));
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj3_goal",150);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj3_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj3_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj3_Resets",0);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj4",3);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj4_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj4_Var2",3);
+			EncryptedPlayerPrefs.SetString("Mission14_Obj4_Title",GetTran("Save5RedHeadOneRound"));
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj4_goal",5);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj4_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission14_Obj4_Resets",0);
+		EncryptedPlayerPrefs.SetInt("Mission15_N",15);
+		EncryptedPlayerPrefs.SetString("Mission15_Title",GetTran("BeingTheMan"));
+		EncryptedPlayerPrefs.SetString("Mission15_Word","abducted");
+		EncryptedPlayerPrefs.SetInt("Mission15_Reward",2000);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj1",1);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj1_Var1",20000);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission15_Obj1_Title",GetTran("Collect20000ScoreOneRound"));
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj1_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj1_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj1_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj1_Resets",0);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj2",7);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj2_Var1",5);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj2_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission15_Obj2_Title",GetTran("LeaveLane5Sec"));
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj2_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj2_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj2_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj3",13);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj3_Var1",7);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission15_Obj3_Title",GetTran("TouchSSSDegreeTwice"));
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj3_goal",2);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj3_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj3_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj3_Resets",0);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj4",5);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj4_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj4_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission15_Obj4_Title",GetTran("CollectABDUCTED"));
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj4_goal",7);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj4_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj4_OneRun",1);
+			EncryptedPlayerPrefs.SetInt("Mission15_Obj4_Resets",0);
+		EncryptedPlayerPrefs.SetInt("Mission16_N",16);
+		EncryptedPlayerPrefs.SetString("Mission16_Title",GetTran("Congratulation"));
+		EncryptedPlayerPrefs.SetString("Mission16_Word","none");
+		EncryptedPlayerPrefs.SetInt("Mission16_Reward",99999);
+			//obj1
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj1",6);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj1_Var1",2000);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj1_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission16_Obj1_Title",GetTran("MoreMissionAfterUpdate"));
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj1_goal",1);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj1_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj1_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj1_Resets",0);
+			//obj2
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj2",1);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj2_Var1",2);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj2_Var2",3);
+			EncryptedPlayerPrefs.SetString("Mission16_Obj2_Title",GetTran("UpdateRanking"));
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj2_goal",69);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj2_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj2_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj2_Resets",0);
+			//obj3
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj3",5);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj3_Var1",0);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj3_Var2",0);
+			EncryptedPlayerPrefs.SetString("Mission16_Obj3_Title",GetTran("TellYourFriend"));
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj3_goal",1000001);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj3_GoalType",0);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj3_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj3_Resets",0);
+			//obj4
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj4",3);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj4_Var1",23);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj4_Var2",5);
+			EncryptedPlayerPrefs.SetString("Mission16_Obj4_Title",GetTran("ThanksForSupporting"));
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj4_goal",369);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj4_GoalType",1);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj4_OneRun",0);
+			EncryptedPlayerPrefs.SetInt("Mission16_Obj4_Resets",0);
+		
+	}
+	public virtual void DefineAchievements(){
+		int count=0;
+		// Achievement 1
+		string ID = "Ach"+1;
+		PlayerPrefs.SetInt(ID,3);
+		PlayerPrefs.SetInt(ID+"_Var1",0);
+		PlayerPrefs.SetInt(ID+"_Var2",0);
+		PlayerPrefs.SetString(ID+"_ID","com.galledex.spacechicks.romeo");
+		PlayerPrefs.SetString(ID+"_name",GetTran("Romeo"));
+		PlayerPrefs.SetInt(PlayerPrefs.GetString(ID+"_ID")+"_goal",50);
+		count++;
+		
+		// Achievement 2
+		ID = "Ach"+2;
+		PlayerPrefs.SetInt(ID,3);
+		PlayerPrefs.SetInt(ID+"_Var1",0);
+		PlayerPrefs.SetInt(ID+"_Var2",0);
+		PlayerPrefs.SetString(ID+"_ID","com.galledex.spacechicks.gigolo");
+		PlayerPrefs.SetString(ID+"_name",GetTran("Gigolo"));
+		PlayerPrefs.SetInt(PlayerPrefs.GetString(ID+"_ID")+"_goal",100);
+		count++;
+		
+		// Achievement 3
+		ID = "Ach"+3;
+		PlayerPrefs.SetInt(ID,3);
+		PlayerPrefs.SetInt(ID+"_Var1",0);
+		PlayerPrefs.SetInt(ID+"_Var2",0);
+		PlayerPrefs.SetString(ID+"_ID","com.galledex.spacechicks.spacestreetboy");
+		PlayerPrefs.SetString(ID+"_name",GetTran("Spacestreet"));
+		PlayerPrefs.SetInt(PlayerPrefs.GetString(ID+"_ID")+"_goal",250);
+		count++;
+		
+		// Achievement 4
+		ID = "Ach"+4;
+		PlayerPrefs.SetInt(ID,4);
+		PlayerPrefs.SetInt(ID+"_Var1",0);
+		PlayerPrefs.SetInt(ID+"_Var2",0);
+		PlayerPrefs.SetString(ID+"_ID","com.galledex.spacechicks.boogieman");
+		PlayerPrefs.SetString(ID+"_name",GetTran("BoogieMan"));
+		PlayerPrefs.SetInt(PlayerPrefs.GetString(ID+"_ID")+"_goal",50);
+		count++;
+		
+		// Achievement 5
+		ID = "Ach"+5;
+		PlayerPrefs.SetInt(ID,4);
+		PlayerPrefs.SetInt(ID+"_Var1",0);
+		PlayerPrefs.SetInt(ID+"_Var2",0);
+		PlayerPrefs.SetString(ID+"_ID","com.galledex.spacechicks.halfsparta");
+		PlayerPrefs.SetString(ID+"_name",GetTran("HalfSparta"));
+		PlayerPrefs.SetInt(PlayerPrefs.GetString(ID+"_ID")+"_goal",150);
+		count++;
+		
+		// Achievement 6
+		ID = "Ach"+6;
+		PlayerPrefs.SetInt(ID,4);
+		PlayerPrefs.SetInt(ID+"_Var1",0);
+		PlayerPrefs.SetInt(ID+"_Var2",0);
+		PlayerPrefs.SetString(ID+"_ID","com.galledex.spacechicks.sparta");
+		PlayerPrefs.SetString(ID+"_name",GetTran("Sparta"));
+		PlayerPrefs.SetInt(PlayerPrefs.GetString(ID+"_ID")+"_goal",300);
+		count++;
+		
+		// Achievement 7
+		ID = "Ach"+7;
+		PlayerPrefs.SetInt(ID,999);
+		PlayerPrefs.SetInt(ID+"_Var1",1);
+		PlayerPrefs.SetInt(ID+"_Var2",0);
+		PlayerPrefs.SetString(ID+"_ID","com.galledex.spacechicks.ridiculous");
+		PlayerPrefs.SetString(ID+"_name",GetTran("Ridiculous"));
+		PlayerPrefs.SetInt(PlayerPrefs.GetString(ID+"_ID")+"_goal",1);
+		count++;
+		
+		// Achievement 8
+		ID = "Ach"+8;
+		PlayerPrefs.SetInt(ID,999);
+		PlayerPrefs.SetInt(ID+"_Var1",2);
+		PlayerPrefs.SetInt(ID+"_Var2",0);
+		PlayerPrefs.SetString(ID+"_ID","com.galledex.spacechicks.bromance");
+		PlayerPrefs.SetString(ID+"_name",GetTran("Bromance"));
+		PlayerPrefs.SetInt(PlayerPrefs.GetString(ID+"_ID")+"_goal",1);
+		count++;
+		
+		// Achievement 9
+		ID = "Ach"+9;
+		PlayerPrefs.SetInt(ID,999);
+		PlayerPrefs.SetInt(ID+"_Var1",3);
+		PlayerPrefs.SetInt(ID+"_Var2",0);
+		PlayerPrefs.SetString(ID+"_ID","com.galledex.spacechicks.beatmichael");
+		PlayerPrefs.SetString(ID+"_name",GetTran("BeatSergio"));
+		PlayerPrefs.SetInt(PlayerPrefs.GetString(ID+"_ID")+"_goal",1);
+		count++;
+		
+		// Achievement 10
+		ID = "Ach"+10;
+		PlayerPrefs.SetInt(ID,999);
+		PlayerPrefs.SetInt(ID+"_Var1",4);
+		PlayerPrefs.SetInt(ID+"_Var2",0);
+		PlayerPrefs.SetString(ID+"_ID","com.galledex.spacechicks.beathugo");
+		PlayerPrefs.SetString(ID+"_name",GetTran("BeatHugo"));
+		PlayerPrefs.SetInt(PlayerPrefs.GetString(ID+"_ID")+"_goal",1);
+		count++;
+		
+		// Achievement 11
+		ID = "Ach"+11;
+		PlayerPrefs.SetInt(ID,999);
+		PlayerPrefs.SetInt(ID+"_Var1",5);
+		PlayerPrefs.SetInt(ID+"_Var2",0);
+		PlayerPrefs.SetString(ID+"_ID","com.galledex.spacechicks.beatbruno");
+		PlayerPrefs.SetString(ID+"_name",GetTran("BeatBruno"));
+		PlayerPrefs.SetInt(PlayerPrefs.GetString(ID+"_ID")+"_goal",1);
+		count++;
+		
+		// Achievement 12
+		ID = "Ach"+12;
+		PlayerPrefs.SetInt(ID,999);
+		PlayerPrefs.SetInt(ID+"_Var1",6);
+		PlayerPrefs.SetInt(ID+"_Var2",0);
+		PlayerPrefs.SetString(ID+"_ID","com.galledex.spacechicks.beatnuno");
+		PlayerPrefs.SetString(ID+"_name",GetTran("BeatNuno"));
+		PlayerPrefs.SetInt(PlayerPrefs.GetString(ID+"_ID")+"_goal",1);
+		count++;
+		
+		PlayerPrefs.SetInt("AchNumber",count);
+	}
+	public virtual string GetTran(string name){
+		return ReadConfig.Instance.Content(name);
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PartView : MonoBehaviour {
+
+	public Section section;
+	public int i;
+
+	public void OnBecameVisible ()
+	{
+	}
+}

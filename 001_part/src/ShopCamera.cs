@@ -1,0 +1,138 @@
+using System;
+
+[Serializable()]
+public class ShopCamera : UnityEngine.MonoBehaviour
+{
+    public ShopMenu theStore;
+    public UnityEngine.AudioListener audioListener;
+    public GameGod gamegod;
+    public int currentCash;
+    public int differenceMoney;
+    public int totalMoney;
+    public bool storeOn;
+    public int p1Cash;
+    public int p2Cash;
+    public virtual void Awake()
+    {
+        if (EncryptedPlayerPrefs.GetInt("storeInGame") == 1)
+        {
+            EncryptedPlayerPrefs.SetInt("storeInGame", 0);
+            ((UnityEngine.Behaviour)audioListener).enabled = false;
+            theStore.inGameVersion = true;
+            ((UnityEngine.Component)this).gameObject.camera.depth = (float) - 200;
+            theStore.blocked = true;
+            ((UnityEngine.Behaviour)theStore).enabled = false;
+        }
+    }
+    public virtual void StoreOff()
+    {
+        if (!storeOn)
+            return;
+        storeOn = false;
+        p1Cash = gamegod.player1.coinsN;
+        p2Cash = gamegod.player2.coinsN;
+        differenceMoney = EncryptedPlayerPrefs.GetInt("MyMoney");
+        differenceMoney = totalMoney + currentCash - differenceMoney;
+        if (differenceMoney >= totalMoney)
+        {
+            totalMoney = totalMoney - differenceMoney;
+            if (totalMoney < 0)
+            {
+                p1Cash = UnityEngine.Mathf.Max(0, p1Cash + totalMoney);
+                totalMoney = 0;
+                if (p1Cash <= 0)
+                {
+                    p2Cash = UnityEngine.Mathf.Max(0, p2Cash + p1Cash);
+                    p1Cash = 0;
+                }
+            }
+        }
+        else
+            totalMoney -= differenceMoney;
+        EncryptedPlayerPrefs.SetInt("MyMoney", totalMoney);
+        gamegod.player1.coinsN = p1Cash;
+        gamegod.player1.UpdateCoinsGUI();
+        if (gamegod.multiplayer)
+        {
+            gamegod.player2.coinsN = p2Cash;
+            gamegod.player2.UpdateCoinsGUI();
+        }
+        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(false);
+        theStore.blocked = true;
+        gamegod.player1.inStore = false;
+        gamegod.player1.myAnimation.animation.Play("run");
+        gamegod.player2.inStore = false;
+        gamegod.player2.myAnimation.animation.Play("run");
+        gamegod.player1.SetPurchases();
+        gamegod.ship.RethinkShip();
+        gamegod.ActiveThem();
+        if (gamegod.waitForContinue)
+            gamegod.Continue();
+    }
+    public virtual void StoreOff2()
+    {
+        storeOn = false;
+        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(false);
+        theStore.blocked = true;
+    }
+    public virtual void GetContinues()
+    {
+        if (storeOn)
+            return;
+        storeOn = true;
+        gamegod = GameGod.instance;
+        theStore.inGameVersion = true;
+        theStore.currentMenu = theStore.storeMenu;
+        theStore.clicked = true;
+        StartCoroutine(theStore.MenuActions("ForcedGoodies"));
+        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(true);
+        theStore.blocked = false;
+        ((UnityEngine.Component)this).gameObject.camera.depth = (float)200;
+        gamegod.DeactiveThem();
+        p1Cash = gamegod.player1.coinsN;
+        p2Cash = gamegod.player2.coinsN;
+        currentCash = p1Cash + p2Cash;
+        totalMoney = EncryptedPlayerPrefs.GetInt("MyMoney");
+        EncryptedPlayerPrefs.SetInt("MyMoney", totalMoney + currentCash);
+        theStore.ResetMoney();
+        Continue.instance.GoBackOneMultiplier();
+    }
+    public virtual void StoreOn()
+    {
+        if (storeOn)
+            return;
+        storeOn = true;
+        gamegod = GameGod.instance;
+        theStore.inGameVersion = true;
+        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(true);
+        theStore.blocked = false;
+        ((UnityEngine.Component)this).gameObject.camera.depth = (float)200;
+        gamegod.DeactiveThem();
+        p1Cash = gamegod.player1.coinsN;
+        p2Cash = gamegod.player2.coinsN;
+        currentCash = p1Cash + p2Cash;
+        totalMoney = EncryptedPlayerPrefs.GetInt("MyMoney");
+        EncryptedPlayerPrefs.SetInt("MyMoney", totalMoney + currentCash);
+        theStore.ResetMoney();
+    }
+    public virtual void OnEnable()
+    {
+        if (GameGod.instance.isInGame)
+        {
+            GameGod.instance.SetClickNodeEnable(false);
+            ((UnityEngine.Behaviour)theStore).enabled = true;
+        }
+    }
+    public virtual void OnDisable()
+    {
+        if (GameGod.instance.isInGame)
+        {
+            GameGod.instance.SetClickNodeEnable(true);
+            GameGod.instance.enterStoreClicked = false;
+            ((UnityEngine.Behaviour)theStore).enabled = false;
+        }
+    }
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+
+[System.Serializable]
+public class SmallSection : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start () {
+		GameGod currentGameGod = null;
+		currentGameGod = GameGod.instance;
+		currentGameGod.SmallerSectionPosition();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}

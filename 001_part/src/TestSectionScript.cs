@@ -1,0 +1,18 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TestSectionScript : MonoBehaviour
+{
+	public TestSectionScript () {}
+	
+	public virtual void Awake ()
+	{
+        Application.LoadLevelAdditive("orbitSectionTester");
+		return;
+	}
+	
+	public virtual void Main ()
+	{
+		return;
+	}
+}

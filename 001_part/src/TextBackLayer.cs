@@ -1,0 +1,16 @@
+/*
+ * Sets the child Text's TextMesh to the localized BackLayer string once at Start; a missing child
+ * makes Start throw.
+ */
+using UnityEngine;
+
+[System.Serializable]
+public class TextBackLayer : MonoBehaviour {
+	public virtual void Start() {
+		TextMesh bText = (TextMesh)transform.Find("Text").GetComponent(typeof(TextMesh));
+		bText.text = ReadConfig.Instance.Content("BackLayer");
+	}
+	public virtual void Update() {
+	}
+	
+}
