@@ -63,7 +63,7 @@ public class Definitions : MonoBehaviour {
 			EncryptedPlayerPrefs.SetInt("spaceShip4",PlayerPrefs.GetInt("spaceShip4"));
 			EncryptedPlayerPrefs.SetInt("spaceShip2",PlayerPrefs.GetInt("spaceShip2"));
 			EncryptedPlayerPrefs.SetInt("3hearts",PlayerPrefs.GetInt("3hearts"));
-			EncryptedPlayerPrefs.SetInt("airDropParadise",PlayerPrefs.GetInt("airdropParadise"));
+			EncryptedPlayerPrefs.SetInt("airdropParadise",PlayerPrefs.GetInt("airdropParadise"));
 			EncryptedPlayerPrefs.SetInt("chicks4life",PlayerPrefs.GetInt("chicks4life"));
 			EncryptedPlayerPrefs.SetInt("doubleJump",PlayerPrefs.GetInt("doubleJump"));
 			EncryptedPlayerPrefs.SetInt("menage",PlayerPrefs.GetInt("menage"));

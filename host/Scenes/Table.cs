@@ -1,0 +1,13 @@
+// The host's scene table: each scene the code loads, by index and by name, built in code in its
+// plainest working form (engine scene files are not written).
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public static void Register()
+	{
+		Engine.AddScene(0, "Boot", Boot);
+		Engine.SceneResolver = name => null;
+	}
+}
