@@ -19,4 +19,13 @@ public class Checkbox : MonoBehaviour {
 	{
 		Iicon.SetActiveRecursively(false);
 	}
+	
+	// Ticked when the item shown on the tile is already owned.
+	public void SelectBox(string item)
+	{
+		if (EncryptedPlayerPrefs.GetInt(item) == 1)
+			show();
+		else
+			hide();
+	}
 }

@@ -118,9 +118,9 @@ public class GobalData : MonoBehaviour
 			hpFromTime = (currentTime - lastTime) / 1800;
 			if (hpFromTime > 0)
 			{
-				// lastSysTime moves to now only when at least one point was granted; otherwise the
-				// old stamp stays, so short absences keep adding up.
-				EncryptedPlayerPrefs.SetInt("lastSysTime", currentTime);
+				// lastSysTime moves on by the points granted, keeping the part of the next one already
+				// earned; otherwise the old stamp stays, so short absences keep adding up.
+				EncryptedPlayerPrefs.SetInt("lastSysTime", currentTime - (currentTime - lastTime) % 1800);
 			}
 			gameHpCoverTime = (currentTime - lastTime) % 1800;
 			gameHpCoverTime = 1800 - gameHpCoverTime;
@@ -203,8 +203,8 @@ public class GobalData : MonoBehaviour
 				gameHpCoverTime = costTime;
 				gameHp++;
 				EncryptedPlayerPrefs.SetInt("gameHp", gameHp);
-				float lastTime = (DateTime.Now.Ticks - 621355968000000000) * 0.0001F;
-				EncryptedPlayerPrefs.SetFloat("lastSysTime", lastTime);
+				int lastTime = unchecked((int)((DateTime.Now.Ticks - 635241312000000000) / 10000000));
+				EncryptedPlayerPrefs.SetInt("lastSysTime", lastTime);
 			}
 		}
 	}
@@ -323,6 +323,7 @@ public class GobalData : MonoBehaviour
 		if (gameHp == initHp)
 		{
 			gameHpCoverTime = costTime;
+			gameTimeCount = Time.realtimeSinceStartup;
 			int lastTime = unchecked((int)((DateTime.Now.Ticks - 635241312000000000) / 10000000));
 			EncryptedPlayerPrefs.SetInt("lastSysTime", lastTime);
 		}

@@ -310,7 +310,6 @@ public partial class InGameMenus : MonoBehaviour {
 					KjbxMgr kjbxMgrBuy;
 					kjbxMgrBuy = currentButton.GetComponent<KjbxMgr>();
 					kjbxMgrBuy.Pay();
-					gamegod.UnpauseGame();
 				break;
 				case "btClose_kjbx":
 					currentButton.animation.Play();

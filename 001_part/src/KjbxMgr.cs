@@ -68,6 +68,7 @@ public class KjbxMgr : UnityEngine.MonoBehaviour
 			HidePage();
 			int rand = UnityEngine.Random.Range(1, 6);
 			gamegod.boxResult = rand;
+			gamegod.UnpauseGame();
 		}
 	}
 	public virtual void round()

@@ -291,7 +291,7 @@ public class MainMenu : MonoBehaviour
 				yield return null;
 			}
 			controlsAvailable = true;
-			GameCenterSingleton.Instance.ShowAchievementUI();
+			GameCenterSingleton.Instance.ShowLeaderboardUI();
 			break;
 		case "Achievements":
 			currentButton.animation.Play();
@@ -304,7 +304,7 @@ public class MainMenu : MonoBehaviour
 				yield return null;
 			}
 			controlsAvailable = true;
-			GameCenterSingleton.Instance.ShowLeaderboardUI();
+			GameCenterSingleton.Instance.ShowAchievementUI();
 			break;
 		case "Store":
 			EventsManager.LogEvent("EnteredStore");

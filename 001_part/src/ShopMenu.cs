@@ -1405,7 +1405,7 @@ public partial class ShopMenu : MonoBehaviour
             if (!thisShopItem.inApp) {
                 buyShopItemUseGold();
             }
-            thisShopItem.Buy();
+            thisShopItem.GetShopItem();
         }
         thisShopItem.SetChoice();
         RefreshItems(thisShopItem.type);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class XSYHlibao : MonoBehaviour {
+public partial class XSYHlibao : MonoBehaviour {
 
     public GameObject dlg;
     [System.NonSerialized]

@@ -8,6 +8,10 @@ public static partial class Scenes
 	public static void Register()
 	{
 		Engine.AddScene(0, "Boot", Boot);
+		Engine.AddScene(1, "Menu", Menu);
+		Engine.AddScene(3, "Store", Store);
+		Engine.AddScene(4, "Loading", MissionScreen);
+		Engine.AddScene(5, "Loading5", PlainLoading);
 		Engine.SceneResolver = name => null;
 	}
 }

@@ -424,6 +424,6 @@ namespace UnityEngine
 				if (Runs(b) && b.started && Methods(b.GetType(), m).Length > 0) Call(b, m);
 		}
 
-		internal static void Quit() { QuitRequested = true; PlayerPrefs.Save(); }
+		public static void Quit() { QuitRequested = true; PlayerPrefs.Save(); }
 	}
 }

@@ -1,0 +1,9 @@
+/*
+ * The HuaWei billing SDK.
+ */
+public class AndroidHuaWei : BaseSDK
+{
+	public AndroidHuaWei() : base("HuaWei")
+	{
+	}
+}
