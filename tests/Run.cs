@@ -12,11 +12,12 @@ public sealed class Run : IDisposable
 	readonly StringWriter output = new StringWriter();
 	public Host Host;
 
-	public Run(params string[] savedInts)
+	/// <summary>Starts on saves given as key, value pairs (whole numbers are saved as ints, the rest as strings).</summary>
+	public Run(params string[] saved)
 	{
 		Directory.CreateDirectory(Prefs);
-		for (int i = 0; i + 1 < savedInts.Length; i += 2)
-			File.AppendAllText(Path.Combine(Prefs, "prefs.txt"), "i\t" + savedInts[i] + "\t" + savedInts[i + 1] + "\n");
+		for (int i = 0; i + 1 < saved.Length; i += 2)
+			File.AppendAllText(Path.Combine(Prefs, "prefs.txt"), (int.TryParse(saved[i + 1], out _) ? "i" : "s") + "\t" + saved[i] + "\t" + Uri.EscapeDataString(saved[i + 1]) + "\n");
 		Host = new Host(Prefs, output);
 	}
 

@@ -12,6 +12,7 @@ public static partial class Scenes
 		Engine.AddScene(3, "Store", Store);
 		Engine.AddScene(4, "Loading", MissionScreen);
 		Engine.AddScene(5, "Loading5", PlainLoading);
+		Engine.AddScene(7, "Friends", FriendsScene);
 		Engine.SceneResolver = name => null;
 	}
 }
