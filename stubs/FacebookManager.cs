@@ -1,6 +1,6 @@
 // Stand-in for the Facebook sign-in and social service.
 // It answers from a small local JSON file: the path in FACEBOOK_FILE, else "facebook.json" in the
-// PlayerPrefs folder (PREFS_DIR, else the current directory). The file holds:
+// PlayerPrefs folder (Application.persistentDataPath, which the host sets). The file holds:
 //   {"player": {"id": "100", "name": "Me", "score": 0},
 //    "friends": [{"id": "101", "name": "Ann", "score": 1500}],
 //    "toInvite": [{"id": "201", "name": "Bob"}]}
@@ -60,7 +60,7 @@ public class FacebookManager : MonoBehaviour {
 
 	static string FilePath () {
 		return System.Environment.GetEnvironmentVariable("FACEBOOK_FILE")
-			?? Path.Combine(System.Environment.GetEnvironmentVariable("PREFS_DIR") ?? ".", "facebook.json");
+			?? Path.Combine(Application.persistentDataPath, "facebook.json");
 	}
 
 	static JsonObject Load () {

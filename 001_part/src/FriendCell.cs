@@ -97,7 +97,7 @@ public class FriendCell : MonoBehaviour {
 			buttonText.transform.localScale = remindText.transform.localScale;
 			cell.material = remindCell;
 			gameObject.collider.enabled = false;
-			naming.text += "no friend found!";
+			naming.text = "no friend found!";
 		}
 		return isInvite;
 	}

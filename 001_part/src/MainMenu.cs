@@ -508,6 +508,8 @@ public class MainMenu : MonoBehaviour
 				yield return null;
 			}
 			controlsAvailable = true;
+			GameQuitOP quitOP = currentButton.GetComponent<GameQuitOP>();
+			if (quitOP) StartCoroutine(quitOP.onClick(1));
 			SDKManager.Instance.DestroySDK();
 			Application.Quit();
 			break;

@@ -79,7 +79,7 @@ public static partial class Scenes
 		// Dialogs, in front of the menus.
 		m.quitDlg = Panel("quitDlg", 0, 0, -1);
 		Text("QuitAsk", m.quitDlg.transform, ReadConfig.Instance.Content("SureQuit"), 0, 1);
-		Button("QuitYes", m.quitDlg.transform, -1, -1);
+		Button("QuitYes", m.quitDlg.transform, -1, -1).Add<GameQuitOP>();
 		Button("QuitNo", m.quitDlg.transform, 1, -1);
 		m.quitDlg.Off();
 

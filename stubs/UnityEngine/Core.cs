@@ -43,9 +43,15 @@ namespace UnityEngine
 		public static Object Instantiate(Object o, Vector3 pos, Quaternion rot) => Engine.Clone(o, pos, rot);
 		public static T Instantiate<T>(T o) where T : Object => (T)Engine.Clone(o, null, null);
 		public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
-		public static Object[] FindObjectsOfType(Type t) =>
-			Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => t.IsInstanceOfType(c) && !(c is Behaviour b && !b.enabled))
+		// an array of the asked type, as the engine's, so that callers may cast it
+		public static Object[] FindObjectsOfType(Type t)
+		{
+			Object[] found = Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => t.IsInstanceOfType(c) && !(c is Behaviour b && !b.enabled))
 				.Cast<Object>().Concat(t == typeof(GameObject) ? Engine.objects.Where(g => g.activeInHierarchy) : Enumerable.Empty<Object>()).ToArray();
+			Object[] typed = (Object[])Array.CreateInstance(t, found.Length);
+			found.CopyTo(typed, 0);
+			return typed;
+		}
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 	}

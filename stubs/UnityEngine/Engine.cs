@@ -58,6 +58,7 @@ namespace UnityEngine
 		/// <summary>Clears everything: objects, scenes, prefabs, time and input (for a fresh start in one process).</summary>
 		public static void Reset()
 		{
+			foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
 			pending.Clear(); loads.Clear(); scenes.Clear(); prefabs.Clear(); loadedPrefabs.Clear(); loadedScenes.Clear();
 			loading = 0; fixedAcc = 0; QuitRequested = false; SceneResolver = null;
