@@ -38,7 +38,7 @@ public class ShopCamera : UnityEngine.MonoBehaviour
             totalMoney = totalMoney - differenceMoney;
             if (totalMoney < 0)
             {
-                p1Cash = UnityEngine.Mathf.Max(0, p1Cash + totalMoney);
+                p1Cash = p1Cash + totalMoney;
                 totalMoney = 0;
                 if (p1Cash <= 0)
                 {
@@ -84,8 +84,8 @@ public class ShopCamera : UnityEngine.MonoBehaviour
         theStore.inGameVersion = true;
         theStore.currentMenu = theStore.storeMenu;
         theStore.clicked = true;
-        StartCoroutine(theStore.MenuActions("ForcedGoodies"));
         ((UnityEngine.Component)this).gameObject.SetActiveRecursively(true);
+        StartCoroutine(theStore.MenuActions("ForcedGoodies"));
         theStore.blocked = false;
         ((UnityEngine.Component)this).gameObject.camera.depth = (float)200;
         gamegod.DeactiveThem();

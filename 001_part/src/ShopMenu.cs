@@ -399,7 +399,7 @@ public partial class ShopMenu : MonoBehaviour
             {
                 if (!allShopItems[num].locked)
                 {
-                    if (!allShopItems[num].hotItem)
+                    if (!allShopItems[num].hotItem && !allShopItems[num].inApp)
                     {
                         num2 = UnityBuiltins.parseInt(allShopItems[num].price.text);
                         if (num2 < num3)
@@ -689,6 +689,8 @@ public partial class ShopMenu : MonoBehaviour
                     }
                     if (comeAndGo)
                     {
+                        currentGroup.SetActiveRecursively(false);
+                        categoriesGroup.SetActiveRecursively(true);
                         currentMenu = storeMenu;
                         StartCoroutine_Auto(MenuActions("Back"));
                         comeAndGo = false;

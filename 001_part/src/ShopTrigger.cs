@@ -61,7 +61,7 @@ public class ShopTrigger : MonoBehaviour
 		thisGO = c.gameObject;
 	  	theLayer = thisGO.layer;
 	  	
-	    if (theLayer == 29 || theLayer == 30 ){
+	    if (theLayer == 29 ){
 	  	  numberOfContacts--;
 	  	  
 	  	  if (theLayer == 29 ) player1In = false;

@@ -1,7 +1,6 @@
-// Scene 3, the store: ShopMenu under its ShopCamera, the category page, one page per category with a
+// Scene 3, the store: ShopMenu beside its ShopCamera, the category page, one page per category with a
 // ShopItem for every item the code names, the buy and no-money dialogs. StoreUI also serves the run's
 // in-run store.
-using System;
 using UnityEngine;
 using static Kit;
 
@@ -29,14 +28,16 @@ public static partial class Scenes
 		StoreUI(0, false);
 	}
 
-	/// <summary>The store's camera (ShopCamera, also the GUI camera) at x, with ShopMenu and all its pages under it.</summary>
+	/// <summary>The store's camera (ShopCamera, also the GUI camera) and, beside it at x (y stays 0: ShopMenu opens
+	/// each list at world y = -5), ShopMenu with all its pages; not under the camera, which StoreOn/StoreOff switch
+	/// on and off whole.</summary>
 	public static ShopCamera StoreUI(float x, bool inGame)
 	{
 		Camera cam = Cam(inGame ? "ShopCamera" : "Store Camera", tag: "Shop");
 		cam.transform.position = new Vector3(x, 0, -10);
 		ShopCamera sc = cam.gameObject.Add<ShopCamera>();
 		sc.audioListener = cam.gameObject.Add<AudioListener>();
-		Transform root = Obj("Store", cam.transform, 0, 0, 10, GuiLayer).transform;
+		Transform root = Obj("Store", null, x, 0, 0, GuiLayer).transform;
 		ShopMenu m = Obj("ShopMenu", root).AddComponent<ShopMenu>();
 		sc.theStore = m;
 		m.shopCamera = sc;

@@ -88,7 +88,9 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public bool CompareTag(string t) => tag == t;
 		public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed);
-		public Component GetComponent(string t) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == t);
+		// by class name, base classes included ("Renderer" finds the MeshRenderer), as the engine does
+		public Component GetComponent(string t) => components.FirstOrDefault(c => !c.destroyed && Named(c.GetType(), t));
+		static bool Named(Type x, string t) { for (; x != null; x = x.BaseType) if (x.Name == t) return true; return false; }
 		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
 		public Component[] GetComponents(Type t) => components.Where(c => t.IsInstanceOfType(c) && !c.destroyed).ToArray();
 		public T[] GetComponents<T>() where T : Component => GetComponents(typeof(T)).Cast<T>().ToArray();
