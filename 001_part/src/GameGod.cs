@@ -364,6 +364,7 @@ public class GameGod : MonoBehaviour {
 
 		Application.backgroundLoadingPriority=ThreadPriority.High;
 		instance = this;
+		gamePaused = false; // static: a run left from the pause menu leaves it set
 		
 		if(MissionsLoading.instance == null || !MissionsLoading.instance.beginMissionsLoading) {
 			isBeginPlaying = true;
@@ -548,7 +549,7 @@ public class GameGod : MonoBehaviour {
 		
 		bool setTip=false;
 		
-		for(int i=0;i<tips.Length&&!setTip;i++)
+		for(int i=1;i<=4&&!setTip;i++)
 			if(EncryptedPlayerPrefs.GetString("currentMission_Obj"+i+"_Tip")!=string.Empty && EncryptedPlayerPrefs.GetInt("currentMission_Obj"+i+"_complete")!=1)
 			{
 				pauseTip.text = EncryptedPlayerPrefs.GetString("currentMission_Obj"+i+"_Tip");
@@ -695,7 +696,7 @@ public class GameGod : MonoBehaviour {
 		SetDifficulty();
 		
 		System.GC.Collect();
-		
+		StartListen();
 	}
 	
 	public virtual void ReportCoins(){
@@ -2117,11 +2118,11 @@ public class GameGod : MonoBehaviour {
 			Time.timeScale=1.8f;
 			blackLayer.active=false;
 			loadingText.active=false;
+			ReportEvent(13,numberOfSections,0);
 		}
 		
 		if(soundOff)
 			ShutUp();
-		ReportEvent(13,numberOfSections,0);
 	}
 	
 	public virtual void RandomColor(){

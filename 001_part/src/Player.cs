@@ -87,6 +87,7 @@ public class Player : MonoBehaviour {
 	private bool held;
 	private Vector2 holdPos;
 	private float jumpTime;
+	private float aimTime = -1;
 	private bool usedDoubleJump;
 	private bool invulnerable;
 	private bool paused;
@@ -171,7 +172,13 @@ public class Player : MonoBehaviour {
 			myRigidbody.velocity = Vector3.zero;
 		else if(spaceshipMode) FlyShip();
 		else if(touchingPlanet && myPlanet != null) Run();
-		else Air();
+		else {
+			if(touchingPlanet) {	// its planet went with its section
+				touchingPlanet = false;
+				jumpTime = Time.time;
+			}
+			Air();
+		}
 		wantJump = false;
 	}
 
@@ -222,6 +229,10 @@ public class Player : MonoBehaviour {
 			gamegod.ReportEvent(888, 4, 0);
 		}
 		if(gamegod.section == null) return;
+		if(aimTime != jumpTime) {	// left the ground without a jump: the section picks the planet ahead
+			aimTime = jumpTime;
+			gamegod.PhysicsHere(myTransform.position, myRigidbody.velocity.x, myRigidbody.velocity, myPlanet);
+		}
 		bool longJump = held && Time.time - jumpTime < longJumpTime;
 		thisForce = gamegod.PhysicsHere(myTransform.position, myRigidbody.velocity.x, longJump);
 		myRigidbody.velocity += thisForce * gravityScale * (longJump ? 0.5f : 1f) * Time.deltaTime;
@@ -232,15 +243,15 @@ public class Player : MonoBehaviour {
 	}
 
 	// In the ship: it flies right, following the held touch's height or easing back to y 0; after
-	// LowFuel it slows and falls onto the next section.
+	// LowFuel it slows down and, once the next section is there, comes down on its first planet.
 	public virtual void FlyShip() {
 		Vector3 v = myRigidbody.velocity;
 		if(!gamegod.spaceshipMode)	// the other player is not aboard yet
 			v = Vector3.zero;
 		else if(lowFuel) {
-			if(gamegod.section != null) v += gamegod.PhysicsHere(myTransform.position, v.x, true) * gravityScale * Time.deltaTime;
-			else v.y *= 0.9f;
-			v.x = Mathf.Max(0.1f, Mathf.Min(flySpeed, v.x * 0.98f));
+			if(gamegod.section != null)
+				v = Vector3.Lerp(v, Subtract2d(gamegod.section.firstPlanet.position, myTransform.position).normalized * flySpeed * 0.5f, 0.05f);
+			else v *= 0.98f;
 		}
 		else {
 			float target = 0;
@@ -265,13 +276,20 @@ public class Player : MonoBehaviour {
 		else Touched(thisGO);
 	}
 
+	// Still touching a planet after a knock or a fall: it lands once the jump is 0.1 s old.
+	public virtual void OnCollisionStay(Collision c) {
+		thisGO = c.gameObject;
+		if(!touchingPlanet && !dead && Time.time - jumpTime > 0.1f && (thisGO.layer == 18 || thisGO.layer == 10))
+			Land(thisGO.transform);
+	}
+
 	public virtual void OnTriggerEnter(Collider c) {
 		if(!dead) Touched(c.gameObject);
 	}
 
 	public virtual void Touched(GameObject g) {
 		if(g.layer == 25) Hurt(g.transform.position);
-		else if(g.name == "Heart") {
+		else if(g.name == "Heart" && g.active) {	// a heart touches the body and its trigger at once
 			g.active = false;
 			heartsN++;
 			UpdateHeartsGUI();
@@ -283,7 +301,8 @@ public class Player : MonoBehaviour {
 	}
 
 	public virtual void Land(Transform planet) {
-		if(spaceshipMode) {
+		bool fromShip = spaceshipMode;
+		if(fromShip) {
 			if(!lowFuel) return;
 			LeaveShip();
 		}
@@ -296,6 +315,8 @@ public class Player : MonoBehaviour {
 		if(planet.gameObject.layer == 10)
 			for(int i = 0; i < 2; i++)
 				if(carried[i] != null) { carried[i].Save(myTransform.position); carried[i] = null; }
+		if(fromShip && !(multiplayer && (playerIndex == 1 ? gamegod.player2 : gamegod.player1).spaceshipMode))
+			gamegod.DeactivateSpaceShipMode();	// once, by the last player down: it saves and counts the ship
 	}
 
 	// Two chicks at once with "menage", the second on the other arm.
@@ -376,8 +397,7 @@ public class Player : MonoBehaviour {
 		EndPower();
 		if(!s.taken) {
 			s.taken = true;
-			myShip = s;
-			if(s.collider != null) s.collider.enabled = false;
+			myShip = s;	// its trigger stays on: the other player boards it too
 			myTransform.rotation = Quaternion.identity;
 			s.myTransform.parent = myTransform;
 			s.myTransform.localPosition = Vector3.zero;
@@ -386,7 +406,7 @@ public class Player : MonoBehaviour {
 		gamegod.ActivateSpaceShipMode();
 	}
 
-	// The landed ship stays behind as a wreck in the new section.
+	// The landed ship stays behind as a wreck in the new section; Land then tells GameGod.
 	public virtual void LeaveShip() {
 		spaceshipMode = false;
 		lowFuel = false;
@@ -395,7 +415,6 @@ public class Player : MonoBehaviour {
 			myShip.BlowUp();
 			myShip = null;
 		}
-		gamegod.DeactivateSpaceShipMode();
 	}
 
 	public virtual void LowFuel() {
@@ -411,7 +430,6 @@ public class Player : MonoBehaviour {
 			myShip = (SpaceShip)g.GetComponent(typeof(SpaceShip));
 			myShip.taken = true;
 			g.transform.localPosition = Vector3.zero;
-			if(g.collider != null) g.collider.enabled = false;
 			if(!lowFuel) myShip.Fly();
 		}
 		else if(!spaceshipMode && playerIndex == 1 && gamegod.ship != null)

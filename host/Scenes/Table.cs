@@ -9,10 +9,13 @@ public static partial class Scenes
 	{
 		Engine.AddScene(0, "Boot", Boot);
 		Engine.AddScene(1, "Menu", Menu);
+		Engine.AddScene(2, "Run", RunScene);
 		Engine.AddScene(3, "Store", Store);
 		Engine.AddScene(4, "Loading", MissionScreen);
 		Engine.AddScene(5, "Loading5", PlainLoading);
 		Engine.AddScene(7, "Friends", FriendsScene);
-		Engine.SceneResolver = name => null;
+		Engine.AddScene(6, "LevelClear", LevelClearScene);
+		Enemies.RegisterPrefabs();
+		Engine.SceneResolver = SectionScene;
 	}
 }

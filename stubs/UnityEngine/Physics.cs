@@ -326,10 +326,10 @@ namespace UnityEngine
 					if (trigger) continue;
 					bool da = ra != null && !ra.isKinematic && ra.detectCollisions, db = rb != null && !rb.isKinematic && rb.detectCollisions;
 					if (!da && !db) continue;
-					float share = da && db ? 0.5f : 1;
+					float share = da && db ? rb.mass / (ra.mass + rb.mass) : 1;	// the lighter body moves the more
 					Vector3 n = push.normalized;
 					if (da) { ra.transform.position += push * share; float v = Vector3.Dot(ra.velocity, n); if (v < 0) ra.velocity -= n * v; }
-					if (db) { rb.transform.position -= push * share; float v = Vector3.Dot(rb.velocity, n); if (v > 0) rb.velocity -= n * v; }
+					if (db) { rb.transform.position -= push * (da ? 1 - share : 1); float v = Vector3.Dot(rb.velocity, n); if (v > 0) rb.velocity -= n * v; }
 				}
 			foreach (var e in events)
 			{
