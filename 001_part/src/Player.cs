@@ -6,9 +6,9 @@
  * double jump when owned. In the air GameGod.PhysicsHere pulls it toward the section's planets.
  * It picks up coins (layer 21), hearts (objects named "Heart") and chicks (layer 24), carries the
  * chicks (SpaceChick.Hold) and drops them on the rescue ship's grass (layer 10, SpaceChick.Save).
- * Touching the escape ship (SpaceShip) boards it: the ship flies the coin section after the touch
- * until LowFuel brings it down on the next section's planets, where the player leaves it
- * (GameGod.DeactivateSpaceShipMode). Layer 25 hurts; with no hearts left GameGod.KillCam takes
+ * Touching the escape ship (SpaceShip) boards it (in a 2-player run both board the one ship): it
+ * flies the coin section until LowFuel brings it down on the next section's first planet, where
+ * the player leaves it; the last player down calls GameGod.DeactivateSpaceShipMode. Layer 25 hurts; with no hearts left GameGod.KillCam takes
  * over. A power from the air-drop box (ActivatePower, box index 0-5) lasts powerTime seconds.
  */
 using System;

@@ -62,9 +62,9 @@ public static partial class Scenes
 			s.planetChick.ship3 = ChickShip("ship3", pc.transform, PlanetSpots[GrassPlanet], 40);
 		}
 
-		// Hearts: [0] under the start planet (on the running path), [1] and [2] over gaps further on;
+		// Hearts: [0] beside the start planet (on the running path), [1] and [2] over gaps further on;
 		// coins under the second planet, on the running path round it.
-		s.hearts = new[] { Heart(root.transform, PlanetSpots[0].x, -0.75f), Heart(root.transform, -37.9f, 0.9f), Heart(root.transform, -35.1f, 0.9f) };
+		s.hearts = new[] { Heart(root.transform, PlanetSpots[0].x + 0.75f, 0), Heart(root.transform, -37.9f, 0.9f), Heart(root.transform, -35.1f, 0.9f) };
 		for (int i = 0; i < 3; i++) SectionCoin(root.transform, PlanetSpots[1].x - 0.35f + i * 0.35f, PlanetSpots[1].y - 0.72f + Math.Abs(i - 1) * 0.12f);
 
 		Vector2 top = PlanetSpots[ShipPlanet] + new Vector2(0, 0.68f);
