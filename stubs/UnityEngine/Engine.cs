@@ -23,6 +23,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> loadedPrefabs = new Dictionary<string, Object>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
 		internal static bool makingAsset;
+		internal static int version;	// moves on whenever objects or components come, go or change activity
 		static int loading;
 		static float fixedAcc;
 
@@ -81,6 +82,7 @@ namespace UnityEngine
 
 		internal static void Added(Component c)
 		{
+			version++;
 			if (c.gameObject.isAsset) return;
 			if (c is MonoBehaviour b) behaviours.Add(b);
 			if (loading > 0) pending.Add(c);
@@ -126,6 +128,7 @@ namespace UnityEngine
 
 		internal static void ChangeActive(GameObject g, Action change)
 		{
+			version++;
 			List<GameObject> tree = Tree(g).ToList();
 			bool[] before = tree.Select(x => x.activeInHierarchy).ToArray();
 			change();
@@ -252,6 +255,7 @@ namespace UnityEngine
 
 		internal static void DestroyNow(Object o)
 		{
+			version++;
 			if (o.destroyed) return;
 			if (o is GameObject g)
 			{

@@ -257,8 +257,18 @@ namespace UnityEngine
 			return l < 1e-10f ? a : a + ab * Mathf.Clamp01(Vector3.Dot(p - a, ab) / l);
 		}
 
-		static IEnumerable<Collider> Live() =>
-			Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
+		static List<Collider> all = new List<Collider>();
+		static int allVersion = -1;
+		// the colliders of active objects, gathered again only when objects come, go or change activity
+		static IEnumerable<Collider> Live()
+		{
+			if (allVersion != Engine.version)
+			{
+				all = Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).ToList();
+				allVersion = Engine.version;
+			}
+			return all.Where(c => c.enabled && !c.destroyed && c.gameObject.activeInHierarchy).ToList();
+		}
 
 		/// <summary>Overlap of two colliders: the push (normal * depth) that moves a out of b.</summary>
 		internal static bool Overlap(Collider a, Collider b, out Vector3 push)
@@ -312,12 +322,16 @@ namespace UnityEngine
 				r.Integrate(dt);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			var events = new List<(Collider a, Collider b, bool trigger, Vector3 push)>();
+			// broad phase: each collider's body and world box, once a step
+			Rigidbody[] bodies = cols.Select(c => c.attachedRigidbody).ToArray();
+			Bounds[] boxes = cols.Select(c => c.bounds).ToArray();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
 				{
 					Collider a = cols[i], b = cols[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody ra = bodies[i], rb = bodies[j];
 					if (ra == null && rb == null || ra == rb) continue;
+					if (!Touch(boxes[i], boxes[j])) continue;
 					if (ignored.Contains((a, b)) || ignoredLayers[a.gameObject.layer, b.gameObject.layer]) continue;
 					if (!Overlap(a, b, out Vector3 push)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
@@ -347,6 +361,9 @@ namespace UnityEngine
 			}
 			touching = now;
 		}
+
+		static bool Touch(Bounds x, Bounds y) =>
+			x.min.x <= y.max.x && y.min.x <= x.max.x && x.min.y <= y.max.y && y.min.y <= x.max.y && x.min.z <= y.max.z && y.min.z <= x.max.z;
 
 		static void Raise(Collider self, Collider other, bool trigger, string stage, Vector3 push)
 		{
