@@ -131,4 +131,29 @@ public class StoreTests
 		Assert.Equal("Menu", run.Scenes);
 		Assert.Null(GameObject.Find("rightMenu/Store/redExclamation"));
 	}
+
+	[Fact]
+	public void J17_AtTheShopPlanetARunEntersTheStoreSpendsBankThenRunCoinsAndRunsOn()
+	{
+		using Run run = new Run("hasSave", "1", "saveMode", "1", "SP_Section", "1", "SP_specificSection", "2", "SP_player1Hearts", "3",
+			"SP_player1Coins", "700", "tutorial", "1", "MyMoney", "1000");
+		run.Do("wait 9");
+		GameGod god = GameGod.instance;
+		Player p1 = god.player1;
+		Assert.Equal(god.section.firstPlanet, god.theShop.transform.parent);
+		MeshRenderer sign = god.theShop.transform.Find("tapToEnter").GetComponent<MeshRenderer>();
+		for (int i = 0; i < 150 && !sign.enabled; i++) run.Do("wait 0.03");
+		run.Do("touch 240 320", "release", "wait 1.5");
+		Assert.True(p1.inStore);
+		Assert.Contains("MyMoney: 1700", run.Do("show"));
+		run.Do("tap HelpKits", "wait 2", "tap cologne", "wait 1.5", "tap Yes", "wait 1.5");
+		Assert.Equal(new[] { 1, 200 }, new[] { run.Int("cologne"), run.Int("MyMoney") });
+		run.Do("tap Back", "wait 2", "tap Back", "wait 2");
+		Assert.Equal(0, run.Int("MyMoney"));
+		Assert.Contains("Coins1: 200", run.Do("show"));
+		Assert.False(p1.inStore || god.shop.gameObject.activeSelf);
+		Vector3 at = p1.myTransform.position;
+		run.Do("wait 0.5");
+		Assert.NotEqual(at, p1.myTransform.position);
+	}
 }

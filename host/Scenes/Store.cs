@@ -95,6 +95,27 @@ public static partial class Scenes
 		return sc;
 	}
 
+	/// <summary>The run's shop building (GameGod.theShop), 0.8 above whichever planet NewSection hangs it on,
+	/// and under it ShopTrigger: a trigger round the building that player 1's trigger passes through as it
+	/// runs over the planet's top (some 100 degrees of each lap), the "tap to enter" sign (off until the
+	/// player arrives) and its sounds.</summary>
+	public static TutorialParallax ShopBuilding()
+	{
+		TutorialParallax shop = Obj("ShopPlanet", null, 0, 0.8f, 0).Add<TutorialParallax>();
+		shop.store = shop.worldObject = true;
+		GameObject g = Obj("ShopTrigger", shop.transform);
+		g.Add<SphereCollider>().isTrigger = true;
+		ShopTrigger t = g.Add<ShopTrigger>();
+		t.tapToEnter = Art("tapToEnter", shop.transform, 0, 0.4f);
+		t.tapToEnter.enabled = false;
+		Clips(t.tapToEnter.gameObject, Clip("tapToEnter", 1)).playAutomatically = false;
+		t.mySound = g.Add<SoundPlayer>();
+		t.mySound.myAudioSource = Audio(g);
+		t.mySound.mySound = Sound("shopArrive");
+		t.mySound.mySound2 = Sound("shopEnter");
+		return shop;
+	}
+
 	static GameObject Category<T>(Transform cats, string name, float x, float y) where T : Component
 	{
 		GameObject b = Button(name, cats, x, y, 3, 1.5f);
