@@ -209,7 +209,7 @@ public partial class InGameMenus : MonoBehaviour {
 						gamegod.player1.myAnimation.animation.Play("run");
 						gamegod.player1.inStore = true;
 						gamegod.player2.inStore = true;
-						gamegod.continueGO.animation.Stop();
+						gamegod.continueGO.SetActiveRecursively(false); // shown again, counting down, when the store closes
 						gamegod.shop.GetContinues();					
 						noClick = false;
 						

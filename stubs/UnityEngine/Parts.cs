@@ -393,8 +393,10 @@ namespace UnityEngine
 		public void Rewind(string n) { AnimationState s = this[n]; if (s != null) s.time = 0; }
 		public void Sample() { }
 
+		// off: the clips stop; on again: the default clip plays from its start
 		internal override void EngineActivate(bool on)
 		{
+			if (!on) Stop();
 			if (on && enabled && playAutomatically && defaultClip != null) Play();
 		}
 
