@@ -114,6 +114,9 @@ public class Player : MonoBehaviour {
 		if(chickHolder == null) chickHolder = myTransform;
 		if(myHeight == 0) myHeight = myTransform.lossyScale.y;
 		myRigidbody.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionZ;
+		// The powers rest until ActivatePower (a 2-player run switches player 2 on with all its children).
+		foreach(GameObject g in new GameObject[] { magnet.gameObject, hammer.gameObject, cologne.gameObject, car, hook.gameObject })
+			g.SetActiveRecursively(false);
 	}
 
 	public virtual void Start() {

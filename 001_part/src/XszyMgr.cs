@@ -40,7 +40,7 @@ public class XszyMgr : MonoBehaviour
 		// isInGuide is false.
 		Debug.Log("新手引导 : " + type);
 		xType = type;
-		showGuideType = type;
+		if (!showingGuide) showGuideType = type; // an offer on screen keeps its type until Update hides it
 		if (ggod == null) {
 			ggod = GameGod.instance;
 		}

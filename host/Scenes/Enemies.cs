@@ -31,6 +31,25 @@ public static class Enemies
 		return planet.position + n * (radius + h);
 	}
 
+	/// <summary>One of each section enemy, on the lower halves of the planets the running path leaves alone
+	/// (the code itself keeps most of them out of the first sections); the Section lists its pirates,
+	/// bazookas and bomb ships for the stealth of a blinking player.</summary>
+	public static void Section(Section s)
+	{
+		// Under a group at the depth that the code's replacements (SpacePirate, Walker) give in local z.
+		Transform root = Obj("Enemies", s.transform, 0, 0, Z - 0.0147f).transform;
+		Transform[] p = System.Array.ConvertAll(s.myPlanetoids, g => g.transform);
+		float r = p[0].GetComponent<SphereCollider>().radius * p[0].lossyScale.x;
+		Quaternion q;
+		s.pirates = new[] { Pirate(root, OnPlanet(p[3], r, 180, 0, out q), q) };
+		s.bazookas = new[] { Bazooka(root, OnPlanet(p[4], r, -30, 0, out q), q) };
+		s.bombships = new[] { BombShip(root, OnPlanet(p[3], r, 45, 0, out q), q) };
+		Slimey(root, OnPlanet(p[2], r, 180, 0, out q), q, true);
+		Walker(root, OnPlanet(p[5], r, 180, 0, out q), q);
+		Gaizer(root, OnPlanet(p[4], r, -150, 0, out q), q);
+		Gaizer(root, OnPlanet(p[4], r, 150, 0, out q), q, true);
+	}
+
 	static GameObject Body(string name, Transform parent, Vector3 pos, Quaternion rot, int layer, float size = Size, float radius = 0.5f)
 	{
 		GameObject g = Obj(name, parent, 0, 0, 0, layer);
@@ -215,12 +234,13 @@ public static class Enemies
 	/// <summary>A UFO of the coin section, kept off until GameGod sends it; with a bazooka on top when armed.</summary>
 	public static EnemyUFO Ufo(string name, Transform parent, bool armed)
 	{
-		GameObject g = Body(name, parent, new Vector3(0, 0, Z), Quaternion.identity, Hurts, 0.5f);
+		GameObject g = Body(name, parent, new Vector3(0, 0, Z), Quaternion.identity, Hurts, 0.4f);
 		Rb(g).constraints = RigidbodyConstraints.FreezePositionZ;
 		EnemyUFO u = g.Add<EnemyUFO>();
 		u.myTransform = g.transform;
 		u.prefabGameObject = g;
 		u.myRenderer = new[] { Art("body", g.transform), Art("dome", g.transform, 0, 0.3f) };
+		u.normalMaterial = Mat("ufo");
 		u.blackMaterial = Mat("black");
 		u.fire = Particles("fire", g.transform);
 		u.hasBazooka = armed;
@@ -228,34 +248,6 @@ public static class Enemies
 		if (armed) u.myBazooka = Bazooka(g.transform, g.transform.position + Vector3.up * 0.3f, Quaternion.identity, false, g.transform);
 		g.Off();
 		return u;
-	}
-
-	/// <summary>GameGod's shared kill effects (liquid burst, "pow", "boom") and its UFOs.</summary>
-	public static void ForRun(GameGod god)
-	{
-		if (god.liquidParticles == null) god.liquidParticles = Particles("liquidParticles", null);
-		if (god.powT == null)
-		{
-			god.powG = Obj("pow", null, 0, 100, Z);
-			Clips(god.powG, Clip("pow", 0.5f)).playAutomatically = false;
-			god.powT = god.powG.transform;
-		}
-		if (god.boom == null)
-		{
-			god.boom = Obj("boom", null, 0, 100, Z);
-			Clips(god.boom, Clip("boom", 0.5f)).playAutomatically = false;
-			god.boomT = god.boom.transform;
-		}
-		if (god.explosionSound == null) god.explosionSound = Sound("explosion");
-		god.enemyUFOs = new[] { Ufo("UFO1", null, false), Ufo("UFO2", null, false), Ufo("UFO3", null, false) };
-		god.enemyBazookaUFO = Ufo("BazookaUFO", null, true);
-	}
-
-	/// <summary>Something that kills UFOs (layer 14), for the coin sections.</summary>
-	public static GameObject UfoKiller(Transform parent, float x, float y)
-	{
-		GameObject g = Body("UfoKiller", parent, new Vector3(x, y, Z), Quaternion.identity, 14, 0.4f);
-		return g;
 	}
 
 	// ---- powers ----
@@ -367,21 +359,25 @@ public static class Enemies
 		return c;
 	}
 
-	/// <summary>The escape ship of model n (1-4): its own trigger collider for boarding, art with the "spaceship"+n clip.</summary>
+	/// <summary>A bought escape ship (model n): a trigger that the player boards, art with the "spaceship"+n
+	/// clip; models 2 and 3 carry a ram round the pilot on layer 14, the layer that kills an EnemyUFO.</summary>
 	public static SpaceShip Ship(Transform parent, Vector3 pos, int n)
 	{
 		GameObject g = Obj("Spaceship" + n, parent, pos.x, pos.y, pos.z);
-		g.transform.localScale = Vector3.one * 0.5f;
+		g.transform.localScale = Vector3.one * 0.3f;
 		BoxCollider c = g.Add<BoxCollider>();
 		c.isTrigger = true;
+		c.size = new Vector3(1, 1, 3);
 		SpaceShip s = g.Add<SpaceShip>();
 		s.myTransform = g.transform;
 		s.myGameObject = Anim("art", g.transform, Clip("spaceship" + n, 1)).gameObject;
 		s.myParticles = Particles("exhaust", g.transform);
-		s.spaceShipParts = new[] { Art("hull", s.myGameObject.transform), Art("lights", s.myGameObject.transform) };
+		s.spaceShipParts = new[] { Art("hull", s.myGameObject.transform), Art("glow", s.myGameObject.transform) };
 		s.blackMaterial = Mat("black");
-		s.tutorialSign = Art("tutorialSign", g.transform, 0, 1);
+		s.tutorialSign = Art("tutorialSign", g.transform, 0, 1.5f);
 		s.tutorialSign.enabled = false;
+		// (Sized for the engine stand-in, whose reparenting keeps local scale: aboard, the ship is 0.075.)
+		if (n < 4) Long(Obj("ram", g.transform, 0, 0, 0, 14), 3);
 		return s;
 	}
 }

@@ -54,9 +54,10 @@ public static partial class Scenes
 		RunDialogs(god, hud);
 		RunEnemies(god);
 		RunCrate(god);
+		RunOffers(god, hud);
 		// The shop planet's art, which NewSection hangs over each later section's first planet, and the
 		// in-run store (tagged "Shop"), which GameGod.Awake finds and switches off.
-		god.theShop = Obj("ShopPlanet", null, 0, 0.8f, 0).Add<TutorialParallax>();
+		god.theShop = ShopBuilding();
 		StoreUI(-1000, true);
 		// The section in the scene has no shop, so the shop never goes down with it when the tutorial or a
 		// saved run's section replaces it at Start.
@@ -229,6 +230,19 @@ public static partial class Scenes
 
 		god.continueGift = Dialog("ContinueGift", hud, "BuyContinueGift", "CloseContinueGift");
 		god.continueGO = Dialog("ContinuePage", hud, "SaveMe", "ToContinue");
+		// The gift page (in front) closes or buys 6 continues; the continue page counts down ("continueNew":
+		// UpdateIt sets the price, Die ends the wait unless SaveMe came first).
+		god.continueGift.transform.localPosition = new Vector3(0, 0, -3);
+		foreach (string b in new[] { "BuyContinueGift", "CloseContinueGift" })
+			god.continueGift.transform.Find(b).gameObject.Add<ContinueGift>().page = god.continueGift;
+		Continue cont = god.continueGO.Add<Continue>();
+		cont.go = god.continueGO;
+		cont.title = Text("ContinueTitle", god.continueGO.transform, "", 0, 1.5f);
+		cont.continuesYouHave = Text("ContinuesYouHave", god.continueGO.transform, "", -1, 0.5f);
+		cont.continuesYouLose = Text("ContinuesYouLose", god.continueGO.transform, "", 1, 0.5f);
+		Animation countdown = Clips(god.continueGO, Clip("continueNew", 4).Event(0.1f, "UpdateIt").Event(4, "Die"));
+		countdown.clip = countdown["continueNew"].clip;
+		countdown.playAutomatically = true;
 		god.kjbxSure = Dialog("KjbxSure", hud, "SureYes", "SureNo");
 		god.kjbxSureText = Text("KjbxSureText", god.kjbxSure.transform, "", 0, 1);
 		god.kjbx = Obj("Kjbx", hud, 0, 0, -2, GuiLayer).Add<KjbxMgr>();
@@ -254,28 +268,16 @@ public static partial class Scenes
 		return g.Off();
 	}
 
-	/// <summary>The enemy UFOs of the coin sections (three, and the bazooka one), inactive until GameGod sends them.</summary>
+	/// <summary>The enemy UFOs of the coin sections (three, and the bazooka one), inactive until GameGod
+	/// sends them, and both players' power objects (Enemies.cs).</summary>
 	static void RunEnemies(GameGod god)
 	{
 		god.enemyUFOs = new EnemyUFO[3];
-		for (int i = 0; i < 3; i++) god.enemyUFOs[i] = Ufo("EnemyUFO" + i);
-		god.enemyBazookaUFO = Ufo("BazookaUFO");
-	}
-
-	static EnemyUFO Ufo(string name)
-	{
-		GameObject g = Obj(name, null, 0, 0, WorldZ);
-		g.transform.localScale = Vector3.one * 0.4f;
-		g.Add<SphereCollider>();
-		Body(g, false);
-		EnemyUFO u = g.Add<EnemyUFO>();
-		u.prefabGameObject = g;
-		u.myRenderer = new[] { Art("ufoBody", g.transform), Art("ufoDome", g.transform) };
-		u.normalMaterial = Mat("ufo");
-		u.blackMaterial = Mat("black");
-		u.fire = Obj("ufoFire", g.transform).Add<ParticleSystem>();
-		g.Off();
-		return u;
+		for (int i = 0; i < 3; i++) god.enemyUFOs[i] = Enemies.Ufo("EnemyUFO" + i, null, false);
+		god.enemyBazookaUFO = Enemies.Ufo("BazookaUFO", null, true);
+		Physics.IgnoreLayerCollision(14, 16);	// the bought ships' rams (Enemies.Ship) let the players through
+		Enemies.Powers(god.player1);
+		Enemies.Powers(god.player2);
 	}
 
 	/// <summary>The air-drop crate: a body that falls onto a planet (PhysicsBody) and its pick-up

@@ -26,7 +26,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>A planet section: planets with mass, three chick markers, the rescue ships on the grass
-	/// planet, three hearts, coins, the escape ship on the last planet; no enemies yet (empty arrays).</summary>
+	/// planet, three hearts, coins, the escape ship on the last planet, one of each enemy (Enemies.cs).</summary>
 	public static Section PlanetSection(bool tutorial)
 	{
 		GameObject root = Obj(tutorial ? "Tutorial" : "Section");
@@ -38,9 +38,7 @@ public static partial class Scenes
 			s.myPlanetoids[i] = Planet("Planet" + i, root.transform, PlanetSpots[i]);
 			s.myXs[i] = PlanetSpots[i].x;
 		}
-		s.bazookas = new Bazooka[0];
-		s.pirates = new SpacePirate[0];
-		s.bombships = new BombShip[0];
+		Enemies.Section(s);
 
 		foreach (int p in ChickPlanets)
 		{
