@@ -36,6 +36,7 @@ public class BillingTests
 	static void Die()
 	{
 		Player p = God.player1;
+		p.EndPower();	// a power such as the car keeps the player from harm
 		p.heartsN = 1;
 		p.Hurt(p.myTransform.position + Vector3.up);
 	}

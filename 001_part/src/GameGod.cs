@@ -2364,7 +2364,7 @@ public class GameGod : MonoBehaviour {
 			section.pirates[i].p2Stealth=tr;
 		i=0;
 		for(i=0; i < section.bombships.Length; i++)
-			section.bombships[i].p1Stealth=tr;
+			section.bombships[i].p2Stealth=tr;
 	}
 	
 	public virtual int ChicksSaved(){

@@ -1,7 +1,7 @@
 // The dangers and helpers of a run, built as the code there needs them: enemies (SpacePirate, Bazooka
-// with its Laser and Missile, Walker, BombShip, EnemyUFO, Slimey, Gaizer), the players' power objects,
-// the air-drop box dialog, the skill slots, the rent-car button and the Resources prefabs that the code
-// loads. Enemy bodies are on layer 25 (they hurt a player that touches them); powers kill on layer 26.
+// with its Laser and Missile, Walker, BombShip, EnemyUFO, Slimey, Gaizer), the players' power objects and
+// the Resources prefabs that the code loads. Enemy bodies are on layer 25 (they hurt a player that touches
+// them); powers kill on layer 26.
 using UnityEngine;
 using static Kit;
 
@@ -41,8 +41,9 @@ public static class Enemies
 		Transform[] p = System.Array.ConvertAll(s.myPlanetoids, g => g.transform);
 		float r = p[0].GetComponent<SphereCollider>().radius * p[0].lossyScale.x;
 		Quaternion q;
-		s.pirates = new[] { Pirate(root, OnPlanet(p[3], r, 180, 0, out q), q) };
-		s.bazookas = new[] { Bazooka(root, OnPlanet(p[4], r, -30, 0, out q), q) };
+		// The big pirate and the bullet bazooka: earlier sections swap them for the plain prefabs.
+		s.pirates = new[] { Pirate(root, OnPlanet(p[3], r, 180, 0, out q), q, true) };
+		s.bazookas = new[] { Bazooka(root, OnPlanet(p[4], r, -30, 0, out q), q, true) };
 		s.bombships = new[] { BombShip(root, OnPlanet(p[3], r, 45, 0, out q), q) };
 		Slimey(root, OnPlanet(p[2], r, 180, 0, out q), q, true);
 		Walker(root, OnPlanet(p[5], r, 180, 0, out q), q);
@@ -234,7 +235,7 @@ public static class Enemies
 	/// <summary>A UFO of the coin section, kept off until GameGod sends it; with a bazooka on top when armed.</summary>
 	public static EnemyUFO Ufo(string name, Transform parent, bool armed)
 	{
-		GameObject g = Body(name, parent, new Vector3(0, 0, Z), Quaternion.identity, Hurts, 0.4f);
+		GameObject g = Body(name, parent, new Vector3(0, 0, Z), Quaternion.identity, 0, 0.4f);	// it bumps, its bazooka hurts
 		Rb(g).constraints = RigidbodyConstraints.FreezePositionZ;
 		EnemyUFO u = g.Add<EnemyUFO>();
 		u.myTransform = g.transform;
@@ -244,7 +245,6 @@ public static class Enemies
 		u.blackMaterial = Mat("black");
 		u.fire = Particles("fire", g.transform);
 		u.hasBazooka = armed;
-		u.flyUpFront = armed;
 		if (armed) u.myBazooka = Bazooka(g.transform, g.transform.position + Vector3.up * 0.3f, Quaternion.identity, false, g.transform);
 		g.Off();
 		return u;
@@ -303,7 +303,6 @@ public static class Enemies
 		Rb(hook, true);
 		Hook k = hook.Add<Hook>();
 		k.thisPlayer = p;
-		k.myLaser = Laser(hook.transform);
 		Clips(hook, Clip("hook", 0.5f)).playAutomatically = false;
 		p.hook = k;
 		hook.Off();
@@ -354,8 +353,6 @@ public static class Enemies
 		Rb(g);
 		Coin c = g.Add<Coin>();
 		c.myAnimation = Anim("art", g.transform, Loop("coin", 0.5f), Clip("rock", 0.5f)).gameObject;
-		c.velocityLimit = 0.6f;
-		c.realMass = 1;
 		return c;
 	}
 
@@ -377,7 +374,7 @@ public static class Enemies
 		s.tutorialSign = Art("tutorialSign", g.transform, 0, 1.5f);
 		s.tutorialSign.enabled = false;
 		// (Sized for the engine stand-in, whose reparenting keeps local scale: aboard, the ship is 0.075.)
-		if (n < 4) Long(Obj("ram", g.transform, 0, 0, 0, 14), 3);
+		if (n < 4) Long(Obj("ram", g.transform, 0, 0, 0, 14), 2);
 		return s;
 	}
 }

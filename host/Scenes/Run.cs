@@ -276,6 +276,7 @@ public static partial class Scenes
 		for (int i = 0; i < 3; i++) god.enemyUFOs[i] = Enemies.Ufo("EnemyUFO" + i, null, false);
 		god.enemyBazookaUFO = Enemies.Ufo("BazookaUFO", null, true);
 		Physics.IgnoreLayerCollision(14, 16);	// the bought ships' rams (Enemies.Ship) let the players through
+		Physics.IgnoreLayerCollision(25, 25);	// the dangers (enemies, their missiles) pass through each other
 		Enemies.Powers(god.player1);
 		Enemies.Powers(god.player2);
 	}

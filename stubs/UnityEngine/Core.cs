@@ -12,7 +12,7 @@ namespace UnityEngine
 	{
 		static int nextId = 1;
 		internal int id = nextId++;
-		internal bool destroyed;
+		internal bool destroyed, dying;
 		string objName = "";
 
 		public virtual string name { get => objName; set => objName = value; }

@@ -251,7 +251,11 @@ namespace UnityEngine
 		}
 
 		// ---- destroy ----
-		internal static void ScheduleDestroy(Object o, float t) => destroys.Add((o, Time.time + t));
+		internal static void ScheduleDestroy(Object o, float t)
+		{
+			destroys.Add((o, Time.time + t));
+			if (t <= 0) o.dying = true;
+		}
 
 		internal static void DestroyNow(Object o)
 		{
@@ -421,7 +425,8 @@ namespace UnityEngine
 
 		static void Then(this object r, MonoBehaviour b) { if (r is IEnumerator e) StartCoroutine(b, e, "Start"); }
 
-		static bool Runs(MonoBehaviour b) => !b.destroyed && b.awoken && b.enabled && b.gameObject.activeInHierarchy;
+		// an object destroyed this frame gets no Start (its destroy comes at the frame's end)
+		static bool Runs(MonoBehaviour b) => !b.destroyed && b.awoken && b.enabled && b.gameObject.activeInHierarchy && !(!b.started && (b.dying || b.gameObject.dying));
 
 		static void ForAll(string m)
 		{

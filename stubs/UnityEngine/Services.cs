@@ -147,7 +147,12 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static Object Load(string path) => Engine.LoadPrefab(path);
-		public static Object Load(string path, Type t) { Object o = Engine.LoadPrefab(path); return t.IsInstanceOfType(o) ? o : null; }
+		public static Object Load(string path, Type t)
+		{
+			Object o = Engine.LoadPrefab(path);
+			if (o is GameObject g && typeof(Component).IsAssignableFrom(t)) return g.GetComponent(t);
+			return t.IsInstanceOfType(o) ? o : null;
+		}
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
 	}
