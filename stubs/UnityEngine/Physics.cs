@@ -317,13 +317,13 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			List<Collider> cols = Live().ToList();
-			foreach (Rigidbody r in cols.Select(c => c.attachedRigidbody).Concat(Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()))
+			Rigidbody[] bodies = cols.Select(c => c.attachedRigidbody).ToArray();	// each collider's body, once a step
+			foreach (Rigidbody r in bodies.Concat(Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()))
 				.Where(r => r != null).Distinct().ToList())
 				r.Integrate(dt);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			var events = new List<(Collider a, Collider b, bool trigger, Vector3 push)>();
-			// broad phase: each collider's body and world box, once a step
-			Rigidbody[] bodies = cols.Select(c => c.attachedRigidbody).ToArray();
+			// broad phase: each collider's world box, once a step
 			Bounds[] boxes = cols.Select(c => c.bounds).ToArray();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
