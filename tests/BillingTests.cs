@@ -61,6 +61,7 @@ public class BillingTests
 		Assert.False(GameGod.gamePaused || Shown("ConfirmBuyDlg") || Shown("Kjbx"));
 		Die();
 		Assert.Equal(2, Pays(run.Do(DeathPays)));
+		Assert.Contains("ContinuesYouLose: 1", run.Do("show"));	// an unpaid buy keeps the price
 		run.Do("wait 6");
 		Assert.Equal("Run,LevelClear", run.Scenes);
 		Assert.Equal(1, Pays(run.Do(ClearPays)));

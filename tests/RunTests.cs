@@ -116,6 +116,18 @@ public class RunTests
 	}
 
 	[Fact]
+	public void APlayerOutOfThePlanetsPullLeftOfTheSectionIsPutBackAboveTheFirstPlanet()
+	{
+		using Run run = Play("1player", "tutorial", "1");
+		P1.StartCoroutine(P1.OverridePosition(God.section.firstPlanet.position + new Vector3(-2.5f, 1, 0)));
+		run.Do("wait 0.1");
+		P1.myRigidbody.velocity = new Vector3(-1.5f, 0, 0);
+		run.Do("wait 4");
+		Assert.True(P1.touchingPlanet);
+		Assert.Equal(0, Planet(P1, out _));
+	}
+
+	[Fact]
 	public void ABodyInTheAirFallsOntoThePlanetBelowPulledByItsMass()
 	{
 		using Run run = Play("1player", "tutorial", "1");

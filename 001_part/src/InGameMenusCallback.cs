@@ -2,7 +2,8 @@
  * InGameMenus' answer half. "ToContinue" calls callback("0") when the player buys a continue: the
  * continue pack (gift node "continue", 6 continues) is then paid for through the billing SDK, which
  * answers here with "code;tradeNo". Paid: the continues are added and, when they cover the price,
- * spent at once to go on, as "SaveMe" does. Otherwise the countdown runs again.
+ * spent at once to go on, as "SaveMe" does. Otherwise the countdown runs again at the same price
+ * (GoBackOneMultiplier, as ShopCamera.GetContinues does before the countdown replays).
  */
 public partial class InGameMenus
 {
@@ -39,6 +40,7 @@ public partial class InGameMenus
 			}
 			EncryptedPlayerPrefs.SetInt("continues", cont);
 		}
+		Continue.instance.GoBackOneMultiplier();
 		gamegod.continueGO.animation.Play();
 	}
 }

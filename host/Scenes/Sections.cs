@@ -39,6 +39,7 @@ public static partial class Scenes
 			s.myXs[i] = PlanetSpots[i].x;
 		}
 		Enemies.Section(s);
+		WrongPlanet(root.transform);
 
 		foreach (int p in ChickPlanets)
 		{
@@ -68,6 +69,20 @@ public static partial class Scenes
 		Vector2 top = PlanetSpots[ShipPlanet] + new Vector2(0, 0.68f);
 		EscapeShip(root.transform, "spaceship1").transform.position = new Vector3(top.x, top.y, WorldZ);
 		return s;
+	}
+
+	/// <summary>A hidden "wrong planet" zone beyond the first planet's left: a player who jumps off the
+	/// section's start enters it and is put back above the first planet (WrongPlanetTrigger).</summary>
+	static void WrongPlanet(Transform parent)
+	{
+		GameObject g = Obj("wrongPlanet", parent, PlanetSpots[0].x - 4.5f, 0, WorldZ);
+		BoxCollider zone = g.Add<BoxCollider>();
+		zone.isTrigger = true;
+		zone.size = new Vector3(1, 40, 10);
+		WrongPlanetTrigger w = g.Add<WrongPlanetTrigger>();
+		w.re = Obj("respawn", parent, PlanetSpots[0].x, PlanetSpots[0].y + 1, WorldZ).transform;
+		w.anim = g;
+		Clips(g, Clip("wrongPlanet")).playAutomatically = false;
 	}
 
 	static GravityField Planet(string name, Transform parent, Vector2 at)
