@@ -58,7 +58,7 @@ public class EnemyTests
 		Assert.Equal("Run,Section 3", run.Scenes);
 		Assert.True(s.pirates[0] && s.bazookas[0] && s.bombships[0]);
 		Assert.True(UnityEngine.Object.FindObjectOfType<Slimey>() && UnityEngine.Object.FindObjectOfType<Walker>() && UnityEngine.Object.FindObjectOfType<Gaizer>());
-		Put(run, 3, 20);	// beside the bomb ship, left of the bazooka
+		Put(run, 4, 20);	// left of the bazooka
 		WaitFor(run, () => P1.heartsN < 3, 10);
 		Assert.Equal(2, P1.heartsN);
 		Assert.Contains("Hearts1: 2", run.Do("show"));

@@ -275,7 +275,6 @@ public class Player : MonoBehaviour {
 			if(!touchingPlanet) Land(thisGO.transform);
 		}
 		else if(thisGO.layer == 21) CoinPicked();
-		else if(thisGO.layer == 24) TakeChick((SpaceChick)thisGO.GetComponent(typeof(SpaceChick)));
 		else Touched(thisGO);
 	}
 
@@ -297,6 +296,7 @@ public class Player : MonoBehaviour {
 			heartsN++;
 			UpdateHeartsGUI();
 		}
+		else if(g.layer == 24) TakeChick((SpaceChick)g.GetComponent(typeof(SpaceChick)));	// through the trigger child
 		else if(!spaceshipMode && !inStore) {
 			SpaceShip s = (SpaceShip)g.GetComponent(typeof(SpaceShip));
 			if(s != null) Board(s);

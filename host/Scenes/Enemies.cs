@@ -32,7 +32,8 @@ public static class Enemies
 	}
 
 	/// <summary>One of each section enemy, on the lower halves of the planets the running path leaves alone
-	/// (the code itself keeps most of them out of the first sections); the Section lists its pirates,
+	/// (the bomb ship, solid, past the escape ship on the last planet, where no run is stopped against it;
+	/// the code itself keeps most of them out of the first sections); the Section lists its pirates,
 	/// bazookas and bomb ships for the stealth of a blinking player.</summary>
 	public static void Section(Section s)
 	{
@@ -44,7 +45,7 @@ public static class Enemies
 		// The big pirate and the bullet bazooka: earlier sections swap them for the plain prefabs.
 		s.pirates = new[] { Pirate(root, OnPlanet(p[3], r, 180, 0, out q), q, true) };
 		s.bazookas = new[] { Bazooka(root, OnPlanet(p[4], r, -30, 0, out q), q, true) };
-		s.bombships = new[] { BombShip(root, OnPlanet(p[3], r, 45, 0, out q), q) };
+		s.bombships = new[] { BombShip(root, OnPlanet(p[5], r, -100, 0, out q), q) };
 		Slimey(root, OnPlanet(p[2], r, 180, 0, out q), q, true);
 		Walker(root, OnPlanet(p[5], r, 180, 0, out q), q);
 		Gaizer(root, OnPlanet(p[4], r, -150, 0, out q), q);

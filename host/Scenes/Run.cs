@@ -13,11 +13,13 @@ public static partial class Scenes
 	static void RunScene()
 	{
 		// The layer collision matrix: players pass through each other, the rescue ships (9), saved chicks (11)
-		// and the air-drop crate's body (12; its HelpKit trigger picks it up).
+		// and the air-drop crate's body (12; its HelpKit trigger picks it up); chicks (24) are picked up by the
+		// players' triggers, so one that can't be taken (a chick already carried) doesn't stop the run.
 		Physics.IgnoreLayerCollision(16, 16);
 		Physics.IgnoreLayerCollision(16, 9);
 		Physics.IgnoreLayerCollision(16, 11);
 		Physics.IgnoreLayerCollision(16, 12);
+		Physics.IgnoreLayerCollision(16, 24);
 		for (int i = 0; i < 32; i++)	// a coin section's end (17) answers the players' triggers only
 			if (i != 29 && i != 30) Physics.IgnoreLayerCollision(17, i);
 
