@@ -22,7 +22,7 @@ public class BillingTests
 	static readonly string[] CratePays = { "wait 1", "tap btBuy_kjbx", "wait 1", "tap btClose_kjbx", "wait 1" };
 	// Dying: the continue gift, then the continue page's buy, then at level clear a recommendation.
 	static readonly string[] DeathPays = { "wait 2", "tap BuyContinueGift", "wait 1", "tap CloseContinueGift", "wait 1", "tap ToContinue", "wait 1" };
-	static readonly string[] ClearPays = { "tap recommd0", "wait 1", "tap BuyYes", "wait 1", "tap BuyNo", "wait 1" };
+	static readonly string[] ClearPays = { "tap recommd0", "wait 1", "tap BuyYes", "wait 1", "tap BuyNo", "wait 1", "tap xsLibao", "wait 1", "tap XSLBYes", "wait 2", "tap XSLBNo", "wait 1" };
 	static readonly string[] Granted = { "MyMoney", "continues", "rcCounts", "hasBuyXs", "luchador", "FestivalGift", "doubleJump", "HasBuyKJBX", "gameHp" };
 
 	static void Play(Run run) => run.Do("touch 480 320", "release", "wait 1", "tap 1player", "wait 6");
@@ -64,8 +64,8 @@ public class BillingTests
 		Assert.Contains("ContinuesYouLose: 1", run.Do("show"));	// an unpaid buy keeps the price
 		run.Do("wait 6");
 		Assert.Equal("Run,LevelClear", run.Scenes);
-		Assert.Equal(1, Pays(run.Do(ClearPays)));
-		Assert.False(Shown("BuyDlg"));
+		Assert.Equal(2, Pays(run.Do(ClearPays)));
+		Assert.False(Shown("BuyDlg") || Shown("XSlibaoPage"));
 		Assert.Equal(new[] { 3, 0, 0, 0, 0 }, Array.ConvertAll(new[] { "continues", "rcCounts", "doubleJump", "bloodMoney", "HasBuyKJBX" }, run.Int));
 		run.Do("touch 480 320", "release", "wait 6");
 		Assert.Equal("Run", run.Scenes);

@@ -73,5 +73,13 @@ public static partial class Scenes
 		lc.FestivalGiftPage = gift.GetComponent<FestivalGift>();
 		festival.Off();
 		festivalDone.Off();
+
+		// The newbie pack, as on the main menu (its button goes once the pack is bought).
+		GameObject xs = Obj("XSlibaoPage", root, -3.5f, 1, -1, GuiLayer);
+		GameObject xsButton = Button("xsLibao", root, -3.5f, -2);
+		xsButton.Add<XSlibao>();
+		foreach (GameObject b in new[] { xsButton, Button("XSLBYes", xs.transform, -0.6f, 0), Button("XSLBNo", xs.transform, 0.6f, 0) })
+			b.Add<XSlibaoDlg>().page = xs;
+		xs.Off();
 	}
 }
