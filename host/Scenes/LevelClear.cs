@@ -74,12 +74,9 @@ public static partial class Scenes
 		festival.Off();
 		festivalDone.Off();
 
-		// The newbie pack, as on the main menu (its button goes once the pack is bought).
+		// The newbie pack, as on the main menu.
 		GameObject xs = Obj("XSlibaoPage", root, -3.5f, 1, -1, GuiLayer);
-		GameObject xsButton = Button("xsLibao", root, -3.5f, -2);
-		xsButton.Add<XSlibao>();
-		foreach (GameObject b in new[] { xsButton, Button("XSLBYes", xs.transform, -0.6f, 0), Button("XSLBNo", xs.transform, 0.6f, 0) })
-			b.Add<XSlibaoDlg>().page = xs;
+		NewbiePack(xs, Button("xsLibao", root, -3.5f, -2));
 		xs.Off();
 	}
 }

@@ -101,10 +101,7 @@ public static partial class Scenes
 			f.confirmPage = festivalDone;
 		}
 		GameObject xs = Panel("XSlibaoPage", -3.5f, -2.5f, -1);
-		GameObject xsButton = Button("xsLibao", left, 0, -2);
-		xsButton.Add<XSlibao>();
-		foreach (GameObject b in new[] { xsButton, Button("XSLBYes", xs.transform, -0.6f, 0), Button("XSLBNo", xs.transform, 0.6f, 0) })
-			b.Add<XSlibaoDlg>().page = xs;
+		NewbiePack(xs, Button("xsLibao", left, 0, -2));
 		GameObject xsyh = Panel("XSYHlibaoPage", 3.5f, -2.5f, -1);
 		Button("TimeLimitYH", left, 0, -3).Add<XSYHlibao>().dlg = xsyh;
 		foreach (GameObject b in new[] { Button("XSYHLBYes", xsyh.transform, -0.6f, 0), Button("XSYHLBNo", xsyh.transform, 0.6f, 0) })
@@ -116,6 +113,15 @@ public static partial class Scenes
 	}
 
 	/// <summary>A GUI panel with an Animation whose default clip the menu plays when it shows the panel.</summary>
+	/// <summary>The newbie pack, on the main menu and the stats menu: its button (gone once the pack is
+	/// bought) opens the page, whose Yes pays and No closes it.</summary>
+	static void NewbiePack(GameObject page, GameObject button)
+	{
+		button.Add<XSlibao>();
+		foreach (GameObject b in new[] { button, Button("XSLBYes", page.transform, -0.6f, 0), Button("XSLBNo", page.transform, 0.6f, 0) })
+			b.Add<XSlibaoDlg>().page = page;
+	}
+
 	static GameObject Panel(string name, float x, float y, float z = 0)
 	{
 		GameObject g = Obj(name, null, x, y, z, GuiLayer);
