@@ -20,7 +20,7 @@ public class BillingTests
 	// A run: the next-buy tile and the rent-car button open the confirm dialog (Yes pays, No closes it); the air-drop crate.
 	static readonly string[] RunPays = { "tap NewBuyTips", "wait 1", "tap YES", "wait 1", "tap NO", "wait 1", "tap RentCar", "wait 1.5", "tap YES", "wait 1", "tap NO", "wait 1" };
 	static readonly string[] CratePays = { "wait 1", "tap btBuy_kjbx", "wait 1", "tap btClose_kjbx", "wait 1" };
-	// Dying: the continue gift, then the continue page's buy, then at level clear a recommendation.
+	// Dying: the continue gift, then the continue page's buy, then at level clear a recommendation and the newbie pack.
 	static readonly string[] DeathPays = { "wait 2", "tap BuyContinueGift", "wait 1", "tap CloseContinueGift", "wait 1", "tap ToContinue", "wait 1" };
 	static readonly string[] ClearPays = { "tap recommd0", "wait 1", "tap BuyYes", "wait 1", "tap BuyNo", "wait 1", "tap xsLibao", "wait 1", "tap XSLBYes", "wait 2", "tap XSLBNo", "wait 1" };
 	static readonly string[] Granted = { "MyMoney", "continues", "rcCounts", "hasBuyXs", "luchador", "FestivalGift", "doubleJump", "HasBuyKJBX", "gameHp" };
