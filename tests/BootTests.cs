@@ -46,4 +46,22 @@ public class BootTests
 		}
 		finally { BillingDevice.AnswerPaid = false; }
 	}
+
+	[Theory]
+	[InlineData("0")]
+	[InlineData("1")]
+	public void APaidStaminaRefillFoundAtBootIsKeptAfterARestart(string hasSave)
+	{
+		BillingDevice.AnswerPaid = true;
+		try
+		{
+			using Run run = new Run("hasSave", hasSave, "gameHp", "2", "TradeNoCount", "1", "TradeNo1", "T-1", "ProductId1", "Shop_FullHp", "PayCode1", "x");
+			run.Do("wait 3");
+			run.Restart();
+			run.Do("wait 3");
+			Assert.Equal(10, run.Int("gameHp"));
+			Assert.Equal(0, run.Int("TradeNoCount"));
+		}
+		finally { BillingDevice.AnswerPaid = false; }
+	}
 }

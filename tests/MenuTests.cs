@@ -52,6 +52,16 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void StaminaRegainedUpToTheCapIsKeptAfterARestart()
+	{
+		using Run run = new Run("Mission1_N", "1", "AchNumber", "12", "gameHp", "3", "lastSysTime", Now(9 * 1800 + 50));
+		run.Do("wait 1");
+		run.Restart();
+		run.Do("wait 1");
+		Assert.Equal(10, GobalData.Instance.gameHp);
+	}
+
+	[Fact]
 	public void QuittingSchedulesTheStaminaPush()
 	{
 		using Run run = new Run();

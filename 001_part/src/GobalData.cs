@@ -131,6 +131,7 @@ public class GobalData : MonoBehaviour
 				gameHp = initHp;
 				gameHpCoverTime = 0;
 			}
+			EncryptedPlayerPrefs.SetInt("gameHp", gameHp);
 		}
 		gameTimeCount = Time.realtimeSinceStartup;
 		// rcCounts, like the flags below, uses -1 to mean the key was never saved.
@@ -333,8 +334,7 @@ public class GobalData : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Raises stamina to the cap in memory only; nothing is saved and the countdown is left as it
-	/// is.
+	/// Raises stamina to the cap and saves it; the countdown is left as it is.
 	/// </summary>
 	public virtual void fillFullHp()
 	{
@@ -342,6 +342,7 @@ public class GobalData : MonoBehaviour
 		{
 			gameHp = initHp;
 		}
+		EncryptedPlayerPrefs.SetInt("gameHp", gameHp);
 	}
 
 	public virtual bool isEmpty()

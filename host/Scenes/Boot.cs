@@ -1,4 +1,5 @@
-// Scene 0: the boot scene: the "SDK" object, Definitions, Intro and the intro Loading with its clip.
+// Scene 0: the boot scene: the "SDK" object, Definitions, Intro and the intro Loading with its clip,
+// and GobalData, which keeps itself from here on, so a trade answered at boot finds it in any scene.
 using UnityEngine;
 using static Kit;
 
@@ -9,6 +10,7 @@ public static partial class Scenes
 		Cam("Main Camera", tag: "MainCamera");
 		Obj("SDK").Add<AndroidSDK>();
 		Obj("Definitions").Add<Definitions>();
+		Obj("GobalData").Add<GobalData>();
 		Intro intro = Obj("Intro").Add<Intro>();
 		intro.opaque = new Material[0];
 		intro.opaqueGO = Obj("opaque");
