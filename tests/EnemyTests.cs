@@ -73,6 +73,16 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void APirateKilledCountsInTheTallyAndPaysOwnedBloodMoney()
+	{
+		using Run run = Resume(8, "bloodMoney", "1");
+		int coins = P1.coinsN;
+		Assert.False(RunOverThePirate(run).gameObject.activeSelf);
+		Assert.Equal(1, God.BadGuysDead());
+		Assert.True(P1.coinsN >= coins + P1.bloodMoneyCoins);
+	}
+
+	[Fact]
 	public void AUFORammedByABoughtShipDiesAndCountsInTheKillCounter()
 	{
 		using Run run = Resume(2, "spaceShip2", "1");

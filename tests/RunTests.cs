@@ -72,7 +72,17 @@ public class RunTests
 		Hop(run, 1);
 		run.Do("wait 1");
 		Assert.Equal(God.section.planetChick.WhereYouAt(), God.arrowTarget);
-		Hop(run, 1);
+		// Carried round the chick's planet, two planets from the ships: the arrow stays on and turns to point at them.
+		Quaternion first = God.arrowT.rotation;
+		float turned = 0;
+		for (int i = 0; i < 20; i++)
+		{
+			run.Do("wait 0.1");
+			Assert.True(God.arrowT.position.y < 50 && Vector3.Angle(God.arrowT.up, God.arrowTarget - P1.myTransform.position) < 1);
+			turned = Mathf.Max(turned, Quaternion.Angle(first, God.arrowT.rotation));
+		}
+		Assert.True(turned > 10);
+		Hop(run, 2);
 		string shown = run.Do("wait 3", "show");
 		Assert.Contains("Chicks1: 1", shown);
 		Assert.True(God.arrowT.position.y > 50);
@@ -145,14 +155,15 @@ public class RunTests
 		Assert.Equal(3, Planet(P1, out _));
 	}
 
-	// Player 1 put on the planet under the chick, 30 degrees behind it (the player runs clockwise), for 1.5 s; its angle past the chick.
+	// Player 1 put on the planet under the chick, 30 degrees behind it (the player runs clockwise), for 1 s
+	// (short of the slimey under planet 2); its angle past the chick.
 	static float RunUpTo(Run run, SpaceChick chick)
 	{
 		Transform planet = God.section.myPlanetoids.Select(g => g.transform).OrderBy(t => (t.position - chick.transform.position).sqrMagnitude).First();
 		Vector3 d = chick.transform.position - planet.position;
 		float at = Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg;
 		P1.StartCoroutine(P1.OverridePosition(planet.position + Quaternion.Euler(0, 0, at + 30) * Vector3.right * (d.magnitude + 0.1f)));
-		run.Do("wait 1.5");
+		run.Do("wait 1");
 		d = P1.myTransform.position - planet.position;
 		return ((at - Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg) % 360 + 540) % 360 - 180;
 	}
@@ -162,7 +173,7 @@ public class RunTests
 	{
 		using Run run = new Run("hasSave", "1", "saveMode", "1", "SP_Section", "6", "SP_specificSection", "4", "SP_player1Hearts", "3", "tutorial", "1");
 		run.Do("wait 9");
-		SpaceChick[] waiting = God.spaceChicks.Where(c => c.enabled && c.help).OrderBy(c => c.transform.position.x).ToArray();	// planets 1, 3 and 4
+		SpaceChick[] waiting = God.spaceChicks.Where(c => c.enabled && c.help).OrderBy(c => c.transform.position.x).ToArray();	// planets 1, 2 and 4
 		RunUpTo(run, waiting[0]);
 		Assert.False(waiting[0].collider.enabled);	// carried
 		Assert.True(RunUpTo(run, waiting[1]) > 20);

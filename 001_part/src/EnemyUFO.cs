@@ -165,7 +165,6 @@ public class EnemyUFO : MonoBehaviour {
 		myRenderer[1].material = blackMaterial;
 		fire.Play();
 		gamegod.ReportEvent(4, 8, 3);
-		gamegod.AdditionalKill();
 	}
 	
 	public void MoveAway(){

@@ -2544,8 +2544,10 @@ public class GameGod : MonoBehaviour {
 		if(menuVersion)
 			return;
 		
-		if(typeOf==4)
+		if(typeOf==4) {
 			enemyDie();
+			AdditionalKill();
+		}
 		
 		missions.ReportEvent(typeOf,arg1,arg2,1);
 	}

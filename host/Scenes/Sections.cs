@@ -9,10 +9,11 @@ using static Kit;
 public static partial class Scenes
 {
 	public const float WorldZ = 3.1586f, SectionStartX = -41;
-	// Planets, left to right: the start, a chick's, the rescue ships' grass, two more chicks', the escape ship's.
+	// Planets, left to right: the start, two chicks', the rescue ships' grass, a chick's, the escape ship's.
+	// The first chick is carried two planets to the ships, farther than GameGod's arrow needs (1.2 in x).
 	static readonly Vector2[] PlanetSpots = { new Vector2(-40, 0), new Vector2(-38.6f, 0.15f), new Vector2(-37.2f, -0.1f), new Vector2(-35.8f, 0.1f), new Vector2(-34.4f, -0.1f), new Vector2(-33, 0) };
-	const int GrassPlanet = 2, ShipPlanet = 5;
-	static readonly int[] ChickPlanets = { 1, 3, 4 };
+	const int GrassPlanet = 3, ShipPlanet = 5;
+	static readonly int[] ChickPlanets = { 1, 2, 4 };
 
 	/// <summary>The builder of an additive run scene, or null for a name the run does not load.</summary>
 	public static Action SectionScene(string name)
