@@ -83,6 +83,27 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void TheHardSlimeyThatAnEarlySectionRemovesIsNoKill()
+	{
+		using Run run = Resume(1);
+		Assert.Null(UnityEngine.Object.FindObjectOfType<Slimey>());
+		Assert.Equal(0, God.BadGuysDead());
+		Assert.Equal(0, run.Int(Kills));
+	}
+
+	[Fact]
+	public void ASlimeyThePlayerRunsIntoBlowsUpAndCountsAsAKill()
+	{
+		using Run run = Resume(8);
+		Slimey slimey = UnityEngine.Object.FindObjectOfType<Slimey>();
+		Put(run, 2, 215);	// just before the slimey under planet 2
+		WaitFor(run, () => !slimey.gameObject.activeSelf, 3);
+		Assert.False(slimey.gameObject.activeSelf);
+		Assert.Equal(run.Int(Kills), God.BadGuysDead());
+		Assert.True(God.BadGuysDead() > 0);
+	}
+
+	[Fact]
 	public void AUFORammedByABoughtShipDiesAndCountsInTheKillCounter()
 	{
 		using Run run = Resume(2, "spaceShip2", "1");

@@ -2556,6 +2556,9 @@ public class GameGod : MonoBehaviour {
 		if(menuVersion)
 			return;
 		
+		if(typeOf==4)
+			AdditionalKill();
+		
 		missions.ReportEvent(typeOf,arg1,0,1);
 	}
 	

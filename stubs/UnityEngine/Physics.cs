@@ -335,11 +335,11 @@ namespace UnityEngine
 					if (ignored.Contains((a, b)) || ignoredLayers[a.gameObject.layer, b.gameObject.layer]) continue;
 					if (!Overlap(a, b, out Vector3 push)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
+					bool da = ra != null && !ra.isKinematic && ra.detectCollisions, db = rb != null && !rb.isKinematic && rb.detectCollisions;
+					if (!trigger && !da && !db) continue;	// kinematic or static alone: no contact and no OnCollision message
 					now.Add((a, b));
 					events.Add((a, b, trigger, push));
 					if (trigger) continue;
-					bool da = ra != null && !ra.isKinematic && ra.detectCollisions, db = rb != null && !rb.isKinematic && rb.detectCollisions;
-					if (!da && !db) continue;
 					float share = da && db ? rb.mass / (ra.mass + rb.mass) : 1;	// the lighter body moves the more
 					Vector3 n = push.normalized;
 					if (da) { ra.transform.position += push * share; float v = Vector3.Dot(ra.velocity, n); if (v < 0) ra.velocity -= n * v; }
