@@ -9,7 +9,6 @@ public static partial class Scenes
 	{
 		Cam("Main Camera", mask: ~(1 << GuiLayer), tag: "MainCamera");
 		Camera gui = Cam("GUI Camera", mask: 1 << GuiLayer, depth: 1);
-		Obj("GobalData").Add<GobalData>();
 		// MainMenu reads only GameGod.instance (set in Awake); the run's Start and LateUpdate stay off.
 		GameGod god = Obj("GameGod").Add<GameGod>();
 		god.menuVersion = true;

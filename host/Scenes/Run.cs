@@ -43,7 +43,6 @@ public static partial class Scenes
 		god.audioSource.loop = true;
 		god.stopMusic = Sound("stopMusic");
 		god.explosionSound = Sound("explosion");
-		Obj("GobalData").Add<GobalData>();
 
 		Transform hud = Obj("HUD", null, GuiAt.x, GuiAt.y, 0, GuiLayer).transform;
 		RunHud(god, hud);
