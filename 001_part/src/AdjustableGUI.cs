@@ -40,9 +40,8 @@ public void Awake()
 		position.x = myTransform.position.x - thisFloat;
 		myTransform.position = position;
 	}
-	else
+	else if ( adjustRight )
 	{
-		// Any object without adjustLeft moves right, whatever adjustRight says.
 		thisFloat = newSize - iPhoneSize;
 		Vector3 position = myTransform.position;
 		position.x = myTransform.position.x + thisFloat;

@@ -251,9 +251,13 @@ using UnityEngine;
 	public virtual void OnBecameVisible()
 	{
 		runRoutine = true;
-		// Restarting the clock delays the first shot after each appearance.
+		// Restarting the clock delays the first shot after each appearance. A spaceship enemy's
+		// Routine has run since Start and never stops.
 		timeToAct = Time.time;
-		StartCoroutine(Routine());
+		if (!spaceShipGuy)
+		{
+			StartCoroutine(Routine());
+		}
 		if (p1.position.x < myTransform.position.x)
 		{
 			StartCoroutine(gamegod.CameraMidFocus(myTransform.position, 3000f));
@@ -308,9 +312,10 @@ using UnityEngine;
 			}
 			if (!(p1distance <= 0f) && p1distance < 3f || !(p2distance <= 0f) && !(p2distance >= 3f))
 			{
-				// Picks p1 when its distance is strictly greater than p2's, otherwise p2 in
-				// multiplayer. In single player, any p1 distance above -5 chooses p1.
-				if (!(p1distance <= p2distance))
+				// Picks p1 when it is in range and its distance is strictly greater than p2's or p2
+				// is out of range on the left, otherwise p2 in multiplayer. In single player, any p1
+				// in range is chosen.
+				if (!(p1distance <= 0f) && p1distance < 3f && (!(p1distance <= p2distance) || p2distance >= 3f))
 				{
 					// A stealthed target gets no aim: the laser stops and the dot is hidden 100
 					// units up.

@@ -48,9 +48,10 @@ public class Blade : MonoBehaviour {
 	public bool canSleep = true;
 	
 	public virtual void Awake() {
-		// Squared once so it can be compared with SqrMagnitude2d without a square root; 5 becomes
-		// 25. minFollowDistance is not squared here.
+		// Squared once so they can be compared with SqrMagnitude2d without a square root; 5 becomes
+		// 25.
 		maxFollowDistance *= maxFollowDistance;
+		minFollowDistance *= minFollowDistance;
 		
 		gamegod = GameGod.instance;
 		
@@ -65,7 +66,8 @@ public class Blade : MonoBehaviour {
 	public virtual void BladeStart(Transform t) {
 		Follow(t);
 		alive = true;
-		StartCoroutine(Live());
+		StopCoroutine("Live");
+		StartCoroutine("Live");
 		
 	}
 	public virtual void BladeEnd(Transform t) {
@@ -78,7 +80,8 @@ public class Blade : MonoBehaviour {
 		
 		if( canSleep ) {
 		alive = true;
-		StartCoroutine(Live());
+		StopCoroutine("Live");
+		StartCoroutine("Live");
 		}
 	}
 	

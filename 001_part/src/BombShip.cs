@@ -77,7 +77,7 @@ public class BombShip : MonoBehaviour
 		while (runRoutine){
 			if (hesRunning){
 				runTime += Time.deltaTime; 
-				if (Mathf.Round(runTime) % 3 == 0){gamegod.ReportEvent(15, (int)runTime, 0);
+				if (Mathf.Round(runTime) % 3 == 0 && Mathf.Round(runTime - Time.deltaTime) != Mathf.Round(runTime)){gamegod.ReportEvent(15, (int)runTime, 0);
 				}
 			}
 			

@@ -18,9 +18,9 @@ public class Coin : MonoBehaviour
 		myAnimation.animation["coin"].speed = 1.6f;
 		myRenderer = (MeshRenderer) renderer;
 		myCollider = collider;
-		// Squared once so DetectPhysics can compare it with SqrMagnitude2d without a square root;
-		// minFollowDistance is used as given.
+		// Squared once so DetectPhysics can compare them with SqrMagnitude2d without a square root.
 		maxFollowDistance *= maxFollowDistance;
+		minFollowDistance *= minFollowDistance;
 		gamegod = GameGod.instance;
 		alive = true;
 	}

@@ -86,7 +86,7 @@ public class EnemyUFO : MonoBehaviour {
 	public void FixedUpdate () {
 		if(!dead) {
 			if(flyUpFront){
-				spaceshipGo.y = SNFloatLerp(myTarget.position.y + (myTarget.position.y - myTransform.position.y), 0, 10*Time.smoothDeltaTime);
+				spaceshipGo.y = SNFloatLerp(spaceshipGo.y, myTarget.position.y + (myTarget.position.y - myTransform.position.y), 10*Time.smoothDeltaTime);
 			} else {
 				spaceshipGo.y = SNFloatLerp(spaceshipGo.y, myTarget.position.y + (myTarget.position.y - myTransform.position.y) + col, 10*Time.smoothDeltaTime);
 				if (col != 0) col = SNFloatLerp(col, 0.0f, 15*Time.smoothDeltaTime);

@@ -184,6 +184,7 @@ public class GameGod : MonoBehaviour {
 	private float sizeRatio;
 
 	private Color lastColor;
+	private Color sunColor;
 	
 	public Color[] spaceColors; 
 	
@@ -650,6 +651,7 @@ public class GameGod : MonoBehaviour {
 		
 		arrowVector.z = arrowT.position.z;
 		thisColor = nebulaParallaxSun.color;
+		sunColor = thisColor;
 		
 		directionGoing=0.5f;
 		
@@ -779,8 +781,6 @@ public class GameGod : MonoBehaviour {
 		Debug.Log("GameGod PauseGame2");
 		if(myPauseGame)
 			return;
-		
-		myPauseGame = true;
 			
 		ReportCoins();
 		missions.ClosePopup();
@@ -788,6 +788,8 @@ public class GameGod : MonoBehaviour {
 		missions.RefreshListToShow();
 		if(gamePaused || loadingText.active) //Dont allow pause during loading.
 			return;
+		
+		myPauseGame = true;
 		if(multiplayer)
 		{
 			pause2.active=false;
@@ -1276,7 +1278,7 @@ public class GameGod : MonoBehaviour {
 			if(lastColor!=spaceColors[currentSpaceColor])
 				lastColor=Color.Lerp(lastColor, spaceColors[currentSpaceColor], 0.006f);
 			
-			nebulaParallaxSun.color = nebulaParallaxSun.color + lastColor;
+			nebulaParallaxSun.color = sunColor + lastColor;
 			
 			thisFloat = OffsetControl(thisFloat);
 			thisVector2.x = OffsetControl(thisVector2.x);
@@ -1322,7 +1324,8 @@ public class GameGod : MonoBehaviour {
 	
 		}
 		else if(killCam && player1.myTransform.position.y >= -6) {
-			StartCoroutine(CameraFlyAway());	
+			StopCoroutine("CameraFlyAway");
+			StartCoroutine("CameraFlyAway");	
 		}
 	}
 
@@ -1451,7 +1454,6 @@ public class GameGod : MonoBehaviour {
 		missions.ClosePopup();
 		
 		StartCoroutine(legend.ShowLegend("That's an abrupt turn of events."));
-		audioSource.Stop();
 		
 		AudioClip thatClip=null;
 		float thatTime;
@@ -1459,6 +1461,7 @@ public class GameGod : MonoBehaviour {
 		
 		thatClip = audioSource.clip;
 		thatTime = audioSource.time;
+		audioSource.Stop();
 		
 		audioSource.clip=stopMusic;
 		audioSource.volume=0.4f;
@@ -1566,7 +1569,7 @@ public class GameGod : MonoBehaviour {
 	public virtual IEnumerator CameraFlyAway(){
 		
 		float flyDistance = 0.01f;
-		while(!gameover) {
+		while(!gameover && killCam) {
 		theCamera.position = SNVector3Lerp(theCamera.position, player1.myTransform.position, flyDistance);
 		yield return null;
 		}

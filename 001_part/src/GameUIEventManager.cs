@@ -49,9 +49,8 @@ public class GameUIEventManager : MonoBehaviour
 		bool button = false;
 		if (iControls)
 		{
-			// On touch devices every frame that has a touch counts, not only the first frame of a
-			// press as on the mouse path.
-			if (Input.touchCount > 0)
+			// On touch devices only the first frame of a press counts, as on the mouse path.
+			if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
 			{
 				button = true;
 				touch1 = Input.GetTouch(0);

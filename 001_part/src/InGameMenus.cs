@@ -50,7 +50,7 @@ public partial class InGameMenus : MonoBehaviour {
 		if(!blocked){
 			clicked = false;
 			if(iControls){
-				if(Input.touchCount > 0){
+				if(Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began){
 					clicked = true;
 					touch1 = Input.GetTouch(0);
 					inputPos = touch1.position;

@@ -37,7 +37,7 @@ public class InGameMenusJustForLoading : UnityEngine.MonoBehaviour
 			clicked = false;
 			if (iControls)
 			{
-				if (UnityEngine.Input.touchCount > 0)
+				if (UnityEngine.Input.touchCount > 0 && UnityEngine.Input.GetTouch(0).phase == UnityEngine.TouchPhase.Began)
 				{
 					clicked = true;
 					touch1 = UnityEngine.Input.GetTouch(0);

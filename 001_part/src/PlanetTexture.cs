@@ -13,7 +13,7 @@ public class PlanetTexture : MonoBehaviour {
 		myMaterials = renderer.sharedMaterials;
 		materialIDs = new int[myMaterials.Length];
 		for (mCounter = 0; mCounter < myMaterials.Length; mCounter++)
-			if (myMaterials [0].HasProperty ("_Texture3"))
+			if (myMaterials [mCounter].HasProperty ("_Texture3"))
 				materialIDs[mCounter] = gamegod.IdentifyMaterial (myMaterials[mCounter], 2);
 			else 
 				materialIDs[mCounter] = gamegod.IdentifyMaterial (myMaterials[mCounter], 1);

@@ -166,7 +166,7 @@ public class Section : MonoBehaviour {
 				thisForce = new Vector3(-1,0,0);
 		}
 		if (!t && nearestPick < minimumDistance){
-			thisVector = Subtract2d(thisPlanet.position, pos);
+			thisVector = Subtract2d(planetPicked.position, pos);
 				thisForce += thisVector/SqrMagnitude2d(thisVector)/SqrMagnitude2d(thisVector) * 0.5f;
 		}
 		return thisForce*1.2f;

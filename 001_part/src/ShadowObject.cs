@@ -51,13 +51,15 @@ public class ShadowObject : UnityEngine.MonoBehaviour
     {
         if (t)
         {
+            if (isWorking)
+                return;
             myShadow = shadowGod.RequestShadow(myTransform, mySize, alwaysPrecise, stable);
             if (myShadow != 200)
                 isWorking = true;
         }
         else
         {
-            if (myShadow != 200)
+            if (isWorking && myShadow != 200)
             {
                 shadowGod.FreeShadow(myShadow);
                 isWorking = false;

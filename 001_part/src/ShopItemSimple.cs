@@ -47,11 +47,9 @@ public class ShopItemSimple : MonoBehaviour
             GList.SetShopItemInfo(this, item);
         if (GetComponentInChildren<Skin_InfoMgr>() != null)
             GetComponentInChildren<Skin_InfoMgr>().itemID = item;
-        // Item is stored only when mat is set; otherwise a later parameterless call uses the older
-        // Item.
+        this.Item = item;
         if (mat != null)
         {
-            this.Item = item;
             // Targets the first MeshRenderer in this object or its children, unlike the overload
             // below, which sets this object's own Renderer.
             GetComponentInChildren<MeshRenderer>().sharedMaterial = mat;

@@ -1112,6 +1112,7 @@ public partial class ShopMenu : MonoBehaviour
                         currentReference = thisShopItem.reference;
                         if (!thisShopItem.hotItem)
                         {
+                            disableButtons = false;
                             yield break;
                         }
                         timer = Time.time;

@@ -53,9 +53,10 @@ public class SoccerBall : MonoBehaviour {
 		visibleNow = true;
 		alive = true;
 		myAudioSource.clip = ballSound;
-		// Squared once so it can be compared with squared 2D distances, e.g. 3 becomes 9; running
-		// Start twice would square it again.
+		// Squared once so they can be compared with squared 2D distances, e.g. 3 becomes 9; running
+		// Start twice would square them again.
 		maxFollowDistance *= maxFollowDistance;
+		minFollowDistance *= minFollowDistance;
 		gamegod = GameGod.instance;
 		myGameObject = gameObject;
 		if (parachute) myAnimation.animation["paraclose"].speed = 2.5f;

@@ -679,6 +679,7 @@ public class SpaceChick : MonoBehaviour {
 		// once by the field. The launch speed is twice velocityLimit away from the surface, and
 		// physicsFrame 6 forces a fresh field query.
 		this.jumpCounter = 0;
+		this.jumpTime = Time.time;
 		this.myAnimation.animation.Play("Hurt");
 		this.myRigidbody.velocity = new Vector3(0,0,0);
 		if(!asteroid) this.myRigidbody.velocity = -this.planetNormal*velocityLimit*2 ; else this.myRigidbody.velocity = -this.planetNormal*velocityLimit*2 ;

@@ -259,10 +259,10 @@ public class Walker : MonoBehaviour {
 										gamegod.ReportEvent(4, 2, 2); }
 							}
 							else
-							{	if (objName == "a")
+							{	if (bB)
 									gamegod.ReportEvent(4, 4, 1);
 								else
-								{	if (objName == "b")
+								{	if (gB)
 										gamegod.ReportEvent(4, 4, 2);
 								}
 							}

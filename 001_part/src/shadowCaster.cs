@@ -134,6 +134,9 @@ public class ShadowCaster : MonoBehaviour {
 	}
 
 	public virtual void Die () {
+		if (bones != null)
+			for (int i = 0; i < bones.Length; i++)
+				Destroy(bones[i].gameObject);
 		Destroy(gameObject);
 	}
 

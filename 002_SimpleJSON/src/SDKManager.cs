@@ -13,7 +13,7 @@ public class SDKManager : MonoBehaviour {
 	
 	public static SDKManager Instance {
 		get {
-			if(_Instance == null)
+			if((object)_Instance == null) // made with new, it has no object and would compare equal to null
 			{
 				_Instance = new SDKManager();
 				_Instance.InitManager();
