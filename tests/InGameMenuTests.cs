@@ -1,5 +1,6 @@
 // The menus of a run: pause (J12); continue, game over and the level-clear tally (J13).
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -53,6 +54,17 @@ public class InGameMenuTests
 	}
 
 	[Fact]
+	public void AFingerHeldOnAPauseMenuButtonActsOnce()
+	{
+		using Run run = ToTheRun(0);
+		run.Do("tap Pause1", "wait 1");
+		Vector3 at = GameGod.instance.menuGod.guiCamera.WorldToScreenPoint(GameObject.Find("Resume").transform.position);
+		string log = run.Do("touch " + (int)at.x + " " + (int)at.y, "wait 0.5", "release", "wait 1");
+		Assert.Single(Regex.Matches(log, "i :Resume"));
+		Assert.False(GameGod.gamePaused);
+	}
+
+	[Fact]
 	public void J13_SaveMeSpendsAContinueThenTheCountdownEndsTheRunAndTheTallyBanksItAndPlaysAgain()
 	{
 		using Run run = ToTheRun(1, "MyMoney", "500");
@@ -65,7 +77,9 @@ public class InGameMenuTests
 		Assert.Equal(0, run.Int("continues"));
 		Assert.False(p.dead);
 		Assert.Equal(3, p.heartsN);
+		float cameraY = GameGod.instance.theCamera.position.y;
 		run.Do("wait 3");
+		Assert.Equal(cameraY, GameGod.instance.theCamera.position.y, 3);	// the kill camera's pull ended with the continue
 		p.coinsN = 120;
 		string tally = GameOver(run);
 		Assert.Equal("Run,Tutorial,LevelClear", run.Scenes);
@@ -104,6 +118,8 @@ public class InGameMenuTests
 		Die(run);
 		run.Do("tap CloseContinueGift", "wait 1", "tap SaveMe", "wait 2");
 		Assert.True(GameGod.instance.shop.storeOn);
+		ShopMenu store = GameGod.instance.shop.theStore;
+		Assert.True(store.goodiesGroup.activeSelf && !store.categoriesGroup.activeSelf);
 		run.Do("tap Back", "wait 2", "tap CloseContinueGift", "wait 9");
 		Assert.Equal("Run,Tutorial,LevelClear", run.Scenes);
 	}

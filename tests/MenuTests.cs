@@ -23,9 +23,12 @@ public class MenuTests
 	public void ARunCostsOneStaminaPoint()
 	{
 		using Run run = new Run();
-		run.Do("wait 2", "touch 480 320", "release", "wait 1", "tap 1player", "wait 2");
+		run.Do("wait 60", "touch 480 320", "release", "wait 1", "tap 1player", "wait 2");
 		Assert.Equal(9, run.Int("gameHp"));
 		Assert.Equal("Loading", run.Scenes);
+		run.Do("wait 5", "tap Pause1", "wait 1", "tap Menu", "wait 5");
+		Assert.Equal("Menu", run.Scenes);
+		Assert.InRange(GobalData.Instance.gameHpCoverTime, 1770, 1790);	// counted from the spend, not from the start
 	}
 
 	[Fact]
@@ -44,6 +47,9 @@ public class MenuTests
 		using Run run = new Run("Mission1_N", "1", "AchNumber", "12", "gameHp", "4", "lastSysTime", Now(1800 + 1790));
 		run.Do("wait 1");
 		Assert.Equal(5, run.Int("gameHp"));
+		run.Restart();
+		run.Do("wait 1");
+		Assert.InRange(GobalData.Instance.gameHpCoverTime, 0, 11);	// the part of the next point earned while closed is kept
 		run.Do("wait 11");
 		Assert.Equal(6, run.Int("gameHp"));
 		run.Restart();

@@ -155,6 +155,28 @@ public class RunTests
 		Assert.Equal(3, Planet(P1, out _));
 	}
 
+	[Fact]
+	public void AJumpsExtraPullGoesToThePlanetItAimsAt()
+	{
+		using Run run = Play("1player", "tutorial", "1");
+		float a = 0;
+		for (int i = 0; i < 300 && !(P1.touchingPlanet && Planet(P1, out a) >= 0 && a > 50 && a <= 70); i++) run.Do("wait 0.03");
+		run.Do("touch 240 320", "release", "wait 0.1");
+		Vector3 at = P1.myTransform.position;
+		Vector3 extra = God.PhysicsHere(at, 1, false) - God.PhysicsHere(at, 1, true);	// the pull that a held jump goes without
+		Vector3 toNext = God.section.myPlanetoids[1].transform.position - at;
+		toNext.z = 0;
+		Assert.True(Vector3.Angle(extra, toNext) < 1);
+	}
+
+	[Fact]
+	public void ASavedRunsSpaceTintEasesInOnTheBaseColourWithoutPilingUp()
+	{
+		using Run run = new Run("hasSave", "1", "saveMode", "1", "SP_Section", "3", "SP_specificSection", "3", "SP_player1Hearts", "3", "tutorial", "1", "SP_worldColor", "8");
+		run.Do("wait 6");
+		Assert.InRange(God.nebulaParallaxRenderer.material.color.r, 1.2f, 1.8f);	// white plus up to 0.8 of red
+	}
+
 	// Player 1 put on the planet under the chick, 30 degrees behind it (the player runs clockwise), for 1 s
 	// (short of the slimey under planet 2); its angle past the chick.
 	static float RunUpTo(Run run, SpaceChick chick)

@@ -156,4 +156,25 @@ public class StoreTests
 		run.Do("wait 0.5");
 		Assert.NotEqual(at, p1.myTransform.position);
 	}
+
+	[Fact]
+	public void InTwoPlayersTheShopSignStaysForPlayerOneWhenPlayerTwoLeavesAndPlayerTwosCoinsPayWhatIsLeft()
+	{
+		using Run run = new Run("hasSave", "1", "saveMode", "2", "multiplayer", "1", "MP_Section", "1", "MP_specificSection", "2", "MP_player1Hearts", "3",
+			"MP_player2Hearts", "3", "MP_player1Coins", "300", "MP_player2Coins", "500", "tutorial", "1", "MyMoney", "1000");
+		run.Do("wait 9");
+		GameGod god = GameGod.instance;
+		Player p1 = god.player1, p2 = god.player2;
+		MeshRenderer sign = god.theShop.transform.Find("tapToEnter").GetComponent<MeshRenderer>();
+		for (int i = 0; i < 150 && !sign.enabled; i++) run.Do("wait 0.03");
+		p2.StartCoroutine(p2.OverridePosition(p1.myTransform.position));	// player 2 comes by the shop and goes on
+		run.Do("wait 0.1");
+		p2.StartCoroutine(p2.OverridePosition(god.section.firstPlanet.position + new Vector3(0, -0.6f, 0)));
+		run.Do("wait 0.1");
+		Assert.True(sign.enabled);
+		run.Do("touch 240 320", "release", "wait 1.5");
+		Assert.True(p1.inStore);
+		run.Do("tap HelpKits", "wait 2", "tap cologne", "wait 1.5", "tap Yes", "wait 1.5", "tap Back", "wait 2", "tap Back", "wait 2");
+		Assert.Equal(new[] { 1, 0, 0, 300 }, new[] { run.Int("cologne"), run.Int("MyMoney"), p1.coinsN, p2.coinsN });
+	}
 }
