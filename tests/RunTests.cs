@@ -26,13 +26,13 @@ public class RunTests
 	}
 
 	// Typed hops: a tap while player 1 runs over the upper right of its planet takes it to the next one.
-	static void Hop(Run run, int times)
+	static void Hop(Run run, int times, string after = "wait 1.5")
 	{
 		for (int k = 0; k < times; k++)
 		{
 			float a = 0;
 			for (int i = 0; i < 300 && !(P1.touchingPlanet && Planet(P1, out a) >= 0 && a > 50 && a <= 70); i++) run.Do("wait 0.03");
-			run.Do("touch 240 320", "release", "wait 1.5");
+			run.Do("touch 240 320", "release", after);
 		}
 	}
 
@@ -159,9 +159,7 @@ public class RunTests
 	public void AJumpsExtraPullGoesToThePlanetItAimsAt()
 	{
 		using Run run = Play("1player", "tutorial", "1");
-		float a = 0;
-		for (int i = 0; i < 300 && !(P1.touchingPlanet && Planet(P1, out a) >= 0 && a > 50 && a <= 70); i++) run.Do("wait 0.03");
-		run.Do("touch 240 320", "release", "wait 0.1");
+		Hop(run, 1, "wait 0.1");
 		Vector3 at = P1.myTransform.position;
 		Vector3 extra = God.PhysicsHere(at, 1, false) - God.PhysicsHere(at, 1, true);	// the pull that a held jump goes without
 		Vector3 toNext = God.section.myPlanetoids[1].transform.position - at;

@@ -310,12 +310,13 @@ using UnityEngine;
 				p2.position = new Vector3(0f, 0f, 0f);
 				p2distance = -5f;
 			}
-			if (!(p1distance <= 0f) && p1distance < 3f || !(p2distance <= 0f) && !(p2distance >= 3f))
+			bool p1InRange = !(p1distance <= 0f) && p1distance < 3f;
+			if (p1InRange || !(p2distance <= 0f) && !(p2distance >= 3f))
 			{
 				// Picks p1 when it is in range and its distance is strictly greater than p2's or p2
 				// is out of range on the left, otherwise p2 in multiplayer. In single player, any p1
 				// in range is chosen.
-				if (!(p1distance <= 0f) && p1distance < 3f && (!(p1distance <= p2distance) || p2distance >= 3f))
+				if (p1InRange && (!(p1distance <= p2distance) || p2distance >= 3f))
 				{
 					// A stealthed target gets no aim: the laser stops and the dot is hidden 100
 					// units up.
