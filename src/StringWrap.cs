@@ -1,14 +1,14 @@
 using UnityEngine;
 using System.Text.RegularExpressions;
 using System.Text;
-public class stringWap
+public class StringWrap
 {
 	 //  <summary>   
 	  //   实现自动换行   
 	 //  </summary>   
 	  //  <param name="originalWord">要进行处理的字符</param>   
 	     //  <param name="lineWidth">每一行的宽度</param>   
-	     public static string WarpWord(string originalWord,int lineWidth)  
+	     public static string WrapWord(string originalWord,int lineWidth)  
 	    {  
 	        StringBuilder sb = new StringBuilder();  
 	  
