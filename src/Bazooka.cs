@@ -9,7 +9,6 @@
  */
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
  [Serializable]
@@ -134,11 +133,9 @@ using UnityEngine;
 		myAudioSource = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
 		myAudioSource.clip = mySound;
 		// Pins the enemy to a fixed depth on z.
-		var v = myTransform.position;
-		float z;
-		v.z = z = 2.63493f;
-		Vector3 v2;
-		myTransform.position = v2 = v;
+		var position = myTransform.position;
+		position.z = 2.63493f;
+		myTransform.position = position;
 		if (!bulletGuy)
 		{
 			myGameObject.animation["idle"].speed = 0.7f;
@@ -171,24 +168,15 @@ using UnityEngine;
 			// 0.02 down along its own up axis.
 			myGameObject = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("Bazooka", typeof(GameObject)));
 			thisHit = myGameObject.transform;
-			float x;
-			var v = thisHit.position;
-			float n;
-			v.x = n = (x = myTransform.position.x);
-			Vector3 v2;
-			thisHit.position = v2 = v;
-			float y;
-			var v3 = thisHit.position;
-			float s;
-			v3.y = s = (y = myTransform.position.y);
-			Vector3 v4;
-			thisHit.position = v4 = v3;
-			float z;
-			var v5 = thisHit.position;
-			float w;
-			v5.z = w = (z = myTransform.position.z);
-			Vector3 v6;
-			thisHit.position = v6 = v5;
+			var position = thisHit.position;
+			position.x = myTransform.position.x;
+			thisHit.position = position;
+			position = thisHit.position;
+			position.y = myTransform.position.y;
+			thisHit.position = position;
+			position = thisHit.position;
+			position.z = myTransform.position.z;
+			thisHit.position = position;
 			thisHit.rotation = myTransform.rotation;
 			thisHit.position = thisHit.position + thisHit.TransformDirection(new Vector3(0f, -0.02f, 0f));
 			thisHit.parent = myTransform.parent;
@@ -276,12 +264,9 @@ using UnityEngine;
 				Die();
 			}
 			myLaser.Stop();
-			float y;
-			var v = laserDot.position;
-			float x;
-			v.y = x = (y = laserDot.position.y + 100f);
-			Vector3 v2;
-			laserDot.position = v2 = v;
+			var position = laserDot.position;
+			position.y = laserDot.position.y + 100f;
+			laserDot.position = position;
 			// Eases the aim toward a point one unit to the left.
 			AimAt(myTransform.position - new Vector3(1f, 0f, 0f));
 		}
@@ -329,12 +314,9 @@ using UnityEngine;
 					else
 					{
 						myLaser.Stop();
-						float y;
-						var v = laserDot.position;
-						float x;
-						v.y = x = (y = laserDot.position.y + 100f);
-						Vector3 v2;
-						laserDot.position = v2 = v;
+						var position = laserDot.position;
+						position.y = laserDot.position.y + 100f;
+						laserDot.position = position;
 					}
 				}
 				else if (multiplayer)
@@ -348,12 +330,9 @@ using UnityEngine;
 					else
 					{
 						myLaser.Stop();
-						float y2;
-						var v3 = laserDot.position;
-						float x2;
-						v3.y = x2 = (y2 = laserDot.position.y + 100f);
-						Vector3 v4;
-						laserDot.position = v4 = v3;
+						var position = laserDot.position;
+						position.y = laserDot.position.y + 100f;
+						laserDot.position = position;
 					}
 				}
 				// The sight ray runs 5 units along the bazooka's right axis, which AimAt points at
@@ -372,12 +351,9 @@ using UnityEngine;
 						else
 						{
 							myLaser.Stop();
-							float y3;
-							var v5 = laserDot.position;
-							float x3;
-							v5.y = x3 = (y3 = laserDot.position.y + 100f);
-							Vector3 v6;
-							laserDot.position = v6 = v5;
+							var position = laserDot.position;
+							position.y = laserDot.position.y + 100f;
+							laserDot.position = position;
 						}
 					}
 					else
@@ -385,41 +361,29 @@ using UnityEngine;
 						// Any other hit draws the laser 0.1 past the hit point and moves the dot
 						// to its x and y, keeping the dot's z.
 						myLaser.Run(hit.point + bazooka.TransformDirection(Vector3.right) * 0.1f, true);
-						float x4;
-						var v7 = laserDot.position;
-						float x5;
-						v7.x = x5 = (x4 = hit.point.x);
-						Vector3 v8;
-						laserDot.position = v8 = v7;
-						float y4;
-						var v9 = laserDot.position;
-						float x6;
-						v9.y = x6 = (y4 = hit.point.y);
-						Vector3 v10;
-						laserDot.position = v10 = v9;
+						var position = laserDot.position;
+						position.x = hit.point.x;
+						laserDot.position = position;
+						position = laserDot.position;
+						position.y = hit.point.y;
+						laserDot.position = position;
 					}
 				}
 				else if (aiming)
 				{
 					// With nothing hit, the laser is drawn 10 units out and the dot is hidden.
 					myLaser.Run(myLaser.myTransform.position + bazooka.TransformDirection(Vector3.right) * 10f, true);
-					float y5;
-					var v11 = laserDot.position;
-					float x7;
-					v11.y = x7 = (y5 = laserDot.position.y + 100f);
-					Vector3 v12;
-					laserDot.position = v12 = v11;
+					var position = laserDot.position;
+					position.y = laserDot.position.y + 100f;
+					laserDot.position = position;
 				}
 			}
 			else
 			{
 				myLaser.Stop();
-				float y6;
-				var v13 = laserDot.position;
-				float x8;
-				v13.y = x8 = (y6 = laserDot.position.y + 100f);
-				Vector3 v14;
-				laserDot.position = v14 = v13;
+				var position = laserDot.position;
+				position.y = laserDot.position.y + 100f;
+				laserDot.position = position;
 			}
 			// One pass per frame until runRoutine is cleared.
 			yield return null;
@@ -428,27 +392,27 @@ using UnityEngine;
 
 	public virtual void OnCollisionEnter(Collision c)
 	{
-		var gameObject = c.gameObject;
-		if (gameObject.layer == 18)
+		var collisionObject = c.gameObject;
+		if (collisionObject.layer == 18)
 		{
-			var flag = false;
-			var flag2 = false;
-			if (gameObject.name == "a")
+			var simpleObjectCollided = false;
+			var physicsObjectCollided = false;
+			if (collisionObject.name == "a")
 			{
-				flag = true;
+				simpleObjectCollided = true;
 			}
-			else if (gameObject.name == "b")
+			else if (collisionObject.name == "b")
 			{
-				flag2 = true;
+				physicsObjectCollided = true;
 			}
 			// Layer 18 objects named "a" or "b" kill only if the contact normal dotted with the
 			// relative velocity exceeds 0.3, and only while the routine runs.
-			if ((flag || flag2) && !(Vector3.Dot(c.contacts[0].normal, c.relativeVelocity) <= 0.3f) && runRoutine)
+			if ((simpleObjectCollided || physicsObjectCollided) && !(Vector3.Dot(c.contacts[0].normal, c.relativeVelocity) <= 0.3f) && runRoutine)
 			{
 				StartCoroutine(gamegod.CameraFocus(myTransform.position, 3f));
 				StartCoroutine(gamegod.SlowMotionMoment());
 				Die();
-				if (flag)
+				if (simpleObjectCollided)
 				{
 					// Second event argument is 5 for bulletGuy and 3 otherwise; third is 1 for "a"
 					// and 2 for "b".
@@ -461,7 +425,7 @@ using UnityEngine;
 						gamegod.ReportEvent(4, 3, 1);
 					}
 				}
-				else if (flag2)
+				else if (physicsObjectCollided)
 				{
 					if (bulletGuy)
 					{
@@ -474,7 +438,7 @@ using UnityEngine;
 				}
 			}
 		}
-		else if (gameObject.layer == 26 || gameObject.layer == 22)
+		else if (collisionObject.layer == 26 || collisionObject.layer == 22)
 		{
 			if (runRoutine)
 			{
@@ -501,33 +465,21 @@ using UnityEngine;
 			myPlanetGO.name = "a";
 		}
 		// Moves the shared liquid effect to the enemy's x and y, keeping its own z.
-		float x;
-		var v = liquidParticlesT.position;
-		float x2;
-		v.x = x2 = (x = myTransform.position.x);
-		Vector3 v2;
-		liquidParticlesT.position = v2 = v;
-		float y;
-		var v3 = liquidParticlesT.position;
-		float x3;
-		v3.y = x3 = (y = myTransform.position.y);
-		Vector3 v4;
-		liquidParticlesT.position = v4 = v3;
+		var position = liquidParticlesT.position;
+		position.x = myTransform.position.x;
+		liquidParticlesT.position = position;
+		position = liquidParticlesT.position;
+		position.y = myTransform.position.y;
+		liquidParticlesT.position = position;
 		liquidParticles.Simulate(0.005f, true);
 		liquidParticles.Play(true);
 		// Shared pow effect placed the same way, then its animation plays.
-		float x4;
-		var v5 = powT.position;
-		float x5;
-		v5.x = x5 = (x4 = myTransform.position.x);
-		Vector3 v6;
-		powT.position = v6 = v5;
-		float y2;
-		var v7 = powT.position;
-		float x6;
-		v7.y = x6 = (y2 = myTransform.position.y);
-		Vector3 v8;
-		powT.position = v8 = v7;
+		position = powT.position;
+		position.x = myTransform.position.x;
+		powT.position = position;
+		position = powT.position;
+		position.y = myTransform.position.y;
+		powT.position = position;
 		powG.animation.Play();
 		UnityEngine.Object.Destroy(gameObject);
 	}
