@@ -39,10 +39,9 @@ public class Coin : MonoBehaviour
 		// Read before z is pinned, so ResetCoin restores the original z rather than 3.1586.
 		firstPosition = myTransform.position;
 		spriteOn = true;
-		float num = 3.1586f;
 		Vector3 position = myTransform.position;
-		float z = (position.z = num);
-		Vector3 vector = (myTransform.position = position);
+		position.z = 3.1586f;
+		myTransform.position = position;
 		myAnimation.animation.cullingType = AnimationCullingType.BasedOnRenderers;
 	}
 	
@@ -227,7 +226,7 @@ public class Coin : MonoBehaviour
 			if (!asteroid)
 			{
 				// Pulls toward the contacted body's centre.
-				currentForce += Subtract2d(thisTransform.position, myTransform.position) * (float) realMass;
+				currentForce += Subtract2d(thisTransform.position, myTransform.position) * realMass;
 			}
 			else
 			{
@@ -240,7 +239,7 @@ public class Coin : MonoBehaviour
 	{
 		// The cached force is reapplied on every frame until it is recomputed; realMass is applied
 		// here and in the resting pull, so that pull scales with its square.
-		myRigidbody.AddForce(currentForce * (float) realMass * 0.3f);
+		myRigidbody.AddForce(currentForce * realMass * 0.3f);
 	}
 	
 	public virtual void OnCollisionEnter(Collision c)
