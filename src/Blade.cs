@@ -105,29 +105,25 @@ public class Blade : MonoBehaviour {
 				// Each of x and y is clamped to plus or minus velocityLimit on its own, while z is
 				// left as it is; with a limit of 0.4, an x of 0.9 becomes 0.4.
 				if(myRigidbody.velocity.x > velocityLimit) {
-				float newx = velocityLimit;
 				Vector3 newv = myRigidbody.velocity;
-				newv.x = newx;
+				newv.x = velocityLimit;
 				myRigidbody.velocity = newv;
 				
 			}else if(myRigidbody.velocity.x < -velocityLimit) {
-				float newx = -velocityLimit;
 				Vector3 newv = myRigidbody.velocity;
-				newv.x = newx;
+				newv.x = -velocityLimit;
 				myRigidbody.velocity = newv;
 				
 			}
 				
 			if(myRigidbody.velocity.y > velocityLimit) {
-				float newx = velocityLimit;
 				Vector3 newv = myRigidbody.velocity;
-				newv.y = newx;
+				newv.y = velocityLimit;
 				myRigidbody.velocity = newv;
 				
 			}else if(myRigidbody.velocity.y < -velocityLimit) {
-				float newx = -velocityLimit;
 				Vector3 newv = myRigidbody.velocity;
-				newv.y = newx;
+				newv.y = -velocityLimit;
 				myRigidbody.velocity = newv;
 				
 			}
