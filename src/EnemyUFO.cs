@@ -176,14 +176,12 @@ public class EnemyUFO : MonoBehaviour {
 		if(!scriptSet) SetScript();
 		yield return null;
 		moveAway = false;
-		var newX = v.x;
-		var positionC = myTransform.position;
-		positionC.x = newX;
-		myTransform.position = positionC;
-		var newY = v.y;
-		var positionCC = myTransform.position;
-		positionCC.y = newY;
-		myTransform.position = positionCC;
+		var position = myTransform.position;
+		position.x = v.x;
+		myTransform.position = position;
+		position = myTransform.position;
+		position.y = v.y;
+		myTransform.position = position;
 		dead = false;
 		rigidbody.collider.enabled = true;
 		if(!hasBazooka) {
