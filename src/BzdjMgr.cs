@@ -35,17 +35,11 @@ public partial class BzdjMgr : MonoBehaviour
 		{
 			gobaldata = GobalData.Instance;
 		}
-		int index;
-		index = default(int);
-		int count;
-		count = default(int);
-		count = 0;
+		int index = 0;
+		int count = 0;
 		ShopItemSimple goodInfo = new ShopItemSimple();
-		int itemMax;
-		itemMax = default(int);
-		itemMax = BzdjItemsName.Length;
-		bool bAdd;
-		bAdd = default(bool);
+		int itemMax = BzdjItemsName.Length;
+		bool bAdd = false;
 		for(index = 0;index < itemMax;index++)
 		{
 			bAdd = true;
@@ -64,7 +58,7 @@ public partial class BzdjMgr : MonoBehaviour
 					bAdd = false;
 				}
 			}
-			if(((bool)bAdd))
+			if(bAdd)
 			{
 				goodlist.SetShopItemInfo(goodInfo,BzdjItemsName[index]);
 				BzdjItems[count].setInfo(goodInfo);

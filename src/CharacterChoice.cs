@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class CharacterChoice : MonoBehaviour
@@ -25,8 +24,7 @@ public class CharacterChoice : MonoBehaviour
 		{
 			costume = "Chick1";
 		}
-		int index;
-		index = default(int);
+		int index = 0;
 		for(index = 0;index < allChars.Length;index++)
 		{
 			if((allChars[index].name == costume))
@@ -36,12 +34,12 @@ public class CharacterChoice : MonoBehaviour
 		}
 		if(finalMaterial != null)
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Costume [",costume),"] found!"));
+			Debug.Log("Costume ["+costume+"] found!");
 			myMaterial.mainTexture = finalMaterial.mainTexture;
 		}
 		else
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Costume [",costume),"] not found! Add it to the Intro Scene."));
+			Debug.Log("Costume ["+costume+"] not found! Add it to the Intro Scene.");
 		}
 	}
 	
