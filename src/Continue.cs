@@ -39,8 +39,7 @@ public class Continue : MonoBehaviour {
 	}
 
 	public virtual void Die(){
-		bool b = true;
-		if(gamegod.saveMe == b) return;
+		if(gamegod.saveMe) return;
 		gamegod.saveMe = false;
 		gamegod.waitForContinue = false;
 		go.SetActiveRecursively(false);

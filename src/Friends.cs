@@ -280,7 +280,7 @@ public class Friends: MonoBehaviour{
 				  	u);
 			
 			if(u!=99){
-				((Renderer)allFriends[i].photo).material.mainTexture	=	noPhotoTexture;
+				allFriends[i].photo.material.mainTexture	=	noPhotoTexture;
 				StartCoroutine(fb.GetFriendPhoto(userJ["id"],allFriends[i].photo));
 			}
 			
