@@ -4,7 +4,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class @AddCoinsTip : MonoBehaviour {
+public class AddCoinsTip : MonoBehaviour {
 	private float TimeCount;
 	public bool showingGuide = false;
 

@@ -5,7 +5,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class @AdjustableGUI : MonoBehaviour
+public class AdjustableGUI : MonoBehaviour
 {
 	public bool adjustLeft = false;
 	public bool adjustRight = false;

@@ -5,7 +5,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class @BZdj : MonoBehaviour 
+public class BZdj : MonoBehaviour 
 {
 
 	public System.String[] nameAry;

@@ -4,7 +4,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class @BZitem : MonoBehaviour {
+public class BZitem : MonoBehaviour {
     public	TextMesh Name;
     public	TextMesh Dsrc;
     public	TextMesh Price;
