@@ -22,10 +22,10 @@ public class BuyDlg : MonoBehaviour
 		}
 		string itemString = gamegod.getBuyItemString();
 		int realPrice = caluteMoney(itemString);
-		Debug.Log(RuntimeServices.op_Addition("BuyDlg----------------show==name==",name));
-		Debug.Log(RuntimeServices.op_Addition("BuyDlg----------------show==realPrice==",realPrice));
-		Debug.Log(RuntimeServices.op_Addition("BuyDlg----------------show==gamegod.justBuy==",gamegod.justBuy));
-		Debug.Log(RuntimeServices.op_Addition("BuyDlg----------------show==gamegod.buyType==",gamegod.buyType));
+		Debug.Log("BuyDlg----------------show==name=="+name);
+		Debug.Log("BuyDlg----------------show==realPrice=="+realPrice);
+		Debug.Log("BuyDlg----------------show==gamegod.justBuy=="+gamegod.justBuy);
+		Debug.Log("BuyDlg----------------show==gamegod.buyType=="+gamegod.buyType);
 		if(((bool)gamegod.justBuy) || (itemString == "cst_cz"))
 		{
 			Debug.Log("BuyDlg : JustBuy | cst_cz 1");
@@ -47,7 +47,7 @@ public class BuyDlg : MonoBehaviour
 				break;
 			}
 			}
-			textName.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("立即领取",name),"?");
+			textName.text = "立即领取"+name+"?";
 			gameObject.SetActiveRecursively(true);
 			textWarning.active = false;
 		}
@@ -56,7 +56,7 @@ public class BuyDlg : MonoBehaviour
 			if((bool)gamegod.justBuy || (itemString == "cst_cz"))
 			{
 				Debug.Log("BuyDlg : JustBuy | cst_cz 2");
-				textName.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("立即领取",name),"?");
+				textName.text = "立即领取"+name+"?";
 				gameObject.SetActiveRecursively(true);
 				textWarning.active = false;
 			}
@@ -68,7 +68,7 @@ public class BuyDlg : MonoBehaviour
 				{
 				case 0:
 				{
-					textName.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("立即领取",name),"?");
+					textName.text = "立即领取"+name+"?";
 					gamegod.buyPrice = realPrice;
 					gameObject.SetActiveRecursively(true);
 					textWarning.active = false;
@@ -76,7 +76,7 @@ public class BuyDlg : MonoBehaviour
 				}
 				case 1:
 				{
-					textName.text = RuntimeServices.op_Addition("一叠钱","?");
+					textName.text = "一叠钱"+"?";
 					textWarning.text = "购买后获得3000金币";
 					gameObject.SetActiveRecursively(true);
 					break;
@@ -84,7 +84,7 @@ public class BuyDlg : MonoBehaviour
 				case 2:
 				{
 					textWarning.text = "购买后获得7000金币";
-					textName.text = RuntimeServices.op_Addition("一箱钱","?");
+					textName.text = "一箱钱"+"?";
 					gameObject.SetActiveRecursively(true);
 					break;
 				}
@@ -106,63 +106,63 @@ public class BuyDlg : MonoBehaviour
 				}
 				case 5:
 				{
-					textName.text = RuntimeServices.op_Addition("解锁技能槽","?");
+					textName.text = "解锁技能槽"+"?";
 					textWarning.text = "可以激活3种属性技能";
 					gameObject.SetActiveRecursively(true);
 					break;
 				}
 				case 6:
 				{
-					textName.text = RuntimeServices.op_Addition("血钱","?");
+					textName.text = "血钱"+"?";
 					textWarning.text = "每杀死一个坏蛋都会奖励100金币";
 					gameObject.SetActiveRecursively(true);
 					break;
 				}
 				case 7:
 				{
-					textName.text = RuntimeServices.op_Addition("双重跳跃","?");
+					textName.text = "双重跳跃"+"?";
 					textWarning.text = "可在空中实现双重跳跃";
 					gameObject.SetActiveRecursively(true);
 					break;
 				}
 				case 8:
 				{
-					textName.text = RuntimeServices.op_Addition("额外3次生命","?");
+					textName.text = "额外3次生命"+"?";
 					textWarning.text = "游戏开局将拥有额外3次生命";
 					gameObject.SetActiveRecursively(true);
 					break;
 				}
 				case 9:
 				{
-					textName.text = RuntimeServices.op_Addition("淘金者","?");
+					textName.text = "淘金者"+"?";
 					textWarning.text = "每救一个妹子都会奖励150金币";
 					gameObject.SetActiveRecursively(true);
 					break;
 				}
 				case 10:
 				{
-					textName.text = RuntimeServices.op_Addition("绝不松手","?");
+					textName.text = "绝不松手"+"?";
 					textWarning.text = "绝不松手";
 					gameObject.SetActiveRecursively(true);
 					break;
 				}
 				case 11:
 				{
-					textName.text = RuntimeServices.op_Addition("双倍金额奖励","?");
+					textName.text = "双倍金额奖励"+"?";
 					textWarning.text = "捡起的金币双倍计算";
 					gameObject.SetActiveRecursively(true);
 					break;
 				}
 				case 12:
 				{
-					textName.text = RuntimeServices.op_Addition("俄国之星","?");
+					textName.text = "俄国之星"+"?";
 					textWarning.text = "购买了此飞船后在飞船场景有几率出现不怕敌人飞船撞击";
 					gameObject.SetActiveRecursively(true);
 					break;
 				}
 				case 13:
 				{
-					textName.text = RuntimeServices.op_Addition("左拥右抱","?");
+					textName.text = "左拥右抱"+"?";
 					textWarning.text = "可同时背负两个妹子";
 					gameObject.SetActiveRecursively(true);
 					break;
@@ -179,7 +179,7 @@ public class BuyDlg : MonoBehaviour
 		{
 			gamegod = GameGod.instance;
 		}
-		textName.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("立即领取",name),"?");
+		textName.text = "立即领取"+name+"?";
 		gameObject.SetActiveRecursively(true);
 		gamegod.buyName = name;
 		gamegod.buyPrice = UnityBuiltins.parseInt(price);
