@@ -303,8 +303,7 @@ public partial class ShopMenu : MonoBehaviour
 
     public virtual void LookForItems()
     {
-        int num;
-        num = default(int);
+        int i = 0;
         redExclamationHelpKits.active = false;
         redExclamationBooleanHelpKits = false;
         redExclamationShips.active = false;
@@ -315,20 +314,20 @@ public partial class ShopMenu : MonoBehaviour
         redExclamationBooleanCoins = false;
         redExclamationUpgrades.active = false;
         redExclamationBooleanUpgrades = false;
-        while (num < allShopItems.Length)
+        while (i < allShopItems.Length)
         {
-            allShopItems[num].ShopHere(this);
-            if (!allShopItems[num].bought)
+            allShopItems[i].ShopHere(this);
+            if (!allShopItems[i].bought)
             {
-                if (!allShopItems[num].locked)
+                if (!allShopItems[i].locked)
                 {
-                    if (!allShopItems[num].inApp)
+                    if (!allShopItems[i].inApp)
                     {
-                        if (UnityBuiltins.parseInt(allShopItems[num].price.text) <= myMoney)
+                        if (UnityBuiltins.parseInt(allShopItems[i].price.text) <= myMoney)
                         {
                             if (!redExclamationBooleanHelpKits)
                             {
-                                if (allShopItems[num].type == "helpkit")
+                                if (allShopItems[i].type == "helpkit")
                                 {
                                     redExclamationBooleanHelpKits = true;
                                     redExclamationHelpKits.active = true;
@@ -336,9 +335,9 @@ public partial class ShopMenu : MonoBehaviour
                             }
                             if (!redExclamationBooleanShips)
                             {
-                                if (allShopItems[num].type == "ship")
+                                if (allShopItems[i].type == "ship")
                                 {
-                                    if (allShopItems[num].reference != "spaceShip4")
+                                    if (allShopItems[i].reference != "spaceShip4")
                                     {
                                         redExclamationBooleanShips = true;
                                         redExclamationShips.active = true;
@@ -347,17 +346,17 @@ public partial class ShopMenu : MonoBehaviour
                             }
                             if (!redExclamationBooleanCostumes)
                             {
-                                if (allShopItems[num].type == "costume")
+                                if (allShopItems[i].type == "costume")
                                 {
-                                    if (allShopItems[num].reference != "robot")
+                                    if (allShopItems[i].reference != "robot")
                                     {
-                                        if (allShopItems[num].reference != "spaceWolf")
+                                        if (allShopItems[i].reference != "spaceWolf")
                                         {
-                                            if (allShopItems[num].reference != "gwinch")
+                                            if (allShopItems[i].reference != "gwinch")
                                             {
-                                                if (allShopItems[num].reference != "santa")
+                                                if (allShopItems[i].reference != "santa")
                                                 {
-                                                    if (allShopItems[num].reference != "elf")
+                                                    if (allShopItems[i].reference != "elf")
                                                     {
                                                         redExclamationBooleanCostumes = true;
                                                         redExclamationCostumes.active = true;
@@ -370,7 +369,7 @@ public partial class ShopMenu : MonoBehaviour
                             }
                             if (!redExclamationBooleanUpgrades)
                             {
-                                if (allShopItems[num].type == "upgrade")
+                                if (allShopItems[i].type == "upgrade")
                                 {
                                     redExclamationBooleanUpgrades = true;
                                     redExclamationUpgrades.active = true;
@@ -380,48 +379,43 @@ public partial class ShopMenu : MonoBehaviour
                     }
                 }
             }
-            num++;
+            i++;
         }
     }
 
     public virtual void FindLowestPrice()
     {
-        int num;
-        num = default(int);
-        int num2;
-        num2 = default(int);
-        int num3;
-        num3 = default(int);
-        num3 = 999999;
-        while (num < allShopItems.Length)
+        int i = 0;
+        int price = 0;
+        int lowestPrice = 999999;
+        while (i < allShopItems.Length)
         {
-            if (!allShopItems[num].bought)
+            if (!allShopItems[i].bought)
             {
-                if (!allShopItems[num].locked)
+                if (!allShopItems[i].locked)
                 {
-                    if (!allShopItems[num].hotItem && !allShopItems[num].inApp)
+                    if (!allShopItems[i].hotItem && !allShopItems[i].inApp)
                     {
-                        num2 = UnityBuiltins.parseInt(allShopItems[num].price.text);
-                        if (num2 < num3)
+                        price = UnityBuiltins.parseInt(allShopItems[i].price.text);
+                        if (price < lowestPrice)
                         {
-                            num3 = num2;
+                            lowestPrice = price;
                         }
                     }
                 }
             }
-            num++;
+            i++;
         }
-        EncryptedPlayerPrefs.SetInt("lowestPrice", num3);
+        EncryptedPlayerPrefs.SetInt("lowestPrice", lowestPrice);
     }
 
     public virtual void RefreshItems(string s)
     {
-        int num;
-        num = default(int);
-        while (num < allShopItems.Length)
+        int i = 0;
+        while (i < allShopItems.Length)
         {
-            allShopItems[num].Refresh(s);
-            num++;
+            allShopItems[i].Refresh(s);
+            i++;
         }
         FindLowestPrice();
     }
@@ -516,17 +510,17 @@ public partial class ShopMenu : MonoBehaviour
                 else if (Input.GetMouseButtonDown(0))
                 {
                     clicked = true;
-                    inputPos = (Vector2)Input.mousePosition;
+                    inputPos = Input.mousePosition;
                 }
                 else if (Input.GetMouseButton(0))
                 {
                     moved = true;
-                    inputPos = (Vector2)Input.mousePosition;
+                    inputPos = Input.mousePosition;
                 }
                 else if (Input.GetMouseButtonUp(0))
                 {
                     unclicked = true;
-                    inputPos = (Vector2)Input.mousePosition;
+                    inputPos = Input.mousePosition;
                 }
             }
             if (clicked || moved || unclicked)
@@ -539,7 +533,7 @@ public partial class ShopMenu : MonoBehaviour
 
     public virtual void Interact()
     {
-        ray = guiCamera.ScreenPointToRay((Vector3)inputPos);
+        ray = guiCamera.ScreenPointToRay(inputPos);
         if (clicked || unclicked)
         {
             if (Physics.Raycast(ray, out hit, 10f, 268435456))
@@ -574,32 +568,18 @@ public partial class ShopMenu : MonoBehaviour
 
     public virtual void WorldFunctions()
     {
-        float num;
-        Vector2 vector;
-        float num2;
-        Vector2 vector2;
-        Vector2 vector4;
-        float num4;
-        Vector3 vector5;
-        float num5;
-        Vector2 vector6;
-        float num7;
-        num = bgPattern.mainTextureOffset.x + (Time.deltaTime * 0.1f);
-        vector = bgPattern.mainTextureOffset;
-        vector.x = num;
-        bgPattern.mainTextureOffset = vector;
-        num2 = bgPattern.mainTextureOffset.y + (Time.deltaTime * 0.1f);
-        vector2 = bgPattern.mainTextureOffset;
-        vector2.y = num2;
-        bgPattern.mainTextureOffset = vector2;
-        num4 = OffsetControl(bgPattern.mainTextureOffset.x);
-        vector4 = bgPattern.mainTextureOffset;
-        vector4.x = num4;
-        bgPattern.mainTextureOffset = vector4;
-        num5 = OffsetControl(bgPattern.mainTextureOffset.y);
-        vector6 = bgPattern.mainTextureOffset;
-        vector6.y = num5;
-        bgPattern.mainTextureOffset = vector6;
+        Vector2 offset = bgPattern.mainTextureOffset;
+        offset.x = bgPattern.mainTextureOffset.x + (Time.deltaTime * 0.1f);
+        bgPattern.mainTextureOffset = offset;
+        offset = bgPattern.mainTextureOffset;
+        offset.y = bgPattern.mainTextureOffset.y + (Time.deltaTime * 0.1f);
+        bgPattern.mainTextureOffset = offset;
+        offset = bgPattern.mainTextureOffset;
+        offset.x = OffsetControl(bgPattern.mainTextureOffset.x);
+        bgPattern.mainTextureOffset = offset;
+        offset = bgPattern.mainTextureOffset;
+        offset.y = OffsetControl(bgPattern.mainTextureOffset.y);
+        bgPattern.mainTextureOffset = offset;
         if (currentMenu == categoryMenu)
         {
             if (!clicked)
@@ -620,18 +600,16 @@ public partial class ShopMenu : MonoBehaviour
                     {
                         placeToGo = SNFloatLerp(placeToGo, 0f, 0.04f);
                     }
-                    num7 = SNFloatLerp(currentItems.position.y, currentItems.position.y + placeToGo, 0.1f);
-                    vector5 = currentItems.position;
-                    vector5.y = num7;
-                    currentItems.position = vector5;
+                    Vector3 itemsPosition = currentItems.position;
+                    itemsPosition.y = SNFloatLerp(currentItems.position.y, currentItems.position.y + placeToGo, 0.1f);
+                    currentItems.position = itemsPosition;
                 }
             }
             if (moved)
             {
-                num7 = SNFloatLerp(currentItems.position.y, currentItems.position.y + placeToGo, 0.5f);
-                vector5 = currentItems.position;
-                vector5.y = num7;
-                currentItems.position = vector5;
+                Vector3 itemsPosition = currentItems.position;
+                itemsPosition.y = SNFloatLerp(currentItems.position.y, currentItems.position.y + placeToGo, 0.5f);
+                currentItems.position = itemsPosition;
             }
         }
     }
@@ -639,31 +617,31 @@ public partial class ShopMenu : MonoBehaviour
     public virtual float OffsetControl(float f)
     {
         thisInt = (int)f;
-        f -= (float)thisInt;
+        f -= thisInt;
         return f;
     }
 
-    public virtual IEnumerator MenuActions(string i)
+    public virtual IEnumerator MenuActions(string target)
     {
         Debug.Log(
-            "====================== MenuActions currentMenu = " + currentMenu + "  target = " + i
+            "====================== MenuActions currentMenu = " + currentMenu + "  target = " + target
             );
         if (!inPaying)
         {
             if (clicked)
             {
-                lastFingerY = theCamera.ScreenToWorldPoint((Vector3)inputPos).y;
+                lastFingerY = theCamera.ScreenToWorldPoint(inputPos).y;
                 placeToGo = 0;
             }
             int loc_currentMenu = currentMenu;
             if (loc_currentMenu == categoryMenu)
             {
-                string loc_target = i;
+                string loc_target = target;
                 if (loc_target == "nothing")
                 {
                     if (moved)
                     {
-                        fingerVelocityDelay = theCamera.ScreenToWorldPoint((Vector3)inputPos).y - lastFingerY;
+                        fingerVelocityDelay = theCamera.ScreenToWorldPoint(inputPos).y - lastFingerY;
                         if (fingerVelocityDelay != 0)
                         {
                             FrameDelay = 0;
@@ -678,7 +656,7 @@ public partial class ShopMenu : MonoBehaviour
                         {
                             FrameDelay += 1;
                         }
-                        lastFingerY = theCamera.ScreenToWorldPoint((Vector3)inputPos).y;
+                        lastFingerY = theCamera.ScreenToWorldPoint(inputPos).y;
                     }
                 }
                 else if (loc_target == "Back")
@@ -844,7 +822,7 @@ public partial class ShopMenu : MonoBehaviour
                 if (loc_currentMenu == storeMenu)
                 {
                     costumeRequired = false;
-                    string loc_target = i;
+                    string loc_target = target;
                     if (loc_target == "HelpKits")
                     {
                         if (!clicked)
@@ -1074,7 +1052,6 @@ public partial class ShopMenu : MonoBehaviour
                         if (!inGameVersion)
                         {
                             int exitDoor;
-                            exitDoor = default(int);
                             if (EncryptedPlayerPrefs.GetInt("cameFromGame") == 1)
                             {
                                 EncryptedPlayerPrefs.SetInt("cameFromGame", 0);
@@ -1129,7 +1106,7 @@ public partial class ShopMenu : MonoBehaviour
                 {
                     if (loc_currentMenu == confirmMenu)
                     {
-                        string loc_target = i;
+                        string loc_target = target;
                         if (loc_target == "No")
                         {
                             if (!soundOff)
@@ -1213,18 +1190,17 @@ public partial class ShopMenu : MonoBehaviour
                             myMoney -= UnityBuiltins.parseInt(thisShopItem.price.text);
                             myMoneyDisplay.text = string.Empty + myMoney;
                             EncryptedPlayerPrefs.SetInt("MyMoney", myMoney);
-                            int num;
-                            num = default(int);
-                            while (num < 3)
+                            int objective = 0;
+                            while (objective < 3)
                             {
-                                if (EncryptedPlayerPrefs.GetInt("currentMission_Obj" + (num + 1)) == 9)
+                                if (EncryptedPlayerPrefs.GetInt("currentMission_Obj" + (objective + 1)) == 9)
                                 {
-                                    EncryptedPlayerPrefs.SetInt("currentMission_Obj" + (num + 1) + "_numberOf", 1);
+                                    EncryptedPlayerPrefs.SetInt("currentMission_Obj" + (objective + 1) + "_numberOf", 1);
                                     print("entrou");
                                 }
-                                print(EncryptedPlayerPrefs.GetInt("currentMission_Obj" + (num + 1)));
-                                print("currentMission_Obj" + (num + 1));
-                                num++;
+                                print(EncryptedPlayerPrefs.GetInt("currentMission_Obj" + (objective + 1)));
+                                print("currentMission_Obj" + (objective + 1));
+                                objective++;
                             }
                             currentMenu = lastMenu;
                             if (thisShopItem.slots.Length > 0)
@@ -1237,18 +1213,18 @@ public partial class ShopMenu : MonoBehaviour
                     }
                     else if (loc_currentMenu == shipsMenu)
                     {
-                        string loc_target = i;
+                        string loc_target = target;
                         if (loc_target == "nothing")
                         {
                             print("Nothing");
                         }
                         else if (loc_target == "Achievements")
                         {
-                            print(i);
+                            print(target);
                         }
                         else if (loc_target == "Leaderboards")
                         {
-                            print(i);
+                            print(target);
                         }
                     }
                 }
@@ -1358,16 +1334,15 @@ public partial class ShopMenu : MonoBehaviour
     }
 
     public virtual void setThisShopItem(string _reference) {
-        int num;
-        num = default(int);
-        while (num < allShopItems.Length)
+        int i = 0;
+        while (i < allShopItems.Length)
         {
-            if (allShopItems[num].reference == _reference)
+            if (allShopItems[i].reference == _reference)
             {
-                thisShopItem = allShopItems[num];
+                thisShopItem = allShopItems[i];
                 break;
             }
-            num++;
+            i++;
         }
     }
 
