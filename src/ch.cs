@@ -15,57 +15,57 @@ public class ch : UnityEngine.MonoBehaviour
 	public virtual float LevelToScore(int i)
 	{
 		float result;
-		switch(((int)i)) {
+		switch(i) {
 		case 0:
-			result = ((float)0);
+			result = 0f;
 			break;
 		case 1:
-			result = ((float)500);
+			result = 500f;
 			break;
 		case 2:
-			result = ((float)1000);
+			result = 1000f;
 			break;
 		case 3:
-			result = ((float)2500);
+			result = 2500f;
 			break;
 		case 4:
-			result = ((float)5000);
+			result = 5000f;
 			break;
 		case 5:
-			result = ((float)10000);
+			result = 10000f;
 			break;
 		case 6:
-			result = ((float)20000);
+			result = 20000f;
 			break;
 		case 7:
-			result = ((float)35000);
+			result = 35000f;
 			break;
 		case 8:
-			result = ((float)55000);
+			result = 55000f;
 			break;
 		case 9:
-			result = ((float)80000);
+			result = 80000f;
 			break;
 		case 10:
-			result = ((float)100000);
+			result = 100000f;
 			break;
 		case 11:
-			result = ((float)150000);
+			result = 150000f;
 			break;
 		case 12:
-			result = ((float)200000);
+			result = 200000f;
 			break;
 		case 13:
-			result = ((float)250000);
+			result = 250000f;
 			break;
 		case 14:
-			result = ((float)350000);
+			result = 350000f;
 			break;
 		case 15:
-			result = ((float)500000);
+			result = 500000f;
 			break;
 		default:
-			result = ((float)0);
+			result = 0f;
 			break;
 		}
 		return result;
@@ -73,7 +73,7 @@ public class ch : UnityEngine.MonoBehaviour
 	public virtual string LevelToTitle(int i)
 	{
 		string result;
-		switch(((int)i)) {
+		switch(i) {
 		case 0:
 			result = "rookie";
 			break;
