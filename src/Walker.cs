@@ -136,8 +136,6 @@ public class Walker : MonoBehaviour {
 	{
 		myTransform = transform;
 		
-		GameObject thisGameObject = gameObject;
-		
 		// Each kind of creature plays a different clip, both slowed to 0.7 speed; the minhoca clip
 		// is also set to loop.
 		if (!minhoca)
@@ -165,13 +163,13 @@ public class Walker : MonoBehaviour {
 		    //no walkers allowed!
 			GameObject thisObject = ((GameObject) Instantiate(((GameObject) (Resources.Load("Walker", typeof(GameObject))))));
 			myPlanet = thisObject.transform;
-			Vector3 tempv3 = myPlanet.position;
-			tempv3.x = myTransform.position.x;
-			myPlanet.position = tempv3;
+			Vector3 spawnPosition = myPlanet.position;
+			spawnPosition.x = myTransform.position.x;
+			myPlanet.position = spawnPosition;
 			
-			tempv3 = myPlanet.position;
-			tempv3.y = myTransform.position.y;
-			myPlanet.position = tempv3;
+			spawnPosition = myPlanet.position;
+			spawnPosition.y = myTransform.position.y;
+			myPlanet.position = spawnPosition;
 			
 			myPlanet.rotation = myTransform.rotation;
 			
@@ -179,9 +177,9 @@ public class Walker : MonoBehaviour {
 			
 			myPlanet.parent = myTransform.parent;
 			
-			tempv3 = myPlanet.localPosition;
-			tempv3.z = 0.01525545f;
-			myPlanet.localPosition = tempv3;
+			spawnPosition = myPlanet.localPosition;
+			spawnPosition.z = 0.01525545f;
+			myPlanet.localPosition = spawnPosition;
 			ForceDie();
 		}
 		else
@@ -225,16 +223,15 @@ public class Walker : MonoBehaviour {
 		GameObject collisionObject = c.gameObject;
 		if (collisionObject.layer == 18)
 		{   //if it's a player
-			bool bB, gB;
-			bB = false;
-			gB = false;
+			bool simpleObjectCollided = false;
+			bool physicsObjectCollided = false;
 			if (collisionObject.name == "a")
-				bB = true;
+				simpleObjectCollided = true;
 			else
 			{	if (collisionObject.name == "b")
-				gB = true; }
+				physicsObjectCollided = true; }
 			
-			if (bB || gB)
+			if (simpleObjectCollided || physicsObjectCollided)
 			{   //if the collision is not "fake", and the monster is still visible (or turning invisible at least)
 				// Only counts a hit when the contact normal and the relative velocity agree
 				// strongly enough; their dot product must be above 0.3.
@@ -252,17 +249,17 @@ public class Walker : MonoBehaviour {
 							// the hitter.
 							if (minhoca)
 					        {
-								if (bB)
+								if (simpleObjectCollided)
 									gamegod.ReportEvent(4, 2, 1);
 								else
-								{	if (gB)
+								{	if (physicsObjectCollided)
 										gamegod.ReportEvent(4, 2, 2); }
 							}
 							else
-							{	if (bB)
+							{	if (simpleObjectCollided)
 									gamegod.ReportEvent(4, 4, 1);
 								else
-								{	if (gB)
+								{	if (physicsObjectCollided)
 										gamegod.ReportEvent(4, 4, 2);
 								}
 							}
@@ -290,24 +287,24 @@ public class Walker : MonoBehaviour {
 	{
 		visibleNow = false;
 		// Moves the effects only in x and y, so they keep their own z depth.
-		Vector3 tempxv3 = liquidParticlesT.position;
-		tempxv3.x = myTransform.position.x;
-		liquidParticlesT.position = tempxv3;
-		tempxv3 = liquidParticlesT.position;
-		tempxv3.y = myTransform.position.y;
-		liquidParticlesT.position = tempxv3;
+		Vector3 effectPosition = liquidParticlesT.position;
+		effectPosition.x = myTransform.position.x;
+		liquidParticlesT.position = effectPosition;
+		effectPosition = liquidParticlesT.position;
+		effectPosition.y = myTransform.position.y;
+		liquidParticlesT.position = effectPosition;
 		
 		// Steps the particles forward slightly, then plays them at the new spot.
 		liquidParticles.Simulate(0.005f);
 		liquidParticles.Play();
 		
-		tempxv3 = powT.position;
-		tempxv3.x = myTransform.position.x;
-		powT.position = tempxv3;
+		effectPosition = powT.position;
+		effectPosition.x = myTransform.position.x;
+		powT.position = effectPosition;
 		
-		tempxv3 = powT.position;
-		tempxv3.y = myTransform.position.y;
-		powT.position = tempxv3;
+		effectPosition = powT.position;
+		effectPosition.y = myTransform.position.y;
+		powT.position = effectPosition;
 						
 		powG.animation.Play();
 		
