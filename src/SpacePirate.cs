@@ -120,19 +120,19 @@ public class SpacePirate : MonoBehaviour {
 			
 			GameObject instantiatedObject = (GameObject)Instantiate(Resources.Load("SpacePirate", typeof(GameObject)));
 			
-			Transform aT = instantiatedObject.transform;
-			Vector3 spawnPosition = aT.position;
+			Transform spawnTransform = instantiatedObject.transform;
+			Vector3 spawnPosition = spawnTransform.position;
 			spawnPosition.x=myTransform.position.x;
 			spawnPosition.y=myTransform.position.y;
-			aT.position=spawnPosition;
-			aT.rotation=myTransform.rotation;
+			spawnTransform.position=spawnPosition;
+			spawnTransform.rotation=myTransform.rotation;
 			// The replacement keeps this x, y and rotation, is nudged 0.04 down along its own
 			// axis, shares the parent and gets a fixed local z.
-			aT.position=aT.position+aT.TransformDirection(new Vector3(0,-0.04f,0));
-			aT.parent=myTransform.parent;
-			Vector3 spawnLocalPosition = aT.localPosition;
+			spawnTransform.position=spawnTransform.position+spawnTransform.TransformDirection(new Vector3(0,-0.04f,0));
+			spawnTransform.parent=myTransform.parent;
+			Vector3 spawnLocalPosition = spawnTransform.localPosition;
 			spawnLocalPosition.z=0.01470637f;
-			aT.localPosition=spawnLocalPosition;
+			spawnTransform.localPosition=spawnLocalPosition;
 			
 			dead=true;
 			Destroy(gameObject);
