@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class drag : MonoBehaviour {
-	private Transform @object;
+	private Transform dragged;
 	private Vector3 offSet;
 	
 	// Update is called once per frame
@@ -12,15 +12,15 @@ public class drag : MonoBehaviour {
 			RaycastHit hit;
 			if(Physics.Raycast(ray,out hit,20))
 			{
-				@object=hit.transform;
-				offSet=@object.position-ray.origin;
-				if(@object.rigidbody)@object.rigidbody.isKinematic=true;
+				dragged=hit.transform;
+				offSet=dragged.position-ray.origin;
+				if(dragged.rigidbody)dragged.rigidbody.isKinematic=true;
 			}
 		}
 		else if(Input.GetMouseButtonUp(0)){
-			if(@object && @object.rigidbody)@object.rigidbody.isKinematic=false;
-			@object=null;
+			if(dragged && dragged.rigidbody)dragged.rigidbody.isKinematic=false;
+			dragged=null;
 		}
-		if(@object)@object.position=new   Vector3(ray.origin.x+offSet.x,ray.origin.y+offSet.y,@object.position.z);
+		if(dragged)dragged.position=new   Vector3(ray.origin.x+offSet.x,ray.origin.y+offSet.y,dragged.position.z);
 	}
 }
