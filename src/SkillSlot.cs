@@ -17,8 +17,7 @@ public class SkillSlot : MonoBehaviour
 	
 	void Start()
 	{
-		TextMesh theText;
-		theText = (TextMesh)transform.Find("Title").GetComponent(typeof(TextMesh));
+		TextMesh theText = (TextMesh)transform.Find("Title").GetComponent(typeof(TextMesh));
 		theText.text = ReadConfig.Instance.Content("ActivatedPower");
 		//Set all sisetm to false
 		gameObject.SetActiveRecursively(false);
@@ -67,8 +66,7 @@ public class SkillSlot : MonoBehaviour
 		sis[slotId].SetShopItemInfo(item);
 		ssMask[slotId].SetActiveRecursively(false);
 		
-		ClickEventNode ce;
-		ce = (ClickEventNode)sis[slotId].GetComponent(typeof(ClickEventNode));
+		ClickEventNode ce = (ClickEventNode)sis[slotId].GetComponent(typeof(ClickEventNode));
 		if ( ce != null) ce.myEnable = enable;
 	}
 	
@@ -77,8 +75,7 @@ public class SkillSlot : MonoBehaviour
 		sis[slotId].SetShopItemInfo(item);
 		ssMask[slotId].SetActiveRecursively(true);
 		
-		ClickEventNode ce;
-		ce = (ClickEventNode)sis[slotId].GetComponent(typeof(ClickEventNode));
+		ClickEventNode ce = (ClickEventNode)sis[slotId].GetComponent(typeof(ClickEventNode));
 		if ( ce != null) ce.myEnable = enable;
 	}
 	

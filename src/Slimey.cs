@@ -81,8 +81,7 @@ public class Slimey : MonoBehaviour
 	
 	void OnCollisionEnter(Collision c)
 	{
-		GameObject theG;
-		theG = c.gameObject;
+		GameObject theG = c.gameObject;
 		bool tooFast = false;
 		bool tooSlow = false;
 

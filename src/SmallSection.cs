@@ -7,8 +7,7 @@ public class SmallSection : MonoBehaviour
 
 	// Use this for initialization
 	void Start () {
-		GameGod currentGameGod = null;
-		currentGameGod = GameGod.instance;
+		GameGod currentGameGod = GameGod.instance;
 		currentGameGod.SmallerSectionPosition();
 	}
 	

@@ -265,8 +265,7 @@ public class SpaceChick : MonoBehaviour {
 		// Layer 24 is the unsaved layer; Save switches it to 11 and ResetChick back to 24.
 		this.myGO.layer = 24;
 		this.myHair = gamegod.AskHair();
-		string hairname = null;
-		hairname = this.myHair.gameObject.name;
+		string hairname = this.myHair.gameObject.name;
 		
 		
 		// Reads the number after the first four characters of the hair object's name: one digit at
@@ -655,9 +654,8 @@ public class SpaceChick : MonoBehaviour {
 		// in z. For 1.2 s it then moves 20% of the way toward the ship in x and y each frame.
 		this.thisShip.NoCollider();
 		
-		float posZ = this.thisShip.myTransform.position.z - 1;
 		Vector3 chickPosition = this.myTransform.position;
-		chickPosition.z = posZ;
+		chickPosition.z = this.thisShip.myTransform.position.z - 1;
 		this.myTransform.position = chickPosition;
 		
 		
