@@ -131,10 +131,9 @@ public class SpaceShip : MonoBehaviour {
 
 	public virtual void Start(){
 		myTransform = transform;
-		float z = 3.1586f;
 		// position is a struct copy, so the changed z must be written back to the transform.
 		Vector3 position = myTransform.position;
-		position.z = z;
+		position.z = 3.1586f;
 		myTransform.position = position;
 
 		// Loops until Fly changes the wrap mode; spaceship2 plays at 0.65 speed.

@@ -52,9 +52,8 @@ public class TutorialParallax : MonoBehaviour
 		myTransform.position = pos;
 		if (worldObject)
 		{
-			float temp = 180 + (myCamera.position.x - myTransform.position.x) * 0.1f * 90;
 			Vector3 ea = myTransform.eulerAngles;
-			ea.y = temp;
+			ea.y = 180 + (myCamera.position.x - myTransform.position.x) * 0.1f * 90;
 			myTransform.eulerAngles = ea;
 		}
 	}
