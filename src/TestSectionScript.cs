@@ -8,7 +8,6 @@ public class TestSectionScript : MonoBehaviour
 	public virtual void Awake ()
 	{
         Application.LoadLevelAdditive("orbitSectionTester");
-		return;
 	}
 	
 	public virtual void Main ()

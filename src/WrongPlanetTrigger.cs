@@ -14,7 +14,6 @@ public class WrongPlanetTrigger : MonoBehaviour {
 	
 	public virtual void Start () {
 		gamegod = GameGod.instance;
-		bool mult = gamegod.multiplayer;
 		player1 = gamegod.player1;
 		player2 = gamegod.player2;
 	}

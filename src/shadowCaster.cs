@@ -45,9 +45,6 @@ public class ShadowCaster : MonoBehaviour {
 		
 		meshRenderer = gameObject.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 		
-		float scaleX = myTransform.lossyScale.x;
-		
-		Vector2 myScale = new Vector2(scaleX,myTransform.lossyScale.y);
 		meshFilter = GetComponent(typeof(MeshFilter)) as MeshFilter;
 		myMesh = meshFilter.mesh;
 		meshTransform = transform;
