@@ -59,7 +59,7 @@ public class Gaizer : MonoBehaviour
 			position3.z = myTransform.position.z;
 			myPlanet.position = position3;
 			myPlanet.parent = myTransform.parent;
-			Object.Destroy((Object)gameObject);
+			Object.Destroy(gameObject);
 		}
 		else
 		{
@@ -67,7 +67,7 @@ public class Gaizer : MonoBehaviour
 			fakeParent.localScale = new Vector3(1f, 1f, 1f);
 			myZ = myTransform.position.z;
 			myCollider = collider;
-			RaycastHit hitInfo = default(RaycastHit);
+			RaycastHit hitInfo;
 			Physics.Raycast(new Vector3(myTransform.position.x, myTransform.position.y, 3.158607f) + myTransform.TransformDirection(new Vector3(0f, 0f, 1f)) * 0.2f, myTransform.TransformDirection(new Vector3(0f, 0f, -1f)), out hitInfo, 1.1f, 262144);
 			myPlanet = hitInfo.transform;
 			fakeParent.position = myPlanet.position;
@@ -89,7 +89,7 @@ public class Gaizer : MonoBehaviour
 	{
 		nowVisible = true;
 		gaizerSmoke.enableEmission = true;
-		Debug.Log((object)"Gaizer------------OnBecameVisible==");
+		Debug.Log("Gaizer------------OnBecameVisible==");
 		gamegod.trigger("双重跳跃", 0);
 		gamegod.maskTrigger(0);
 		if (gamegod.needTutorialSkill)
