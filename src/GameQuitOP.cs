@@ -43,7 +43,7 @@ public class GameQuitOP : MonoBehaviour
 			float time = Time.realtimeSinceStartup;
 			// The 0.8 second wait counts real time since startup, so a paused time scale cannot
 			// stall it before the quit.
-			while (Time.realtimeSinceStartup - time < (float)0.8)
+			while (Time.realtimeSinceStartup - time < 0.8f)
 			{
 				yield return null;
 			}
