@@ -8,7 +8,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -85,7 +84,7 @@ public class GameUIEventManager : MonoBehaviour
 
 	public virtual IEnumerator MenuActions(string i)
 	{
-		Debug.Log(RuntimeServices.op_Addition("GameUIEventManager Handle Button : ", i));
+		Debug.Log("GameUIEventManager Handle Button : " + i);
 		switch (i)
 		{
 			case "Pause2":
