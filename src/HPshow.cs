@@ -4,7 +4,6 @@
  */
 using System;
 using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -47,41 +46,41 @@ public class HPshow : MonoBehaviour
 		}
 		// The number of lit icons is the smaller of gameHp and the icon count. For example, 10
 		// icons with gameHp 7 lights the first seven.
-		int num = hpAry.Length > GobalData.Instance.gameHp ? GobalData.Instance.gameHp : hpAry.Length;
-		for (int i = 0; i < num; i++)
+		int litCount = hpAry.Length > GobalData.Instance.gameHp ? GobalData.Instance.gameHp : hpAry.Length;
+		for (int i = 0; i < litCount; i++)
 		{
 			hpAry[i].SetActiveRecursively(true);
 		}
 		// With every icon lit, the tip is hidden; otherwise it shows the mm:ss time left until the
 		// next point.
-		if (num == hpAry.Length)
+		if (litCount == hpAry.Length)
 		{
 			Tips.gameObject.active = false;
 		}
 		else
 		{
 			Tips.gameObject.active = true;
-			int num2 = default(int);
-			bool isFull = false;
-			if (num < hpAry.Length)
+			int extraHp = 0;
+			bool showCountdown = false;
+			if (litCount < hpAry.Length)
 			{
-				num2 = (int)GobalData.Instance.gameHpCoverTime;
-				isFull = true;
+				extraHp = (int)GobalData.Instance.gameHpCoverTime;
+				showCountdown = true;
 			}
 			else
 			{
-				if (num > hpAry.Length)
+				if (litCount > hpAry.Length)
 				{
-					num2 = num - hpAry.Length;
+					extraHp = litCount - hpAry.Length;
 				}
 			}
-			if (isFull)
+			if (showCountdown)
 			{
 				Tips.text = GobalData.Instance.getTimeStr();
 			}
 			else
 			{
-				Tips.text = RuntimeServices.op_Addition("+", num2.ToString());
+				Tips.text = "+" + extraHp.ToString();
 			}
 		}
 	}
