@@ -227,7 +227,7 @@ public class GobalData : MonoBehaviour
 	/// </summary>
 	public virtual bool finishFEG()
 	{
-		Debug.Log(RuntimeServices.op_Addition("GobalData-------------------finishFEG() --isFirstEnterGame==", isFirstEnterGame));
+		Debug.Log("GobalData-------------------finishFEG() --isFirstEnterGame==" + isFirstEnterGame);
 		if (!isFirstEnterGame)
 		{
 			return false;
@@ -236,7 +236,7 @@ public class GobalData : MonoBehaviour
 		rcCounts += 2;
 		EncryptedPlayerPrefs.SetInt("rcCounts", rcCounts);
 		EncryptedPlayerPrefs.SetInt("isFEG", 1);
-		Debug.Log(RuntimeServices.op_Addition("GobalData-------------------finishFEG() --rcCounts==", rcCounts));
+		Debug.Log("GobalData-------------------finishFEG() --rcCounts==" + rcCounts);
 		return true;
 	}
 
@@ -383,7 +383,7 @@ public class GobalData : MonoBehaviour
 		string str = null;
 		if (timeMinute < 10)
 		{
-			str = RuntimeServices.op_Addition("0", timeMinute.ToString());
+			str = "0" + timeMinute.ToString();
 		}
 		else
 		{
@@ -391,11 +391,11 @@ public class GobalData : MonoBehaviour
 		}
 		if (timeSecond < 10)
 		{
-			str = RuntimeServices.op_Addition(RuntimeServices.op_Addition(str, ":0"), timeSecond.ToString());
+			str = str + ":0" + timeSecond.ToString();
 		}
 		else
 		{
-			str = RuntimeServices.op_Addition(RuntimeServices.op_Addition(str, ":"), timeSecond.ToString());
+			str = str + ":" + timeSecond.ToString();
 		}
 		return str;
 	}
