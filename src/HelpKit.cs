@@ -8,7 +8,6 @@
 using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -199,15 +198,12 @@ public class HelpKit : MonoBehaviour
 		empty = true;
 		iconPop.active = true;
 		gamegod.isShowBox = true;
-		Debug.Log(RuntimeServices.op_Addition("helpKit-----------------SelectPower==gamegod.isShowBox=", gamegod.isShowBox));
-		float myX;
-		float myY;
-		Vector3 pos;
-		myY = myX = myTransform.position.x;
-		pos = iconPopT.position;
+		Debug.Log("helpKit-----------------SelectPower==gamegod.isShowBox=" + gamegod.isShowBox);
+		float myX = myTransform.position.x;
+		Vector3 pos = iconPopT.position;
 		pos.x = myX;
 		iconPopT.position = pos;
-		myY = myTransform.position.y;
+		float myY = myTransform.position.y;
 		pos = iconPopT.position;
 		pos.y = myY;
 		iconPopT.position = pos;
@@ -234,7 +230,7 @@ public class HelpKit : MonoBehaviour
 	/// </summary>
 	public virtual void CheckPowers()
 	{
-		int powersOwned = default(int);
+		int powersOwned = 0;
 		if (EncryptedPlayerPrefs.GetInt("cologne") == 1)
 		{
 			powersOwned++;
