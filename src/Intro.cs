@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class Intro : UnityEngine.MonoBehaviour
@@ -22,9 +21,9 @@ public class Intro : UnityEngine.MonoBehaviour
 		int v = 0;
 		while (v < 4)
 		{
-			if (EncryptedPlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("currentMission_Obj", (object)(v + 1)), "_OneRun")) == 1)
+			if (EncryptedPlayerPrefs.GetInt("currentMission_Obj" + (v + 1) + "_OneRun") == 1)
 			{
-				EncryptedPlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("currentMission_Obj", (object)(v + 1)), "_numberOf"), 0);
+				EncryptedPlayerPrefs.SetInt("currentMission_Obj" + (v + 1) + "_numberOf", 0);
 			}
 			v++;
 		}
