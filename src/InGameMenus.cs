@@ -38,7 +38,6 @@ public partial class InGameMenus : MonoBehaviour {
 	
 	public void Start(){
 		if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) iControls = true;
-		Camera mainCam = Camera.main;
 		blocked = false;
 		gamegod = GameGod.instance;
 		tapSource = gameObject.AddComponent<AudioSource>();

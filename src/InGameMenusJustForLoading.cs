@@ -23,7 +23,6 @@ public class InGameMenusJustForLoading : UnityEngine.MonoBehaviour
 	{
 		if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer || UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android)
 			iControls = true;
-		UnityEngine.Camera mainCamera = UnityEngine.Camera.main;
 		blocked = false;
 		gamegod = GameGod.instance;
 		tapSource = (UnityEngine.AudioSource)gameObject.AddComponent(typeof(UnityEngine.AudioSource));
