@@ -580,10 +580,8 @@ public class GameGod : MonoBehaviour {
 					if(multiplayer)
 						StartCoroutine(player2.OverridePosition(tempVector));	
 						
-					float tempFloat = tempVector.x-10;
-					
 					Vector3 tempVector3 = theCamera.position;
-					tempVector3.x=tempFloat;
+					tempVector3.x=tempVector.x-10;
 					theCamera.position=tempVector3;
 					lastCamPos.x = tempVector.x-10;
 		
