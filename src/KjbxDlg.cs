@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class KjbxDlg : UnityEngine.MonoBehaviour
@@ -71,7 +70,7 @@ public class KjbxDlg : UnityEngine.MonoBehaviour
 		costTxt = gamegod.getItemPrice();
 		if (gamegod.isShopItemInAPP())
 		{
-			textCost.text = RuntimeServices.op_Addition("￥", costTxt);
+			textCost.text = "￥" + costTxt;
 			textCost.text = null;
 			gold.SetActiveRecursively(false);
 		}
@@ -80,9 +79,9 @@ public class KjbxDlg : UnityEngine.MonoBehaviour
 			textCost.text = costTxt;
 			gold.SetActiveRecursively(type == 1);
 		}
-		textCost.gameObject.SetActiveRecursively(!(type == 0));
-		textBuyTips.gameObject.SetActiveRecursively(!(type == 0));
-		textOwnedTips.gameObject.SetActiveRecursively(!(type == 1));
+		textCost.gameObject.SetActiveRecursively(type != 0);
+		textBuyTips.gameObject.SetActiveRecursively(type != 0);
+		textOwnedTips.gameObject.SetActiveRecursively(type != 1);
 		btnQX.SetActiveRecursively(type == 1);
 		btnQR.SetActiveRecursively(type == 0);
 		btnQRGM.SetActiveRecursively(type == 1);
