@@ -61,32 +61,27 @@ public class RecommandMgr : MonoBehaviour
 		{
 			this.gamegod = GameGod.instance;
 		}
-		int num = 0;
-		num = 0;
-		while (num < this.products0.Length)
+		int index = 0;
+		while (index < this.products0.Length)
 		{
-			this.gamegod.setThisShopItem(this.products0[num]);
-			bool flag;
-			bool result = flag = this.gamegod.isShopItemBought();
-			this.hasBuy0[num] = flag;
-			if (!this.hasBuy0[num])
+			this.gamegod.setThisShopItem(this.products0[index]);
+			this.hasBuy0[index] = this.gamegod.isShopItemBought();
+			if (!this.hasBuy0[index])
 			{
 				this.needShow0 = true;
 			}
-			num++;
+			index++;
 		}
-		num = 0;
-		while (num < this.products1.Length)
+		index = 0;
+		while (index < this.products1.Length)
 		{
-			this.gamegod.setThisShopItem(this.products1[num]);
-			bool flag;
-			bool result2 = flag = this.gamegod.isShopItemBought();
-			this.hasBuy1[num] = flag;
-			if (!this.hasBuy1[num])
+			this.gamegod.setThisShopItem(this.products1[index]);
+			this.hasBuy1[index] = this.gamegod.isShopItemBought();
+			if (!this.hasBuy1[index])
 			{
 				this.needShow1 = true;
 			}
-			num++;
+			index++;
 		}
 	}
 
@@ -99,23 +94,23 @@ public class RecommandMgr : MonoBehaviour
 	{
 		if (this.needShow0)
 		{
-			int num = 0;
-			while (this.hasBuy0[num])
+			int index = 0;
+			while (this.hasBuy0[index])
 			{
-				num = UnityEngine.Random.Range(0, this.hasBuy0.Length);
+				index = UnityEngine.Random.Range(0, this.hasBuy0.Length);
 			}
-			this.rcmdMs0.sharedMaterial = this.rMs0[num];
-			this.result0 = num;
+			this.rcmdMs0.sharedMaterial = this.rMs0[index];
+			this.result0 = index;
 		}
 		if (this.needShow1)
 		{
-			int num2 = 0;
-			while (this.hasBuy1[num2])
+			int index = 0;
+			while (this.hasBuy1[index])
 			{
-				num2 = UnityEngine.Random.Range(0, this.hasBuy1.Length);
+				index = UnityEngine.Random.Range(0, this.hasBuy1.Length);
 			}
-			this.rcmdMs1.sharedMaterial = this.rMs1[num2];
-			this.result1 = num2;
+			this.rcmdMs1.sharedMaterial = this.rMs1[index];
+			this.result1 = index;
 		}
 	}
 
