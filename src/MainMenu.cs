@@ -76,7 +76,7 @@ public class MainMenu : MonoBehaviour
 	{
 		if (EncryptedPlayerPrefs.GetInt("musicOff") == 1) {
 			musicOff = true;
-			((Renderer)musicOffIcon).enabled = true;
+			musicOffIcon.enabled = true;
 			audioSource.mute = true;
 		}
 		
@@ -101,9 +101,8 @@ public class MainMenu : MonoBehaviour
 		if (!(calculations >= 0.01f)) {
 			calculations = 0.01f;
 		}
-		float num = calculations;
 		Vector3 localScale = bar.localScale;
-		localScale.x = (calculations = num);
+		localScale.x = calculations;
 		bar.localScale = localScale;
 		if (EncryptedPlayerPrefs.GetInt("MyMoney") >= EncryptedPlayerPrefs.GetInt("lowestPrice")) {
 			redExclamation.active = true;
@@ -121,11 +120,11 @@ public class MainMenu : MonoBehaviour
 		if ((Application.platform == RuntimePlatform.IPhonePlayer) || (Application.platform == RuntimePlatform.Android)) {
 			iControls = true;
 		}
-		shadowGod = (ShadowGod)FindObjectOfType(typeof(ShadowGod)) as ShadowGod;
+		shadowGod = (ShadowGod)FindObjectOfType(typeof(ShadowGod));
 		blocked = false;
 		if (EncryptedPlayerPrefs.GetInt("soundOff") == 1) {
 			soundOff = true;
-			((Renderer)soundOffIcon).enabled = true;
+			soundOffIcon.enabled = true;
 			ShutUp();
 		}
 	}
@@ -158,15 +157,14 @@ public class MainMenu : MonoBehaviour
 			else {
 				if (Input.GetMouseButtonDown(0)) {
 					clicked = true;
-					inputPos = (Vector2)Input.mousePosition;
+					inputPos = Input.mousePosition;
 				}
 			}
 			if (clicked) {
 				Interact();
 			}
 			WorldFunctions();
-			int num = currentMenu;
-			if (num == logoscreen) {
+			if (currentMenu == logoscreen) {
 			}
 		}
 	}
@@ -177,10 +175,10 @@ public class MainMenu : MonoBehaviour
 	
 	public virtual void Interact()
 	{
-		ray = guiCamera.ScreenPointToRay((Vector3)inputPos);
+		ray = guiCamera.ScreenPointToRay(inputPos);
 		if (Physics.Raycast(ray, out hit, 10f, 268435456)) {
-			currentButton = ((Component)hit.transform).gameObject;
-			StartCoroutine_Auto(MenuActions(((UnityEngine.Object)currentButton).name));
+			currentButton = hit.transform.gameObject;
+			StartCoroutine_Auto(MenuActions(currentButton.name));
 		}
 		else {
 			StartCoroutine_Auto(MenuActions("nothing"));
@@ -230,13 +228,13 @@ public class MainMenu : MonoBehaviour
 			if (!musicOff) {
 				audioSource.mute = true;
 				EncryptedPlayerPrefs.SetInt("musicOff", 1);
-				((Renderer)musicOffIcon).enabled = true;
+				musicOffIcon.enabled = true;
 				musicOff = true;
 			}
 			else {
 				audioSource.mute = false;
 				EncryptedPlayerPrefs.SetInt("musicOff", 0);
-				((Renderer)musicOffIcon).enabled = false;
+				musicOffIcon.enabled = false;
 				musicOff = false;
 			}
 			break;
@@ -254,13 +252,13 @@ public class MainMenu : MonoBehaviour
 			if (!soundOff) {
 				ShutUp();
 				EncryptedPlayerPrefs.SetInt("soundOff", 1);
-				((Renderer)soundOffIcon).enabled = true;
+				soundOffIcon.enabled = true;
 				soundOff = true;
 			}
 			else {
 				UnShutUp();
 				EncryptedPlayerPrefs.SetInt("soundOff", 0);
-				((Renderer)soundOffIcon).enabled = false;
+				soundOffIcon.enabled = false;
 				soundOff = false;
 			}
 			break;
@@ -428,7 +426,7 @@ public class MainMenu : MonoBehaviour
 				yield return null;
 			}
 			controlsAvailable = true;
-			((Component)currentButton.transform.parent).gameObject.SetActiveRecursively(false);
+			currentButton.transform.parent.gameObject.SetActiveRecursively(false);
 			yield break;
 		case "xsLibao": {
 			Debug.Log("CLick NewHand");
@@ -598,8 +596,8 @@ public class MainMenu : MonoBehaviour
 		int menu = currentMenu;
 		if (menu == logoscreen) {
 			if (i == "nothing") {
-				((Renderer)logoMenu).enabled = false;
-				((Renderer)touchToBegin).enabled = false;
+				logoMenu.enabled = false;
+				touchToBegin.enabled = false;
 				timer = Time.time;
 				while (Time.time - timer < 0.4f) {
 					yield return null;
@@ -808,11 +806,11 @@ public class MainMenu : MonoBehaviour
 	
 	public virtual void ShutUp()
 	{
-		AudioSource[] array = (AudioSource[])(object)FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
-		int num = default(int);
-		while (num < array.Length) {
-			array[num].mute = true;
-			num++;
+		AudioSource[] array = (AudioSource[])FindObjectsOfType(typeof(AudioSource));
+		int index = 0;
+		while (index < array.Length) {
+			array[index].mute = true;
+			index++;
 		}
 		if (!musicOff) {
 			audioSource.mute = false;
@@ -821,11 +819,11 @@ public class MainMenu : MonoBehaviour
 	
 	public virtual void UnShutUp()
 	{
-		AudioSource[] array = (AudioSource[])(object)FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
-		int num = default(int);
-		while (num < array.Length) {
-			array[num].mute = false;
-			num++;
+		AudioSource[] array = (AudioSource[])FindObjectsOfType(typeof(AudioSource));
+		int index = 0;
+		while (index < array.Length) {
+			array[index].mute = false;
+			index++;
 		}
 		if (musicOff) {
 			audioSource.mute = true;
