@@ -49,7 +49,7 @@ public class ShopItem : UnityEngine.MonoBehaviour
         strActivated = this.GetTrans("Activated");
         strNotActivated = this.GetTrans("NotActivated");
         requiresPromotion = false;
-        myCollider = ((UnityEngine.Component)this).gameObject.collider;
+        myCollider = gameObject.collider;
         iconMaterial = icon.sharedMaterial;
         nSlots = slots.Length;
         if (type == "upgrade" && reference != "3upgrades")
@@ -89,7 +89,7 @@ public class ShopItem : UnityEngine.MonoBehaviour
             if (heroLevel < requiredPromotion)
             {
                 description1.text = "this item is locked! to unlock it you must";
-                description2.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("first be promoted to \"", levelToTitle.LevelToTitle(requiredPromotion)), "\"");
+                description2.text = "first be promoted to \"" + levelToTitle.LevelToTitle(requiredPromotion) + "\"";
                 buttonRenderer.material = greyMaterial;
                 price.text = "locked";
                 myCollider.enabled = false;
@@ -97,7 +97,7 @@ public class ShopItem : UnityEngine.MonoBehaviour
             }
         }
         if (!bought)
-            redExclamation.transform.parent = ((UnityEngine.Component)this).transform.parent;
+            redExclamation.transform.parent = transform.parent;
     }
     public virtual void Start()
     {
@@ -115,19 +115,17 @@ public class ShopItem : UnityEngine.MonoBehaviour
     }
     public virtual bool VerifyChoice()
     {
-        int b;
-        b = default(int);
-        bool c;
-        c = default(bool);
+        int slot = 0;
+        bool chosen = false;
         theresChoice = true;
-        while (b < nSlots)
+        while (slot < nSlots)
         {
-            string d = EncryptedPlayerPrefs.GetString(Boo.Lang.Runtime.RuntimeServices.op_Addition("", slots[b]));
-            if (reference == d)
-                c = true;
-            b = b + 1;
+            string slotItem = EncryptedPlayerPrefs.GetString("" + slots[slot]);
+            if (reference == slotItem)
+                chosen = true;
+            slot = slot + 1;
         }
-        return c;
+        return chosen;
     }
     public virtual void Refresh(string s)
     {
@@ -147,18 +145,18 @@ public class ShopItem : UnityEngine.MonoBehaviour
                 buttonText.text = strActivated;
                 buttonRenderer.material = greenMaterial;
                 myCollider.enabled = false;
-                EncryptedPlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(reference, "_Flag"), 1);
+                EncryptedPlayerPrefs.SetInt(reference + "_Flag", 1);
             }
             else
             {
                 buttonText.text = strNotActivated;
                 buttonRenderer.material = redMaterial;
                 myCollider.enabled = true;
-                EncryptedPlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(reference, "_Flag"), 0);
+                EncryptedPlayerPrefs.SetInt(reference + "_Flag", 0);
             }
             if (exclusiveCostume && EncryptedPlayerPrefs.GetInt(reference) == 1)
             {
-                shop.ExclusiveCostume(((UnityEngine.Component)this).transform);
+                shop.ExclusiveCostume(transform);
                 exclusiveCostume = false;
             }
         }
@@ -202,11 +200,11 @@ public class ShopItem : UnityEngine.MonoBehaviour
         slotCounter = EncryptedPlayerPrefs.GetInt("lastSlot");
         if (slotCounter >= nSlots)
             slotCounter = 0;
-        EncryptedPlayerPrefs.SetString(Boo.Lang.Runtime.RuntimeServices.op_Addition("", slots[slotCounter]), reference);
+        EncryptedPlayerPrefs.SetString("" + slots[slotCounter], reference);
         if (slotCounter < nSlots)
             slotCounter++;
         EncryptedPlayerPrefs.SetInt("lastSlot", slotCounter);
-        EncryptedPlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(reference, "_Flag"), 1);
+        EncryptedPlayerPrefs.SetInt(reference + "_Flag", 1);
     }
     
     public virtual void PayCallback(string result)
