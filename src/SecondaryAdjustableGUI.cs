@@ -28,23 +28,21 @@ public class SecondaryAdjustableGUI : MonoBehaviour
 	{
 		this.myTransform = this.transform;
 		this.iPhoneSize = this.cameraSize * 1.5f;
-		this.newSize = (float)Screen.width;
-		this.newSize = this.cameraSize * (this.newSize / (float)Screen.height);
+		this.newSize = Screen.width;
+		this.newSize = this.cameraSize * (this.newSize / Screen.height);
 		if (this.adjustLeft)
 		{
 			this.thisFloat = this.newSize - this.iPhoneSize;
-			float num = this.myTransform.position.x - this.thisFloat;
 			Vector3 position = this.myTransform.position;
-			position.x = num;
-			Vector3 vector2 = this.myTransform.position = position;
+			position.x -= this.thisFloat;
+			this.myTransform.position = position;
 		}
 		else
 		{
 			this.thisFloat = this.newSize - this.iPhoneSize;
-			float num = this.myTransform.position.x + this.thisFloat;
-			Vector3 position2 = this.myTransform.position;
-			position2.x = num;
-			Vector3 vector3 = this.myTransform.position = position2;
+			Vector3 position = this.myTransform.position;
+			position.x += this.thisFloat;
+			this.myTransform.position = position;
 		}
 		UnityEngine.Object.Destroy(this);
 	}
