@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -39,20 +38,19 @@ public class PromotionalOffer : MonoBehaviour
 
 	public virtual void ActivatePromotion(int i, string prize)
 	{
-		this.SetInvites(PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("promo", i), "_value")));
+		this.SetInvites(PlayerPrefs.GetInt("promo" + i + "_value"));
 		this.myPrize = prize;
-		int num = i;
-		if (num == 1)
+		if (i == 1)
 		{
 			this.allChars.SetActiveRecursively(false);
 			this.robot.SetActiveRecursively(true);
 		}
-		else if (num == 2)
+		else if (i == 2)
 		{
 			this.allChars.SetActiveRecursively(false);
 			this.spaceWolf.SetActiveRecursively(true);
 		}
-		else if (num == 3)
+		else if (i == 3)
 		{
 			this.allChars.SetActiveRecursively(false);
 			this.gwinch.SetActiveRecursively(true);
@@ -68,7 +66,7 @@ public class PromotionalOffer : MonoBehaviour
 
 	public virtual void UpdateInvitesLeft()
 	{
-		this.myText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("by inviting ", this.invitesLeft), " friends");
+		this.myText.text = "by inviting " + this.invitesLeft + " friends";
 		if (this.invitesLeft <= 0)
 		{
 			this.WinPrize();
@@ -77,7 +75,7 @@ public class PromotionalOffer : MonoBehaviour
 
 	public virtual void WinPrize()
 	{
-		EventsManager.LogEventWithParams("PromotionCompleted", Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("{\"Character\" : \"", this.myPrize), "\", \"Invites Sent\" : "), this.totalInvites), "}"));
+		EventsManager.LogEventWithParams("PromotionCompleted", "{\"Character\" : \"" + this.myPrize + "\", \"Invites Sent\" : " + this.totalInvites + "}");
 		EncryptedPlayerPrefs.SetInt(this.myPrize, 1);
 		this.mm.waitForRate = false;
 	}
