@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class LevelClear : UnityEngine.MonoBehaviour
@@ -43,7 +42,7 @@ public class LevelClear : UnityEngine.MonoBehaviour
 	{
 		gamegod = GameGod.instance;
 		multiplayer = gamegod.multiplayer;
-		int myCategory = default(int);
+		int myCategory = 0;
 		if (multiplayer)
 		{
 			saveString = "BestScoreCoop";
@@ -78,7 +77,7 @@ public class LevelClear : UnityEngine.MonoBehaviour
 	{
 		audioSource.clip = kissSound;
 		audioSource.Play();
-		chicksSavedT.text = RuntimeServices.op_Addition(string.Empty, (object)chicksSaved);
+		chicksSavedT.text = string.Empty + chicksSaved;
 		if (chicksSaved == 0)
 			gamegod.ReportEvent(888, 1, 0);
 	}
@@ -86,14 +85,14 @@ public class LevelClear : UnityEngine.MonoBehaviour
 	{
 		audioSource2.clip = coinSound;
 		audioSource2.Play();
-		coinsPickedT.text = RuntimeServices.op_Addition(string.Empty, (object)coinsPicked);
+		coinsPickedT.text = string.Empty + coinsPicked;
 	}
 	public virtual void BadGuys()
 	{
 		audioSource.Stop();
 		audioSource.clip = squishSound;
 		audioSource.Play();
-		badGuysDeadT.text = RuntimeServices.op_Addition(string.Empty, (object)badGuysDead);
+		badGuysDeadT.text = string.Empty + badGuysDead;
 	}
 	public virtual void Total()
 	{
@@ -101,7 +100,7 @@ public class LevelClear : UnityEngine.MonoBehaviour
 		audioSource2.Stop();
 		audioSource2.clip = explosionSound;
 		audioSource2.Play();
-		totalScoreT.text = RuntimeServices.op_Addition(string.Empty, (object)totalScore);
+		totalScoreT.text = string.Empty + totalScore;
 		myLastLevel = xpTools.ScoreToLevel(EncryptedPlayerPrefs.GetInt("XP"));
 		EncryptedPlayerPrefs.SetInt("MyMoney", EncryptedPlayerPrefs.GetInt("MyMoney") + coinsPicked);
 		EncryptedPlayerPrefs.SetInt("XP", EncryptedPlayerPrefs.GetInt("XP") + totalScore);
@@ -124,13 +123,13 @@ public class LevelClear : UnityEngine.MonoBehaviour
 			EncryptedPlayerPrefs.SetInt(saveString, totalScore);
 			EncryptedPlayerPrefs.SetInt("hasNewScore", 1);
 			EncryptedPlayerPrefs.SetInt("shouldPostScore", 1);
-			GameCenterSingleton.Instance.ReportScore((long)totalScore, gcString);
+			GameCenterSingleton.Instance.ReportScore(totalScore, gcString);
 			saveString = "BestScoreCoop";
 			gcString = "com.galledex.spacechicks.coop";
-			GameCenterSingleton.Instance.ReportScore((long)totalScore, gcString);
+			GameCenterSingleton.Instance.ReportScore(totalScore, gcString);
 			saveString = "BestScore";
 			gcString = "com.galledex.spacechicks.single";
-			GameCenterSingleton.Instance.ReportScore((long)totalScore, gcString);
+			GameCenterSingleton.Instance.ReportScore(totalScore, gcString);
 			StartCoroutine_Auto(NewBest());
 		}
 		else
@@ -144,7 +143,7 @@ public class LevelClear : UnityEngine.MonoBehaviour
 	}
 	public virtual IEnumerator NewBest()
 	{
-		float timer = default(float);
+		float timer = 0f;
 		while (running)
 		{
 			timer = UnityEngine.Time.time;
@@ -155,7 +154,7 @@ public class LevelClear : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				totalScoreT.text = RuntimeServices.op_Addition(string.Empty, (object)totalScore);
+				totalScoreT.text = string.Empty + totalScore;
 				newBest = true;
 			}
 			while (UnityEngine.Time.time - timer < 1.5f)
