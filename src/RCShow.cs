@@ -22,16 +22,15 @@ public class RCShow : MonoBehaviour
 	public virtual void show()
 	{
 		ReadConfig instance = ReadConfig.Instance;
-		string text = Boo.Lang.Runtime.RuntimeServices.op_Addition(instance.Content("Use"), instance.Content("SpaceRentCar"));
-		this.rentCarDesc.text = text;
-		int num = 0;
+		this.rentCarDesc.text = instance.Content("Use") + instance.Content("SpaceRentCar");
+		int rentCars = 0;
 		if (GobalData.Instance != null)
 		{
-			num = GobalData.Instance.rcCounts;
+			rentCars = GobalData.Instance.rcCounts;
 		}
-		this.tipsTime.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("X", num);
+		this.tipsTime.text = "X" + rentCars;
 		this.rctBtn.SetActiveRecursively(true);
-		if (num == 0)
+		if (rentCars == 0)
 		{
 			this.tipsCost.gameObject.active = true;
 		}
