@@ -17,11 +17,11 @@ public class ShopCamera : UnityEngine.MonoBehaviour
         if (EncryptedPlayerPrefs.GetInt("storeInGame") == 1)
         {
             EncryptedPlayerPrefs.SetInt("storeInGame", 0);
-            ((UnityEngine.Behaviour)audioListener).enabled = false;
+            audioListener.enabled = false;
             theStore.inGameVersion = true;
-            ((UnityEngine.Component)this).gameObject.camera.depth = (float) - 200;
+            gameObject.camera.depth = -200f;
             theStore.blocked = true;
-            ((UnityEngine.Behaviour)theStore).enabled = false;
+            theStore.enabled = false;
         }
     }
     public virtual void StoreOff()
@@ -57,7 +57,7 @@ public class ShopCamera : UnityEngine.MonoBehaviour
             gamegod.player2.coinsN = p2Cash;
             gamegod.player2.UpdateCoinsGUI();
         }
-        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(false);
+        gameObject.SetActiveRecursively(false);
         theStore.blocked = true;
         gamegod.player1.inStore = false;
         gamegod.player1.myAnimation.animation.Play("run");
@@ -72,7 +72,7 @@ public class ShopCamera : UnityEngine.MonoBehaviour
     public virtual void StoreOff2()
     {
         storeOn = false;
-        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(false);
+        gameObject.SetActiveRecursively(false);
         theStore.blocked = true;
     }
     public virtual void GetContinues()
@@ -84,10 +84,10 @@ public class ShopCamera : UnityEngine.MonoBehaviour
         theStore.inGameVersion = true;
         theStore.currentMenu = theStore.storeMenu;
         theStore.clicked = true;
-        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(true);
+        gameObject.SetActiveRecursively(true);
         StartCoroutine(theStore.MenuActions("ForcedGoodies"));
         theStore.blocked = false;
-        ((UnityEngine.Component)this).gameObject.camera.depth = (float)200;
+        gameObject.camera.depth = 200f;
         gamegod.DeactiveThem();
         p1Cash = gamegod.player1.coinsN;
         p2Cash = gamegod.player2.coinsN;
@@ -104,9 +104,9 @@ public class ShopCamera : UnityEngine.MonoBehaviour
         storeOn = true;
         gamegod = GameGod.instance;
         theStore.inGameVersion = true;
-        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(true);
+        gameObject.SetActiveRecursively(true);
         theStore.blocked = false;
-        ((UnityEngine.Component)this).gameObject.camera.depth = (float)200;
+        gameObject.camera.depth = 200f;
         gamegod.DeactiveThem();
         p1Cash = gamegod.player1.coinsN;
         p2Cash = gamegod.player2.coinsN;
@@ -120,7 +120,7 @@ public class ShopCamera : UnityEngine.MonoBehaviour
         if (GameGod.instance.isInGame)
         {
             GameGod.instance.SetClickNodeEnable(false);
-            ((UnityEngine.Behaviour)theStore).enabled = true;
+            theStore.enabled = true;
         }
     }
     public virtual void OnDisable()
@@ -129,7 +129,7 @@ public class ShopCamera : UnityEngine.MonoBehaviour
         {
             GameGod.instance.SetClickNodeEnable(true);
             GameGod.instance.enterStoreClicked = false;
-            ((UnityEngine.Behaviour)theStore).enabled = false;
+            theStore.enabled = false;
         }
     }
     public virtual void Main()
