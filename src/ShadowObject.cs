@@ -17,12 +17,12 @@ public class ShadowObject : UnityEngine.MonoBehaviour
     private bool available;
     public virtual void Awake()
     {
-        myTransform = ((UnityEngine.Component)this).transform;
+        myTransform = transform;
         if (forcedValue == 0)
             if (!noParentNeeded)
-                mySize = ((UnityEngine.Vector2)myTransform.parent.lossyScale);
+                mySize = myTransform.parent.lossyScale;
         else
-            mySize = ((UnityEngine.Vector2)myTransform.lossyScale);
+            mySize = myTransform.lossyScale;
         else
             mySize = new UnityEngine.Vector2(forcedValue, forcedValue);
     }
@@ -31,12 +31,12 @@ public class ShadowObject : UnityEngine.MonoBehaviour
         shadowGod = ShadowGod.instance;
         if (smallerShadow)
         {
-            mySize = mySize * (float)0.6;
+            mySize = mySize * 0.6f;
             if (shouldDouble)
-                mySize = mySize * (float)0.25;
+                mySize = mySize * 0.25f;
         }
         else if (shouldDouble)
-            mySize = mySize * (float)2;
+            mySize = mySize * 2f;
         available = true;
     }
     public virtual void OnBecameVisible()
