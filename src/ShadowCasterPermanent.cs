@@ -24,14 +24,11 @@ public class ShadowCasterPermanent : UnityEngine.MonoBehaviour
     private int frameCounter;
     public virtual void Start()
     {
-        float f = myTransform.lossyScale.x;
-        UnityEngine.Vector2 b;
-        UnityEngine.Vector3 e = myTransform.lossyScale;
-        b = new UnityEngine.Vector2(f, e.y);
-        meshFilter = ((UnityEngine.MeshFilter)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.MeshFilter)));
+        UnityEngine.Vector2 scale = new UnityEngine.Vector2(myTransform.lossyScale.x, myTransform.lossyScale.y);
+        meshFilter = (UnityEngine.MeshFilter)GetComponent(typeof(UnityEngine.MeshFilter));
         myMesh = meshFilter.mesh;
-        meshTransform = ((UnityEngine.Component)this).transform;
-        meshRenderer = ((UnityEngine.MeshRenderer)((UnityEngine.Component)this).renderer);
+        meshTransform = transform;
+        meshRenderer = (UnityEngine.MeshRenderer)renderer;
         SetTransformToFollow(transformToFollow, new UnityEngine.Vector2(0.2f, 0.2f));
         thisVertices = myMesh.vertices;
         myMesh2 = new UnityEngine.Mesh();
@@ -46,21 +43,15 @@ public class ShadowCasterPermanent : UnityEngine.MonoBehaviour
             size = myScale.x;
         else
             size = myScale.y;
-        float b = size * 50;
-        UnityEngine.Vector3 c = meshTransform.localScale;
-        float e;
-        c.x = e = b;
-        UnityEngine.Vector3 f;
-        meshTransform.localScale = f = c;
+        UnityEngine.Vector3 localScale = meshTransform.localScale;
+        localScale.x = size * 50;
+        meshTransform.localScale = localScale;
     }
     public virtual void Hide()
     {
-        float b = meshTransform.position.y + 100;
-        UnityEngine.Vector3 c = meshTransform.position;
-        float f;
-        c.y = f = b;
-        UnityEngine.Vector3 g;
-        meshTransform.position = g = c;
+        UnityEngine.Vector3 position = meshTransform.position;
+        position.y += 100;
+        meshTransform.position = position;
     }
     public virtual void SwitchLoop()
     {
@@ -69,81 +60,43 @@ public class ShadowCasterPermanent : UnityEngine.MonoBehaviour
     {
         if (frameCounter == 2)
             frameCounter = 0;
-        float b = transformToFollow.position.x;
-        UnityEngine.Vector3 c = meshTransform.position;
-        float e;
-        UnityEngine.Vector3 f;
-        int g;
-        UnityEngine.Vector3 i;
-        int m;
-        UnityEngine.Vector3 n;
-        int p;
-        UnityEngine.Vector3 r;
-        int s;
-        UnityEngine.Vector3 t;
-        int u;
-        UnityEngine.Vector3 v;
-        int x;
-        UnityEngine.Vector3 y;
-        float @as;
-        c.x = @as = b;
-        UnityEngine.Vector3 by;
-        meshTransform.position = by = c;
-        e = transformToFollow.position.y;
-        f = meshTransform.position;
-        float fb;
-        f.y = fb = e;
-        UnityEngine.Vector3 gc;
-        meshTransform.position = gc = f;
+        UnityEngine.Vector3 position = meshTransform.position;
+        position.x = transformToFollow.position.x;
+        meshTransform.position = position;
+        position = meshTransform.position;
+        position.y = transformToFollow.position.y;
+        meshTransform.position = position;
         tmp = new UnityEngine.Vector3(sunTransform.position.x, sunTransform.position.y, meshTransform.position.z) - meshTransform.position;
-        meshTransform.rotation = UnityEngine.Quaternion.FromToRotation(new UnityEngine.Vector3((float)0, (float)0, (float)1), tmp);
+        meshTransform.rotation = UnityEngine.Quaternion.FromToRotation(new UnityEngine.Vector3(0f, 0f, 1f), tmp);
         if (!(tmp.x <= 0))
         {
-            g = -90;
-            i = meshTransform.eulerAngles;
-            float @in;
-            i.z = @in = g;
-            UnityEngine.Vector3 @is;
-            meshTransform.eulerAngles = @is = i;
-            m = 90;
-            n = meshTransform.eulerAngles;
-            float iu;
-            n.y = iu = m;
-            UnityEngine.Vector3 mm;
-            meshTransform.eulerAngles = mm = n;
+            UnityEngine.Vector3 eulerAngles = meshTransform.eulerAngles;
+            eulerAngles.z = -90;
+            meshTransform.eulerAngles = eulerAngles;
+            eulerAngles = meshTransform.eulerAngles;
+            eulerAngles.y = 90;
+            meshTransform.eulerAngles = eulerAngles;
         }
         else if (!(tmp.x >= 0))
         {
-            p = 90;
-            r = meshTransform.eulerAngles;
-            float on;
-            r.z = on = p;
-            UnityEngine.Vector3 @or;
-            meshTransform.eulerAngles = @or = r;
-            s = -90;
-            t = meshTransform.eulerAngles;
-            float pw;
-            t.y = pw = s;
-            UnityEngine.Vector3 re;
-            meshTransform.eulerAngles = re = t;
+            UnityEngine.Vector3 eulerAngles = meshTransform.eulerAngles;
+            eulerAngles.z = 90;
+            meshTransform.eulerAngles = eulerAngles;
+            eulerAngles = meshTransform.eulerAngles;
+            eulerAngles.y = -90;
+            meshTransform.eulerAngles = eulerAngles;
         }
         if (meshTransform.eulerAngles.x == 90)
         {
-            u = 180;
-            v = meshTransform.eulerAngles;
-            float st;
-            v.y = st = u;
-            UnityEngine.Vector3 to;
-            meshTransform.eulerAngles = to = v;
+            UnityEngine.Vector3 eulerAngles = meshTransform.eulerAngles;
+            eulerAngles.y = 180;
+            meshTransform.eulerAngles = eulerAngles;
         }
         else if (meshTransform.eulerAngles.x == 270)
         {
-            x = 0;
-            y = meshTransform.eulerAngles;
-            float vd;
-            y.y = vd = x;
-            UnityEngine.Vector3 ve;
-            meshTransform.eulerAngles = ve = y;
+            UnityEngine.Vector3 eulerAngles = meshTransform.eulerAngles;
+            eulerAngles.y = 0;
+            meshTransform.eulerAngles = eulerAngles;
         }
         if (frameCounter == 0)
             thisMesh = myMesh;
@@ -152,20 +105,14 @@ public class ShadowCasterPermanent : UnityEngine.MonoBehaviour
         tmp = meshTransform.TransformPoint(thisVertices[0]);
         dir = tmp - sunTransform.position;
         dir.z = 0;
-        tmp += dir * (float)20;
-        UnityEngine.Vector3 ww;
-        ww = meshTransform.InverseTransformPoint(tmp);
-        thisVertices[3] = ww;
+        tmp += dir * 20f;
+        thisVertices[3] = meshTransform.InverseTransformPoint(tmp);
         tmp = meshTransform.TransformPoint(thisVertices[1]);
         dir = tmp - sunTransform.position;
         dir.z = 0;
-        tmp += dir * (float)20;
-        UnityEngine.Vector3 wx;
-        wx = meshTransform.InverseTransformPoint(tmp);
-        thisVertices[2] = wx;
-        UnityEngine.Vector3 wy;
-        wy = meshTransform.InverseTransformPoint(tmp);
-        thisVertices[2] = wy;
+        tmp += dir * 20f;
+        thisVertices[2] = meshTransform.InverseTransformPoint(tmp);
+        thisVertices[2] = meshTransform.InverseTransformPoint(tmp);
         v2 = thisVertices[2];
         v3 = thisVertices[3];
         thisMesh.vertices = thisVertices;
