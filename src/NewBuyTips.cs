@@ -28,16 +28,16 @@ public class NewBuyTips : MonoBehaviour
             ggod = GameGod.instance;
         if (type == 0)
         {
-            int num2 = Extensions.get_length(items);
+            int itemCount = Extensions.get_length(items);
             int index = 0;
-            while (index < num2)
+            while (index < itemCount)
             {
                 ggod.setThisShopItem(items[index]);
                 if (!ggod.isShopItemBought())
                     break;
                 index++;
             }
-            if (index == num2)
+            if (index == itemCount)
             {
                 gameObject.SetActiveRecursively(false);
             }
