@@ -20,7 +20,7 @@ public class Magnet : UnityEngine.MonoBehaviour
 		thisRigidbody = new UnityEngine.Rigidbody[10];
 		slotTaken = new bool[10];
 		id = new int[10];
-		myTransform = ((UnityEngine.Component)this).transform;
+		myTransform = transform;
 	}
 	public virtual void OnDisable()
 	{
@@ -35,7 +35,7 @@ public class Magnet : UnityEngine.MonoBehaviour
 		while(u < 10) {
 			if (slotTaken[u]) {
 				thisRigidbody[u].mass = 0.001f;
-				thisRigidbody[u].AddExplosionForce(((float)thisRigidbody[u].mass) * 5, thisTransform[u].position + (thisTransform[u].position - myTransform.position), ((float)3), ((float)0));
+				thisRigidbody[u].AddExplosionForce(thisRigidbody[u].mass * 5, thisTransform[u].position + (thisTransform[u].position - myTransform.position), 3f, 0f);
 			}
 			u++;
 		}
@@ -43,15 +43,15 @@ public class Magnet : UnityEngine.MonoBehaviour
 	}
 	public virtual void OnTriggerEnter(UnityEngine.Collider c)
 	{
-		thisGO = ((UnityEngine.Component)c).gameObject;
-		if (((int)thisGO.layer) == 21) {
+		thisGO = c.gameObject;
+		if (thisGO.layer == 21) {
 			AddCoin(thisGO);
 		}
 	}
 	public virtual void OnTriggerExit(UnityEngine.Collider c)
 	{
-		thisGO = ((UnityEngine.Component)c).gameObject;
-		if (((int)thisGO.layer) == 21) {
+		thisGO = c.gameObject;
+		if (thisGO.layer == 21) {
 			RemoveCoin(thisGO);
 		}
 	}
@@ -67,13 +67,13 @@ public class Magnet : UnityEngine.MonoBehaviour
 		thisTransform[i] = thisGO.transform;
 		thisRigidbody[i] = thisGO.rigidbody;
 		thisRigidbody[i].mass = 0.001f;
-		id[i] = ((UnityEngine.Object)go).GetInstanceID();
+		id[i] = go.GetInstanceID();
 		slotTaken[i] = true;
 	}
 	public virtual void RemoveCoin(UnityEngine.GameObject go)
 	{
 		e = 0;
-		thisID = ((UnityEngine.Object)go).GetInstanceID();
+		thisID = go.GetInstanceID();
 		while(thisID != id[e] && e < 10) {
 			e++;
 			if (e > 9) {
