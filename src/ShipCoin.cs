@@ -11,24 +11,24 @@ public class ShipCoin : UnityEngine.MonoBehaviour
     private GameGod gameGod;
     public virtual void Awake()
     {
-        ((UnityEngine.Behaviour)this).enabled = true;
+        enabled = true;
     }
     public virtual void Start()
     {
-        myTransform = ((UnityEngine.Component)this).transform;
-        myCollider = ((UnityEngine.Component)this).collider;
-        myRenderer = ((UnityEngine.Renderer)((UnityEngine.Component)this).GetComponent("Renderer"));
+        myTransform = transform;
+        myCollider = collider;
+        myRenderer = (UnityEngine.Renderer)GetComponent("Renderer");
         gameGod = GameGod.instance;
-        ((UnityEngine.Component)this).gameObject.layer = 13;
+        gameObject.layer = 13;
         myCollider.enabled = false;
     }
     public virtual void OnBecameVisible()
     {
-        ((UnityEngine.Component)this).collider.enabled = true;
+        collider.enabled = true;
     }
     public virtual void OnTriggerEnter(UnityEngine.Collider c)
     {
-        thisGO = ((UnityEngine.Component)c).gameObject;
+        thisGO = c.gameObject;
         if (thisGO.layer == 29)
         {
             gameGod.player1.CoinPicked();
@@ -53,7 +53,7 @@ public class ShipCoin : UnityEngine.MonoBehaviour
     }
     public virtual UnityEngine.Vector3 Subtract2d(UnityEngine.Vector2 v, UnityEngine.Vector2 v2)
     {
-        return new UnityEngine.Vector3(v.x - v2.x, v.y - v2.y, (float)0);
+        return new UnityEngine.Vector3(v.x - v2.x, v.y - v2.y, 0f);
     }
     public virtual float SqrMagnitude2d(UnityEngine.Vector2 v)
     {
