@@ -6,12 +6,12 @@ public class LipsLogoMenu : UnityEngine.MonoBehaviour
 	}
 	public virtual void Start()
 	{
-		UnityEngine.TextMesh textMesh = (UnityEngine.TextMesh)((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("Desc")).GetComponent(typeof(UnityEngine.TextMesh));
-		textMesh.text = ReadConfig.Instance.Content("ChooseMode");
-		UnityEngine.TextMesh textMesh2 = (UnityEngine.TextMesh)((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("1player/Desc")).GetComponent(typeof(UnityEngine.TextMesh));
-		textMesh2.text = ReadConfig.Instance.Content("SingleMode");
-		UnityEngine.TextMesh textMesh3 = (UnityEngine.TextMesh)((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("2players/Desc")).GetComponent(typeof(UnityEngine.TextMesh));
-		textMesh3.text = ReadConfig.Instance.Content("DoubleMode");
+		UnityEngine.TextMesh modeDesc = (UnityEngine.TextMesh)transform.Find("Desc").GetComponent(typeof(UnityEngine.TextMesh));
+		modeDesc.text = ReadConfig.Instance.Content("ChooseMode");
+		UnityEngine.TextMesh singleDesc = (UnityEngine.TextMesh)transform.Find("1player/Desc").GetComponent(typeof(UnityEngine.TextMesh));
+		singleDesc.text = ReadConfig.Instance.Content("SingleMode");
+		UnityEngine.TextMesh doubleDesc = (UnityEngine.TextMesh)transform.Find("2players/Desc").GetComponent(typeof(UnityEngine.TextMesh));
+		doubleDesc.text = ReadConfig.Instance.Content("DoubleMode");
 	}
 	public virtual void Update()
 	{
