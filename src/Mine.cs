@@ -38,12 +38,12 @@ public class Mine : MonoBehaviour
 		fakeParent.position = myPlanet.position;
 		fakeParent.rotation = myPlanet.rotation;
 		myTransform.parent = fakeParent;
-		Vector3 pp = myTransform.position;
-		pp.x = thePoint.x;
-		myTransform.position = pp;
-		pp = myTransform.position;
-		pp.y = thePoint.y;
-		myTransform.position = pp;
+		Vector3 position = myTransform.position;
+		position.x = thePoint.x;
+		myTransform.position = position;
+		position = myTransform.position;
+		position.y = thePoint.y;
+		myTransform.position = position;
 		myTransform.rotation = rot;
 		myCollider.enabled = true;
 		yield return null;
