@@ -25,23 +25,23 @@ public class MenuCamarer : MonoBehaviour
  	}
  	//-------------------------------------------------------------------
  	void  Update (){
- 		Vector2 tp = new Vector2();
+ 		Vector2 touchPos = new Vector2();
  		ggod.caught = false;
  		bool begin = false;
  		if (Input.touchCount == 1) {    
             Touch touch = Input.GetTouch(0);  
-            tp = new Vector2(touch.position.x,touch.position.y);
+            touchPos = new Vector2(touch.position.x,touch.position.y);
             if (touch.phase == TouchPhase.Began) begin = true;
         }  
  		if(begin && GameGod.instance.GetClickNodeEnable()){
 			int n = nodeList.Length;
 			for(int i = 0; i < n; i++){
-				ClickEventNode node = nodeList[i] as ClickEventNode;
+				ClickEventNode node = nodeList[i];
 				if (node == null) continue;
-				string b = node.onClick(tp);   
-				if(b != string.Empty){
+				string type = node.onClick(touchPos);   
+				if(type != string.Empty){
 					ggod.caught = true;
-					StartCoroutine( Handle(b,node));
+					StartCoroutine( Handle(type,node));
 					break;
 				}
 			}
