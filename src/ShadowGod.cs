@@ -106,21 +106,19 @@ public class ShadowGod : UnityEngine.MonoBehaviour
             yield return null;
         }
     }
-    public virtual int RequestShadow(UnityEngine.Transform t, UnityEngine.Vector2 v, bool e, bool s)
+    public virtual int RequestShadow(UnityEngine.Transform target, UnityEngine.Vector2 size, bool isPrecise, bool isStable)
     {
         if (!run)
             return 0;
         thisInt = 0;
-        int b = 0;
         thisBool = false;
         while (thisInt < numberOfShadows)
         {
             thisBool = shadowSlotsBool[thisInt];
             if (thisBool)
             {
-                b = thisInt;
-                shadowSlotsBool[b] = false;
-                shadowSlots[thisInt].SetTransformToFollow(t, v, e, s);
+                shadowSlotsBool[thisInt] = false;
+                shadowSlots[thisInt].SetTransformToFollow(target, size, isPrecise, isStable);
                 return thisInt;
             }
             thisInt++;
