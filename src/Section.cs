@@ -78,9 +78,8 @@ public class Section : MonoBehaviour {
 		else if (!fake) gamegod.NewSection(this, 2);
 		playerHearts = gamegod.player1.heartsN;
 		if (gamegod.multiplayer) {
-			int tempHearts;
-			tempHearts = gamegod.player2.heartsN;
-			if (tempHearts < playerHearts) playerHearts = tempHearts;
+			int player2Hearts = gamegod.player2.heartsN;
+			if (player2Hearts < playerHearts) playerHearts = player2Hearts;
 		}
 		if ((hearts != null) && hearts.Length == 3){
 			if (hearts[2] != null) {
@@ -139,7 +138,7 @@ public class Section : MonoBehaviour {
 		return thisForce;
 	}
 
-	public virtual Vector3 PhysicsHere (Vector3 pos, bool t) {
+	public virtual Vector3 PhysicsHere (Vector3 pos, bool longJump) {
 		planetCounter = 0;
 		thisForce = new Vector3(0,0,0);
 		lastPlayerPosition = pos;
@@ -165,7 +164,7 @@ public class Section : MonoBehaviour {
 			else
 				thisForce = new Vector3(-1,0,0);
 		}
-		if (!t && nearestPick < minimumDistance){
+		if (!longJump && nearestPick < minimumDistance){
 			thisVector = Subtract2d(planetPicked.position, pos);
 				thisForce += thisVector/SqrMagnitude2d(thisVector)/SqrMagnitude2d(thisVector) * 0.5f;
 		}
@@ -211,20 +210,20 @@ public class Section : MonoBehaviour {
 		return thisForce;
 	}
 	
-	public virtual Vector3 EvaluatePlanet (Vector3 p, Vector3 v, bool xBig, float e, float i) {
+	public virtual Vector3 EvaluatePlanet (Vector3 p, Vector3 v, bool xBig, float sameWayFactor, float otherWayFactor) {
 		if (xBig){
 			if ((v.x > 0 && p.x > 0) || (v.x < 0 && p.x < 0)){
-				p.x = p.x * e;
+				p.x = p.x * sameWayFactor;
 			}
 			else {
-				p.x = p.x * i;
+				p.x = p.x * otherWayFactor;
 			}
 		}
 		else {
 			if ((v.y > 0 && p.y > 0) || (v.y < 0 && p.y < 0))
-				p.y = p.y * e;
+				p.y = p.y * sameWayFactor;
 			else
-				p.y = p.y * i;
+				p.y = p.y * otherWayFactor;
 		}
 		return p;
 	}
