@@ -1013,7 +1013,7 @@ public class GameGod : MonoBehaviour {
 	}
 	
 	
-	public virtual Vector3 PhysicsHere(Vector3 pos, float f, Vector3 wh, Transform t){
+	public virtual Vector3 PhysicsHere(Vector3 pos, float f, Vector3 wh, Transform myPlanet){
 		
 		
 		if(gameover)
@@ -1026,12 +1026,12 @@ public class GameGod : MonoBehaviour {
 		else
 			directionGoing=-0.5f;
 		
-		thisForce = thisForce + section.FirstPhysicsHere(pos,wh,t);
+		thisForce = thisForce + section.FirstPhysicsHere(pos,wh,myPlanet);
 
 		return thisForce;
 	}
 	
-	public virtual Vector3 PhysicsHere(Vector3 pos, float f, bool t){
+	public virtual Vector3 PhysicsHere(Vector3 pos, float f, bool longJump){
 		
 		
 		if(gameover)
@@ -1044,7 +1044,7 @@ public class GameGod : MonoBehaviour {
 		else
 			directionGoing=-0.5f;
 		
-		thisForce = thisForce + section.PhysicsHere(pos,t);
+		thisForce = thisForce + section.PhysicsHere(pos,longJump);
 		
 		return thisForce;
 	}
